@@ -1,0 +1,56 @@
+using System;
+
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+using Obnomex.Components.Data;
+using Obnomex.Components.Plus;
+
+namespace Obnomex.Web.Personal.Special
+{
+	/// <summary>
+	/// 个人专辑-主题总览
+	/// </summary>
+	public class Topics : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.Literal luiTitle;
+		protected System.Web.UI.WebControls.Literal lsTitle;
+		protected System.Web.UI.WebControls.Repeater rSpecial;
+		protected System.Web.UI.WebControls.Literal lStat;
+		protected System.Web.UI.WebControls.Literal lPage;
+		protected System.Web.UI.HtmlControls.HtmlInputHidden Command;
+		protected System.Web.UI.HtmlControls.HtmlInputHidden specialid;
+		protected System.Web.UI.HtmlControls.HtmlInputHidden returnurl;
+		protected System.Web.UI.HtmlControls.HtmlInputHidden pageid;
+		protected System.Web.UI.HtmlControls.HtmlSelect sorder;
+		protected System.Web.UI.HtmlControls.HtmlInputText searchkey;
+		
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			Common.Output_Meta(luiTitle,"主题","主题","personal.js","");
+		}
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

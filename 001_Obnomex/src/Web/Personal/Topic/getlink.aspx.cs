@@ -1,0 +1,47 @@
+using System;
+
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+using Obnomex.Components.Data;
+using Obnomex.Components.Plus;
+
+namespace Obnomex.Web.Personal.Topic
+{
+	/// <summary>
+	/// 个人主题-插入超链接
+	/// </summary>
+	public class GetLink : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.Literal luiTitle;
+		
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			Common.Output_Meta(luiTitle,"插入超链接","插入超链接","editor.js","");
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

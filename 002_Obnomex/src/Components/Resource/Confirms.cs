@@ -1,0 +1,102 @@
+using System;
+using System.Xml;
+using System.Web;
+
+namespace Obnomex.Components.Resource
+{
+	/// <summary>
+	/// Confirms 的摘要说明。
+	/// </summary>
+	public class Confirms
+	{
+		/// <summary>
+		/// 取得数据
+		/// </summary>
+		public static string GetItem(string key)
+		{
+			string _out = null;
+			string _xpath = "/confirm/add[@key='?']";
+			string _file = Base.realPath("Resource\\Configs\\Confirm.config");
+			if (!System.IO.File.Exists(_file))
+			{
+				string n = "<?xml version='1.0' encoding='utf-8'?>\r\n\t\t\t\t\t\t\t\t<confirm>\r\n\t\t\t\t\t\t\t\t</confirm>";
+				XmlDocument i = new XmlDocument();
+				i.LoadXml(n);
+				i.Save(_file);
+				i = null;
+			}
+
+			XmlDocument m = new XmlDocument();
+			m.Load(_file);
+
+			XmlNode theNode =  m.SelectSingleNode(_xpath.Replace("?", key));
+			if (theNode != null && theNode.Attributes["value"] != null) return theNode.Attributes["value"].InnerText; 
+			m = null;
+
+			return _out;
+		}
+
+		/// <summary>
+		/// 保存数据
+		/// </summary>
+		public static void SetItem(string key, string _value, string hint)
+		{
+			string _xpath = "/confirm/add[@key='?']";
+			string _file = Base.realPath("Resource\\Configs\\Confirm.config");
+			if (!System.IO.File.Exists(_file))
+			{
+				string n = "<?xml version='1.0' encoding='utf-8'?>\r\n\t\t\t\t\t\t\t\t<confirm>\r\n\t\t\t\t\t\t\t\t</confirm>";
+				XmlDocument i = new XmlDocument();
+				i.LoadXml(n);
+				i.Save(_file);
+				i = null;
+			}
+
+			XmlDocument m = new XmlDocument();
+			m.Load(_file);
+
+			XmlNode theNode = m.SelectSingleNode(_xpath.Replace("?", key));
+			if (theNode == null) //说明要增加新节点
+			{
+				XmlNode newNode = m.CreateNode(XmlNodeType.Element, "add", "");
+				XmlAttribute newAttribute = m.CreateAttribute("key");
+				newAttribute.Value = key;
+				newNode.Attributes.Append(newAttribute);
+				newAttribute = m.CreateAttribute("value");
+				newAttribute.Value = _value;
+				newNode.Attributes.Append(newAttribute);
+				newAttribute = m.CreateAttribute("hint");
+				newAttribute.Value = hint;
+				newNode.Attributes.Append(newAttribute);
+				//在根节点的尾部加入一个子节点
+				m.DocumentElement.AppendChild(newNode);
+			}
+			else
+			{
+				if (theNode.Attributes["value"] == null)
+				{
+					XmlAttribute newAttribute = m.CreateAttribute("value");
+					newAttribute.Value = _value;
+					theNode.Attributes.Append(newAttribute);
+				}
+				else
+				{
+					theNode.Attributes["value"].InnerText = _value;
+				}
+
+				if (theNode.Attributes["hint"] == null)
+				{
+					XmlAttribute newAttribute = m.CreateAttribute("hint");
+					newAttribute.Value = hint;
+					theNode.Attributes.Append(newAttribute);
+				}
+				else
+				{
+					theNode.Attributes["hint"].InnerText = hint;
+				}
+			}
+			m.Save(_file);
+			m = null;
+		}
+	}
+}
