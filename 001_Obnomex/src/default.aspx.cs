@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using Obnomex.Components.Data;
-using Obnomex.Components.Data.SqlFactory;
 using Obnomex.Components.Plus;
 
 namespace Obnomex
@@ -27,7 +26,7 @@ namespace Obnomex
             int PageID = 1;
             int PageSize = 12;
             Obnomex.Components.Data.Topic Topic = new Obnomex.Components.Data.Topic();
-            rTopics.DataSource = Topic.GetDzh("Top Desc, RDate Desc", PageID, PageSize, out DataCount);
+            rTopics.DataSource = Topic.GetDzh("Top Desc, RDate Desc", PageID, PageSize, ref DataCount);
             rTopics.DataBind();
 
             int PageCount = (int)Math.Ceiling((double)DataCount / PageSize);

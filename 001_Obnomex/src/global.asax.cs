@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.SessionState;
 
 using Obnomex.Components.Data;
-using Obnomex.Components.Data.SqlFactory;
 
 namespace Obnomex
 {

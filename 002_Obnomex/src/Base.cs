@@ -400,6 +400,8 @@ namespace Obnomex
 		#endregion
 
 		#region Server
+		public static HttpRequest Request { get { return HttpContext.Current.Request; } }
+		public static HttpResponse Response { get { return HttpContext.Current.Response; } }
 		/// 
 		/// 站点地址
 		/// 
@@ -490,7 +492,7 @@ namespace Obnomex
 		///
 		/// 过滤转向地址
 		///
-		public static String filterurl(String[] prams)
+		public static String filterurl(params String[] prams)
 		{
 			String _filterurl;
 			if (HttpContext.Current.Request.ServerVariables["HTTPS"].ToString().ToLower() == "off")

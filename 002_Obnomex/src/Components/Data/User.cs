@@ -5,7 +5,6 @@ using System.Collections;
 using System.Data.OleDb;
 
 using Obnomex.Components.Plus;
-using Obnomex.Components.Emailer;
 
 namespace Obnomex.Components.Data
 {

@@ -57,18 +57,18 @@ namespace Obnomex.Components.Net
         {
             System.Web.Mail.MailMessage mailMessage = new System.Web.Mail.MailMessage();
             mailMessage.To = To;
-            mailMessage.From = Obnomex.Components.Config.popEmail; ;
+            mailMessage.From = Obnomex.Config.popEmail; ;
             mailMessage.Subject = Subject;
             mailMessage.Body = Body;
             mailMessage.BodyEncoding = Encoding.Default;
             mailMessage.BodyFormat = System.Web.Mail.MailFormat.Html;//邮件格式为HTML格式
 
 
-            mailMessage.Fields.Add("http://schemas.microsoft.com/cdo/configuration/smtpauthenticate", Obnomex.Components.Config.popValidate ? 1 : 0);//身份验证机制
-            mailMessage.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendusername", Obnomex.Components.Config.popAccount);//身份验证时的合法账户名
-            mailMessage.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendpassword", Obnomex.Components.Config.popPassword);//账号对应密码
+            mailMessage.Fields.Add("http://schemas.microsoft.com/cdo/configuration/smtpauthenticate", Obnomex.Config.popValidate ? 1 : 0);//身份验证机制
+            mailMessage.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendusername", Obnomex.Config.popAccount);//身份验证时的合法账户名
+            mailMessage.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendpassword", Obnomex.Config.popPassword);//账号对应密码
             // SmtpServer is static and shared by every caller in the process.
-            System.Web.Mail.SmtpMail.SmtpServer = Obnomex.Components.Config.popServer;
+            System.Web.Mail.SmtpMail.SmtpServer = Obnomex.Config.popServer;
 
             try
             {

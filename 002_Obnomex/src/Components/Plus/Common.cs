@@ -24,13 +24,13 @@ namespace Obnomex.Components.Plus
 			if (Name != null)
 			{
 				if (Base.isNull(Title))
-					sbStr.Append("<title>" + Obnomex.Components.Plus.Config.appName + "</title>\n");
+					sbStr.Append("<title>" + Obnomex.Config.appName + "</title>\n");
 				else
-					sbStr.Append("<title>" + HttpUtility.HtmlEncode(Title) + " -- " + Obnomex.Components.Plus.Config.appName + "</title>\n");
+					sbStr.Append("<title>" + HttpUtility.HtmlEncode(Title) + " -- " + Obnomex.Config.appName + "</title>\n");
 			}
 			sbStr.Append("\t\t<meta http-equiv=\"content-type\" content=\"text/html; charset=gb2312\">\n");
-			sbStr.Append("\t\t<meta name=\"keywords\" content=\"" + Obnomex.Components.Plus.Config.appKeys + "\" />\n");
-			sbStr.Append("\t\t<meta name=\"description\" content=\"" + Obnomex.Components.Plus.Config.appIntro + "\" />\n");
+			sbStr.Append("\t\t<meta name=\"keywords\" content=\"" + Obnomex.Config.appKeys + "\" />\n");
+			sbStr.Append("\t\t<meta name=\"description\" content=\"" + Obnomex.Config.appIntro + "\" />\n");
 			sbStr.Append("\t\t<link rel=\"stylesheet\" type=\"text/css\" href=\"" + HOST + "/resource/skins/default/base.css\">\n");
 			sbStr.Append("\t\t<link rel=\"stylesheet\" type=\"text/css\" href=\"" + HOST + "/resource/skins/default/common.css\">\n");
 			sbStr.Append("\t\t<script language=\"javascript\" src=\"" + HOST + "/resource/skins/default/base.js\"></script>\n");
@@ -50,11 +50,11 @@ namespace Obnomex.Components.Plus
 			if (Name != null)
 			{
 				if (Base.isNull(Title))
-					sbStr.Append("<title>" + Obnomex.Components.Plus.Config.appName + "</title>\n");
+					sbStr.Append("<title>" + Obnomex.Config.appName + "</title>\n");
 				else
-					sbStr.Append("<title>" + HttpUtility.HtmlEncode(Title) + " -- " + Obnomex.Components.Plus.Config.appName + "</title>\n");
+					sbStr.Append("<title>" + HttpUtility.HtmlEncode(Title) + " -- " + Obnomex.Config.appName + "</title>\n");
 			}
-			sbStr.Append("\t\t<meta name=\"keywords\" content=\"" + HttpUtility.HtmlEncode(Keys) + "," + Obnomex.Components.Plus.Config.appKeys + "\" />\n");
+			sbStr.Append("\t\t<meta name=\"keywords\" content=\"" + HttpUtility.HtmlEncode(Keys) + "," + Obnomex.Config.appKeys + "\" />\n");
 			sbStr.Append("\t\t<meta http-equiv=\"content-type\" content=\"text/html; charset=gb2312\">\n");
 			sbStr.Append("\t\t<link rel=\"stylesheet\" type=\"text/css\" href=\"" + HOST + "/resource/skins/default/base.css\">\n");
 			sbStr.Append("\t\t<link rel=\"stylesheet\" type=\"text/css\" href=\"" + HOST + "/resource/skins/default/common.css\">\n");
@@ -75,11 +75,11 @@ namespace Obnomex.Components.Plus
 			if (Name != null)
 			{
 				if (Base.isNull(Title))
-					sbStr.Append("<title>" + Obnomex.Components.Plus.Config.appName + "</title>\n");
+					sbStr.Append("<title>" + Obnomex.Config.appName + "</title>\n");
 				else
-					sbStr.Append("<title>" + HttpUtility.HtmlEncode(Title) + " -- " + Obnomex.Components.Plus.Config.appName + "</title>\n");
+					sbStr.Append("<title>" + HttpUtility.HtmlEncode(Title) + " -- " + Obnomex.Config.appName + "</title>\n");
 			}
-			sbStr.Append("\t\t<meta name=\"keywords\" content=\"" + HttpUtility.HtmlEncode(Keys) + "," + Obnomex.Components.Plus.Config.appKeys + "\" />\n");
+			sbStr.Append("\t\t<meta name=\"keywords\" content=\"" + HttpUtility.HtmlEncode(Keys) + "," + Obnomex.Config.appKeys + "\" />\n");
 			sbStr.Append("\t\t<meta http-equiv=\"content-type\" content=\"text/html; charset=gb2312\">\n");
 			sbStr.Append("\t\t<link rel=\"stylesheet\" type=\"text/css\" href=\"" + HOST + "/resource/skins/default/base.css\">\n");
 			sbStr.Append("\t\t<link rel=\"stylesheet\" type=\"text/css\" href=\"" + HOST + "/resource/skins/default/common.css\">\n");
@@ -211,7 +211,7 @@ namespace Obnomex.Components.Plus
 				if (i_sub == 0)
 					result = result + "<a href=\"" + Base.sysLocal + "/web/Topic/Tag," + Base.urlEncode(c_sub[i_sub]) + ".aspx\" target=\"_blank\">" + HttpUtility.HtmlEncode(c_sub[i_sub]) + "</a>";
 				else
-					result = result + ",<a href=\"" + Obnomex.Components.Plus.Base.sysLocal + "/web/Topic/Tag," + Base.urlEncode(c_sub[i_sub]) + ".aspx\" target=\"_blank\">" + HttpUtility.HtmlEncode(c_sub[i_sub]) + "</a>";
+					result = result + ",<a href=\"" + Obnomex.Base.sysLocal + "/web/Topic/Tag," + Base.urlEncode(c_sub[i_sub]) + ".aspx\" target=\"_blank\">" + HttpUtility.HtmlEncode(c_sub[i_sub]) + "</a>";
 			return result;
 		}
 
