@@ -159,7 +159,7 @@ namespace Obnomex
 		{
 			String _value = null;
 			String _xpath = @"/configuration/" + sectionName + "/add[@key='?']";
-			String _filename = Base.realPath(@"Resource\Configs\Ini.config");
+			String _filename = Base.realPath(@"resource/configs/Ini.config");
 			if (File.Exists(_filename) == false) DoReset();
 			var _xmlDoc = new XmlDocument();
 			_xmlDoc.Load(_filename);
@@ -176,7 +176,7 @@ namespace Obnomex
 		private static void SetValue(String sectionName, String key, String _value)
 		{
 			String _xpath = @"/configuration/" + sectionName + "/add[@key='?']";
-			String _filename = Base.realPath(@"Resource\Configs\Ini.config");
+			String _filename = Base.realPath(@"resource/configs/Ini.config");
 			if (File.Exists(_filename) == false) DoReset();
 			var _xmlDoc = new XmlDocument();
 			_xmlDoc.Load(_filename);
@@ -192,7 +192,7 @@ namespace Obnomex
 		///
 		private static void DoReset()
 		{
-			String _filename = Base.realPath(@"Resource\Configs\Ini.config");
+			String _filename = Base.realPath(@"resource/configs/Ini.config");
 			String _xmlItem = @"<?xml version='1.0' encoding='utf-8'?>
 								<configuration>
 									<adoSettings>

@@ -51,7 +51,7 @@ namespace Obnomex
 
 			cStream.Close();
 			memStream.Close();
-			return EncodingMode.GetString(bArrReturn);
+			return Convert.ToBase64String(bArrReturn);
 		}
 
 		///
@@ -61,14 +61,15 @@ namespace Obnomex
 		{
 			byte[] bArrIV = ASCIIEncoding.ASCII.GetBytes(iv);
 			byte[] bArrKey = ASCIIEncoding.ASCII.GetBytes(EncryptKey);
-			byte[] bArrData = EncodingMode.GetBytes(str);
+			byte[] bArrData = Convert.FromBase64String(str);
 			byte[] bArrReturn = new Byte[bArrData.Length];
+			int length = 0;
 			ICryptoTransform dataCryptor = des.CreateDecryptor(bArrKey, bArrIV);
 			MemoryStream memStream = new MemoryStream(bArrData);
 			CryptoStream cStream = new CryptoStream(memStream, dataCryptor, CryptoStreamMode.Read);
 			try
 			{
-				cStream.Read(bArrReturn, 0, bArrReturn.Length);
+				length = cStream.Read(bArrReturn, 0, bArrReturn.Length);
 			}
 			catch (System.Exception e)
 			{
@@ -79,7 +80,7 @@ namespace Obnomex
 				try { memStream.Close(); cStream.Close(); }
 				catch { }
 			}
-			return EncodingMode.GetString(bArrReturn);
+			return EncodingMode.GetString(bArrReturn, 0, length);
 		}
 	}
 }

@@ -108,7 +108,7 @@ namespace Obnomex.Components.Data
 		public void Refirshed_Today()
 		{
 			string key = "/date/add[@key='?']";
-			string path = Base.realPath("Resource\\Includes\\xmls\\topic_date.xml");
+			string path = Base.realPath("resource/includes/xmls/topic_date.xml");
 			if (!File.Exists(path)) {
 				string docNull = "<?xml version='1.0' encoding='utf-8'?>\r\n\t\t\t\t\t\t\t\t<date>\r\n\t\t\t\t\t\t\t\t</date>";
 				XmlDocument docNew = new XmlDocument();

@@ -16,7 +16,7 @@ namespace Obnomex.Components.Resource
 		{
 			string _out = null;
 			string _xpath = "/confirm/add[@key='?']";
-			string _file = Base.realPath("Resource\\Configs\\Confirm.config");
+			string _file = Base.realPath("resource/configs/Confirm.config");
 			if (!System.IO.File.Exists(_file))
 			{
 				string n = "<?xml version='1.0' encoding='utf-8'?>\r\n\t\t\t\t\t\t\t\t<confirm>\r\n\t\t\t\t\t\t\t\t</confirm>";
@@ -42,7 +42,7 @@ namespace Obnomex.Components.Resource
 		public static void SetItem(string key, string _value, string hint)
 		{
 			string _xpath = "/confirm/add[@key='?']";
-			string _file = Base.realPath("Resource\\Configs\\Confirm.config");
+			string _file = Base.realPath("resource/configs/Confirm.config");
 			if (!System.IO.File.Exists(_file))
 			{
 				string n = "<?xml version='1.0' encoding='utf-8'?>\r\n\t\t\t\t\t\t\t\t<confirm>\r\n\t\t\t\t\t\t\t\t</confirm>";

@@ -16,7 +16,7 @@ namespace Obnomex.Components.Resource
 		{
 			string result = null;
 			string _xpath = "/style/add[@key='?']";
-			string _filename = Base.realPath("Resource\\Configs\\Style.config");
+			string _filename = Base.realPath("resource/configs/Style.config");
 
 			// A missing settings file is created with an empty style root, so the lookup below
 			// returns null instead of failing on load.
@@ -47,7 +47,7 @@ namespace Obnomex.Components.Resource
 		public static void SetItem(string key, string _value)
 		{
 			string _xpath = "/style/add[@key='?']";
-			string _filename = Base.realPath("Resource\\Configs\\Style.config");
+			string _filename = Base.realPath("resource/configs/Style.config");
 			if (!File.Exists(_filename)){
 				string _xml = "<?xml version='1.0' encoding='utf-8'?>\r\n\t\t\t\t\t\t\t\t<style>\r\n\t\t\t\t\t\t\t\t</style>";
 				XmlDocument doc = new XmlDocument();
@@ -86,9 +86,9 @@ namespace Obnomex.Components.Resource
 		public static void Refirshed()
 		{
 			string _xpath = "/style/add";
-			string _filename = Base.realPath("Resource\\Configs\\Style.config");
-			string base_style = Base.fileRead("/Resource/Includes/styles/base.tmp");
-			string common_style = Base.fileRead("/Resource/Includes/styles/common.tmp");
+			string _filename = Base.realPath("resource/configs/Style.config");
+			string base_style = Base.fileRead("/resource/includes/styles/base.tmp");
+			string common_style = Base.fileRead("/resource/includes/styles/common.tmp");
 
 			// With no settings file, the templates are written out with no substitutions.
 			if (File.Exists(_filename)){
@@ -109,8 +109,8 @@ namespace Obnomex.Components.Resource
 			}
 
 			// Both stylesheets are rewritten on every call, even when no settings exist.
-			Base.fileWrite("/Resource/skins/default/base.css", base_style);
-			Base.fileWrite("/Resource/skins/default/common.css", common_style);
+			Base.fileWrite("/resource/skins/default/base.css", base_style);
+			Base.fileWrite("/resource/skins/default/common.css", common_style);
 		}
 	}
 }

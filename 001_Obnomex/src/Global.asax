@@ -1,0 +1,1 @@
+<%@ Application Inherits="Obnomex.Global" Language="C#" %>

@@ -1,0 +1,4 @@
+// 基础函数
+function $(id) {
+	return document.getElementById(id);
+}

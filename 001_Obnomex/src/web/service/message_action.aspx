@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="false" ValidateRequest="false" Inherits="Obnomex.Web.Service.Message_Action" %>
