@@ -89,7 +89,7 @@ namespace Obnomex.Web.Member
 				lReason.Text = "<li>您使用的邀请函无效，您可以点击右上角的“免费注册”链接直接注册</li>";
 			}
 			else
-				if (usrs.Exists(Request.Params["nick"]))
+				if (Base.isNull(Request.Params["nick"]))
 			{
 				pWarning.Visible = true;
 				lReason.Text = "<li>会员昵称不能为空</li>";

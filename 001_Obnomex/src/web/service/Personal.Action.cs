@@ -124,7 +124,7 @@ namespace Obnomex.Web.Service
 				}
 				else
 				{
-					if (Base.toString(info["Password"]) == new Encrypt().EncryptString(Request.Params["oldpass"]))
+					if (Base.toString(info["Password"]) == new Encrypt().EncryptString(Base.formatSql(Request.Params["oldpass"])))
 					{
 						bool isTrue = user.Security(Base.toInt(Base.getSession("ID")), Request.Params["password"]);
 

@@ -95,7 +95,7 @@ namespace Obnomex.Web.Service
 		private void SignOut()
 		{
 			Base.signOut();
-			Response.Redirect( ReturnUrl( "../Default.aspx" ) );
+			Response.Redirect( ReturnUrl( "../../default.aspx" ) );
 		}
 
 		private string ReturnUrl(string fallback)
