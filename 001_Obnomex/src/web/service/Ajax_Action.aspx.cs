@@ -128,7 +128,7 @@ namespace Obnomex.Web.Service
 					{
 						#region "获取会员"
 						strBuilder.Append("<td width=\"20%\" class=\"item\">");
-						strBuilder.Append(string.Format("<table width=\"100%\"><tr><td class=\"item\"><input type=\"checkbox\" id=\"Recv{0}\" name=\"Recv\" value=\"{0}\" title=\"{1}\" onpropertychange=\"javascript:sc_select_state(this);\"><label for=\"Recv{0}\">{1}</label></td></tr></table>",__Users[old_k].ID,__Users[old_k].Nick));
+						strBuilder.Append(string.Format("<table width=\"100%\"><tr><td class=\"item\"><input type=\"checkbox\" id=\"Recv{0}\" name=\"Recv\" value=\"{0}\" title=\"{1}\" onclick=\"javascript:sc_select_state(this);\"><label for=\"Recv{0}\">{1}</label></td></tr></table>",__Users[old_k].ID,__Users[old_k].Nick));
 						strBuilder.Append("</td>");
 						#endregion
 					}

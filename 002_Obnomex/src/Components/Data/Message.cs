@@ -31,8 +31,8 @@ namespace Obnomex.Components.Data
 				db.RunProc(SQLString,prams,out r);
 			} else {
 				OleDbParameter[] prams = {	
-									     db.MakeInParam("@SearchKey", OleDbType.VarChar, 250, "%" + key + "%"),
-									     db.MakeInParam("@UserID", OleDbType.Integer, 8, userid)
+									     db.MakeInParam("@UserID", OleDbType.Integer, 8, userid),
+									     db.MakeInParam("@SearchKey", OleDbType.VarChar, 250, "%" + key + "%")
 				                         };
 
 				SQLString =  "Select ID, Title, SendID, RecvID, isRead, PDate, ";
