@@ -1,1 +1,15 @@
 // 公共函数
+// 专辑投票：0 成功，2 已投过，3 未登录，其它为失败
+function do_special_judge(specialid, topicid) {
+	var xhr = new XMLHttpRequest();
+	xhr.open("GET", "../service/ajax_action.aspx?Command=Special_Topic_Jugde&specialid=" + specialid + "&topicid=" + topicid, true);
+	xhr.onreadystatechange = function () {
+		if (xhr.readyState != 4) return;
+		var r = xhr.responseText.replace(/\s/g, "");
+		if (r == "0") { alert("恭喜您！投票成功。"); location.reload(); }
+		else if (r == "2") alert("对不起！您已经投过票了。");
+		else if (r == "3") alert("对不起！您还没有登录，请先登录。");
+		else alert("对不起！投票失败。");
+	};
+	xhr.send(null);
+}

@@ -60,7 +60,7 @@ namespace Obnomex.Web.Personal.File
 				}
 				default	 :
 				{
-					Response.Redirect("Default.aspx");
+					Response.Redirect("default.aspx");
 					break;
 				}
 			}
