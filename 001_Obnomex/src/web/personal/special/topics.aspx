@@ -13,14 +13,12 @@
 		<uc:parser Menu="special" runat="server" />
 		<div class="main">
 			<h2><asp:Literal id="lsTitle" runat="server" /></h2>
-			<form method="get" action="topics.aspx">
-				<input type="text" id="searchkey" runat="server" />
-				<select id="sorder" runat="server"></select>
-				<input type="hidden" id="Command" runat="server" />
-				<input type="hidden" id="specialid" runat="server" />
-				<input type="hidden" id="returnurl" runat="server" />
-				<input type="hidden" id="pageid" runat="server" />
-			</form>
+			<input type="text" id="searchkey" runat="server" />
+			<select id="sorder" runat="server"></select>
+			<input type="hidden" id="Command" runat="server" />
+			<input type="hidden" id="specialid" runat="server" />
+			<input type="hidden" id="returnurl" runat="server" />
+			<input type="hidden" id="pageid" runat="server" />
 			<asp:Repeater id="rSpecial" runat="server" />
 			<div class="pages"><asp:Literal id="lStat" runat="server" /> <asp:Literal id="lPage" runat="server" /></div>
 		</div>
