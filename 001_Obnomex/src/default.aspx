@@ -13,6 +13,7 @@
 		<uc:header runat="server" />
 		<uc:tooler runat="server" />
 		<div class="side"><uc:guider runat="server" /></div>
+		<div class="side"><uc:mender runat="server" /></div>
 		<div class="main">
 			<uc:focuer runat="server" />
 			<h2>最新主题</h2>
@@ -32,7 +33,6 @@
 			</table>
 			<div class="pages"><asp:Literal id="lStats" runat="server" /> <asp:Literal id="lPages" runat="server" /></div>
 		</div>
-		<div class="side"><uc:mender runat="server" /></div>
 		<uc:footer runat="server" />
 		<asp:Literal id="luiFooter" runat="server" />
 	</body>
