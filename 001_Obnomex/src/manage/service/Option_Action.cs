@@ -336,7 +336,7 @@ namespace Obnomex.Manage.Service
 				else
 					Base.setAction( 1 , "对不起！重设管理员分组失败。" );
 			}
-			goUrl = Base.isNull( Request.Params[ "returnurl" ] ) ?  "../config/manager.aspx" : Request.Params[ "returnurl" ].Replace( "|" , "&" );
+			goUrl = Base.isNull( Request.Params[ "returnurl" ] ) ?  "../option/managers.aspx" : Request.Params[ "returnurl" ].Replace( "|" , "&" );
 			Response.Redirect( goUrl );
 		}
 
@@ -370,7 +370,7 @@ namespace Obnomex.Manage.Service
 				else
 					Base.setAction( 1 , "对不起！添加新的管理员失败，您选择管理员分组。" );
 			}
-			goUrl = Base.isNull( Request.Params[ "returnurl" ] ) ?  "../config/manager.aspx" : Request.Params[ "returnurl" ].Replace( "|" , "&" ) ;
+			goUrl = Base.isNull( Request.Params[ "returnurl" ] ) ?  "../option/managers.aspx" : Request.Params[ "returnurl" ].Replace( "|" , "&" ) ;
 			Response.Redirect( goUrl );
 		}
 
