@@ -80,6 +80,7 @@ namespace Obnomex.Components.Data
 				results[index].TCount = Base.toInt( reader.GetValue(4) );
 				index++;
 			}
+			numResults = index;
 
 			// 保证返回数组长度的准确
 			if ( index >= num )
@@ -148,6 +149,10 @@ namespace Obnomex.Components.Data
 			DbProvider db = new DbProvider();
 
 			num = db.RunProc( "Update DB_TAG Set Name_Html='" + st.Replace("'", "''") + "'+Name+'" + et.Replace("'", "''") + "'" + " Where ID In (" + SafeIds(ids) + ")" );
+
+			// 更新保证标签的静态化页面
+			if ( num > 0 )
+				db.RunProc( "Select ID, Name, Name_Html, Vouch, TCount From DB_TAG Where Vouch=1", Base.sysLocal + "/resource/includes/xmls/tag_vouch.xml" );
 			db.Dispose();
 			return num;
 		}
