@@ -12,3 +12,8 @@ function do_open_color(box) {
 	window.color_box = box;
 	window.open("dialog.color.aspx", "dialog_color", "width=300,height=240");
 }
+
+// 分类：添加子分类
+function do_sort_add_ready(button, parentid) {
+	location.href = "sort_detail.aspx?parentid=" + parentid;
+}
