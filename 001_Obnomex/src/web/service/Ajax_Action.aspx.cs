@@ -342,7 +342,7 @@ namespace Obnomex.Web.Service
 			{
 				strBuilder.Append("<tr>");
 				strBuilder.Append("<td><div class=\"t_450\">");
-				strBuilder.Append("<input type=\"checkbox\" id=\"Link" + __Files[i].ID + "\" name=\"Link\" value=\"" + __Files[i].ID + "\" title=\"" + __Files[i].Name + "\" onpropertychange=\"javascript:sc_select_state(this);\"><label for=\"Link" + __Files[i].ID + "\">" + __Files[i].Name + "</label>");
+				strBuilder.Append("<input type=\"checkbox\" id=\"Link" + __Files[i].ID + "\" name=\"Link\" value=\"" + __Files[i].ID + "\" title=\"" + __Files[i].Name + "\" onclick=\"javascript:sc_select_state(this);\"><label for=\"Link" + __Files[i].ID + "\">" + __Files[i].Name + "</label>");
 				strBuilder.Append("</div></td>");
 				strBuilder.Append("<td width=\"120\">");
 				strBuilder.Append(__Files[i].Date);
@@ -392,7 +392,7 @@ namespace Obnomex.Web.Service
 						#region "取图片"
 						strBuilder.Append("<td width=\"20%\" class=\"item\">");
 						strBuilder.Append("<table width=\"100%\"><tr><td class=\"item\" align=\"center\"><img src=\"" + __Files[old_k].Mini + "\"></td></tr>");
-						strBuilder.Append("<tr><td class=\"item\" height=\"22\"><div class=\"t_120\"><input type=\"checkbox\" id=\"Image" + __Files[old_k].ID + "\" name=\"Image\" value=\"" + __Files[old_k].Normal + "\" title=\"" + __Files[old_k].Normal + "\" onpropertychange=\"javascript:sc_select_state(this);\">");
+						strBuilder.Append("<tr><td class=\"item\" height=\"22\"><div class=\"t_120\"><input type=\"checkbox\" id=\"Image" + __Files[old_k].ID + "\" name=\"Image\" value=\"" + __Files[old_k].Normal + "\" title=\"" + __Files[old_k].Normal + "\" onclick=\"javascript:sc_select_state(this);\">");
 						strBuilder.Append("<label for=\"Image" + __Files[old_k].ID + "\">" + __Files[old_k].Name + "</label></div></td></tr>");
 						strBuilder.Append("</table>");
 						strBuilder.Append("</td>");
@@ -444,7 +444,7 @@ namespace Obnomex.Web.Service
 			{
 				strBuilder.Append("<tr>");
 					strBuilder.Append("<td><div class=\"t_450\">");
-					strBuilder.Append("<input type=\"checkbox\" id=\"Media" + __Files[i].ID + "\" name=\"Media\" value=\"" + __Files[i].ID + "\" title=\"" + __Files[i].Name + "\" onpropertychange=\"javascript:sc_select_state(this);\"><label for=\"Media" + __Files[i].ID + "\">" + __Files[i].Name + "</label>");
+					strBuilder.Append("<input type=\"checkbox\" id=\"Media" + __Files[i].ID + "\" name=\"Media\" value=\"" + __Files[i].ID + "\" title=\"" + __Files[i].Name + "\" onclick=\"javascript:sc_select_state(this);\"><label for=\"Media" + __Files[i].ID + "\">" + __Files[i].Name + "</label>");
 					strBuilder.Append("</div></td>");
 					strBuilder.Append("<td width=\"120\">");
 					strBuilder.Append(__Files[i].Date);
@@ -452,8 +452,8 @@ namespace Obnomex.Web.Service
 				strBuilder.Append("</tr>");
 			}
 			#region "PreviousPage NextPage Desc"
-			string PreviousPage=PageID>1 ? "<a onclick=\"javascript:$('_pageid').value='" + (PageID - 1) + "';IWE_Link_Get_Files();\" style=\"cursor:pointer;\">上一页</a>" : "<font color=\"#969696\" disabled>上一页</font>";
-			string NextPage=PageID<Pages ? "<a onclick=\"javascript:$('_pageid').value='" + (PageID + 1) + "';IWE_Link_Get_Files();\" style=\"cursor:pointer;\">下一页</a>" : "<font color=\"#969696\" disabled>下一页</font>";
+			string PreviousPage=PageID>1 ? "<a onclick=\"javascript:$('_pageid').value='" + (PageID - 1) + "';IWE_Media_Get_Files();\" style=\"cursor:pointer;\">上一页</a>" : "<font color=\"#969696\" disabled>上一页</font>";
+			string NextPage=PageID<Pages ? "<a onclick=\"javascript:$('_pageid').value='" + (PageID + 1) + "';IWE_Media_Get_Files();\" style=\"cursor:pointer;\">下一页</a>" : "<font color=\"#969696\" disabled>下一页</font>";
 			#endregion
 			strBuilder.Append("</table>");
 			strBuilder.Append("<table class=\"table_page\"><tr>");
@@ -486,7 +486,7 @@ namespace Obnomex.Web.Service
 			{
 				strBuilder.Append("<tr>");
 					strBuilder.Append("<td><div class=\"t_450\">");
-					strBuilder.Append("<input type=\"checkbox\" id=\"Link" + __Topics[i].ID + "\" name=\"Link\" value=\"" + __Topics[i].ID + "\" title=\"" + __Topics[i].Title + "\" onpropertychange=\"javascript:sc_select_state(this);\"><label for=\"Link" + __Topics[i].ID + "\">" + __Topics[i].Title + "</label>");
+					strBuilder.Append("<input type=\"checkbox\" id=\"Link" + __Topics[i].ID + "\" name=\"Link\" value=\"" + __Topics[i].ID + "\" title=\"" + __Topics[i].Title + "\" onclick=\"javascript:sc_select_state(this);\"><label for=\"Link" + __Topics[i].ID + "\">" + __Topics[i].Title + "</label>");
 					strBuilder.Append("</div></td>");
 					strBuilder.Append("<td width=\"120\">");
 					strBuilder.Append(__Topics[i].PDate);

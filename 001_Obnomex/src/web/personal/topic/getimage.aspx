@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Obnomex.Web.Personal.Topic.GetImage" %>
+<html>
+	<head>
+		<asp:Literal id="luiTitle" runat="server" />
+	</head>
+	<body onload="IWE_Image_Get_Files();">
+		<h3>插入图片</h3>
+		<div>图片名称 <input type="text" id="searchkey" /> <input type="button" value="搜索" onclick="$('_pageid').value='1';IWE_Image_Get_Files();" /></div>
+		<input type="hidden" id="_pageid" value="1" />
+		<div id="_list"></div>
+		<input type="button" value="插入选中的图片" onclick="IWE_Image_Insert();" /> <input type="button" value="关闭" onclick="window.close();" />
+	</body>
+</html>
