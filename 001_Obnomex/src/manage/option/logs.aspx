@@ -16,7 +16,7 @@
 			<input type="hidden" name="managerid" value="<%= Obnomex.Base.toInt(Request.Params["managerid"]) %>" />
 			<input type="hidden" id="pageid" runat="server" />
 			<input type="hidden" id="returnurl" runat="server" />
-			从 <input type="text" id="fdate" runat="server" /> 到 <input type="text" id="tdate" runat="server" />
+			从 <input type="text" id="fdate" onclick="calendar(this);" runat="server" /> 到 <input type="text" id="tdate" onclick="calendar(this);" runat="server" />
 			<input type="submit" value="查看" />
 		</form>
 		<table class="list">

@@ -18,7 +18,7 @@
 				<p>确认密码：<input type="password" name="confirm" /></p>
 				<p>昵称：<input type="text" id="nick" runat="server" /></p>
 				<p>性别：<input type="radio" name="sex" value="0" checked="checked" />男 <input type="radio" name="sex" value="1" />女</p>
-				<p>生日：<input type="text" id="birthday" runat="server" /></p>
+				<p>生日：<input type="text" id="birthday" onclick="calendar(this);" runat="server" /></p>
 				<p><input type="submit" value="注册" /></p>
 			</form>
 		</div>

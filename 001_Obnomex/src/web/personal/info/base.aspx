@@ -17,7 +17,7 @@
 				<input type="hidden" name="Command" value="Base_Update" />
 				<p>昵称：<input type="text" id="nick" runat="server" /></p>
 				<p>性别：<input type="radio" id="sex0" name="sex" value="0" runat="server" />男 <input type="radio" id="sex1" name="sex" value="1" runat="server" />女</p>
-				<p>生日：<input type="text" id="birthday" runat="server" /></p>
+				<p>生日：<input type="text" id="birthday" onclick="calendar(this);" runat="server" /></p>
 				<p>头像：<img id="preview" runat="server" width="96" height="96" /> <input type="file" id="header" runat="server" /> <a href="../../service/personal_action.aspx?Command=Header_Remove">删除头像</a></p>
 				<p>心情：<input type="text" id="mood" runat="server" /></p>
 				<p>个人简介：<textarea id="remark" runat="server" rows="5" cols="50"></textarea></p>
