@@ -12,11 +12,6 @@ namespace Obnomex.Tests
 		readonly SiteFixture site;
 		public AdminContentTests(SiteFixture site) { this.site = site; }
 
-		static string Unique(string name)
-		{
-			return name + Guid.NewGuid().ToString("N").Substring(0, 8);
-		}
-
 		Session Admin()
 		{
 			var s = new Session(site);
@@ -44,7 +39,7 @@ namespace Obnomex.Tests
 		[Fact]
 		public void TopicsAreListedEditedAndPinned()
 		{
-			string title = Unique("管理主题");
+			string title = SiteFixture.Unique("管理主题");
 			int id = Topic(title, 1);
 			site.Sql("INSERT INTO DB_SORT (Name, Remark, ParentID, IDPath, NamePath) VALUES ('编辑后分类', '', 0, '-9', '-编辑后分类')");
 			int sortId = Convert.ToInt32(site.Sql("SELECT MAX(ID) FROM DB_SORT"));
@@ -57,7 +52,7 @@ namespace Obnomex.Tests
 			Assert.Contains("value=\"" + title + "\"", form);
 			Assert.Contains("正文：" + title, form);
 
-			string edited = Unique("改后标题");
+			string edited = SiteFixture.Unique("改后标题");
 			var list = admin.Post("/manage/service/topic_action.aspx", "Command", "Topic_Modify", "topicid", id.ToString(), "title", edited,
 				"color", "#FF0000", "sortid", sortId.ToString(), "tags", "甲,乙", "content", "<p>新的正文</p>");
 			Assert.Contains("恭喜您！编辑主题信息成功。", list);
@@ -71,7 +66,7 @@ namespace Obnomex.Tests
 		[Fact]
 		public void AuditQueueApprovesOneTopicToThePublicListAndDeletesAnother()
 		{
-			string waiting = Unique("待审核"), spam = Unique("待删除");
+			string waiting = SiteFixture.Unique("待审核"), spam = SiteFixture.Unique("待删除");
 			int id = Topic(waiting, 0), spamId = Topic(spam, 0);
 			var admin = Admin();
 			Assert.DoesNotContain(waiting, new Session(site).Get("/default.aspx"));
@@ -94,7 +89,7 @@ namespace Obnomex.Tests
 		[Fact]
 		public void ReportedTopicIsRecycledRestoredAndRemoved()
 		{
-			string title = Unique("被举报"), reason = Unique("理由");
+			string title = SiteFixture.Unique("被举报"), reason = SiteFixture.Unique("理由");
 			int id = Topic(title, 1);
 			site.Sql("INSERT INTO DB_TOPIC_MANAGE (ParentID, TopicID, ManageID, Action, Content, Remark, Ip) VALUES (0, @p0, 1, 1, '', @p1, '127.0.0.1')", id, reason);
 			var admin = Admin();
@@ -124,7 +119,7 @@ namespace Obnomex.Tests
 		[Fact]
 		public void DismissingAReportKeepsTheTopic()
 		{
-			string title = Unique("误报"), reason = Unique("误报理由");
+			string title = SiteFixture.Unique("误报"), reason = SiteFixture.Unique("误报理由");
 			int id = Topic(title, 1);
 			site.Sql("INSERT INTO DB_TOPIC_MANAGE (ParentID, TopicID, ManageID, Action, Content, Remark, Ip) VALUES (0, @p0, 1, 1, '', @p1, '127.0.0.1')", id, reason);
 
@@ -137,9 +132,9 @@ namespace Obnomex.Tests
 		[Fact]
 		public void MembersAreFoundMovedToAGradeAndDeleted()
 		{
-			string a = Unique("ua"), b = Unique("ub");
+			string a = SiteFixture.Unique("ua"), b = SiteFixture.Unique("ub");
 			int aid = site.Member(a + "@x.test", "pass1234"), bid = site.Member(b + "@x.test", "pass1234");
-			Topic(Unique("会员主题"), 1, aid);
+			Topic(SiteFixture.Unique("会员主题"), 1, aid);
 			var admin = Admin();
 
 			var found = admin.Get("/manage/user/default.aspx?gradeid=1&searchkey=" + a + "@x.test");
@@ -169,8 +164,8 @@ namespace Obnomex.Tests
 		[Fact]
 		public void SpecialsAreLockedUnlockedEditedAndDeleted()
 		{
-			int owner = site.Member(Unique("sp") + "@x.test", "pass1234");
-			string name = Unique("专辑"), other = Unique("另一专辑");
+			int owner = site.Member(SiteFixture.Unique("sp") + "@x.test", "pass1234");
+			string name = SiteFixture.Unique("专辑"), other = SiteFixture.Unique("另一专辑");
 			int id = Special(name, owner), otherId = Special(other, owner);
 			var admin = Admin();
 			var list = admin.Get("/manage/special/default.aspx?userid=" + owner);
@@ -189,7 +184,7 @@ namespace Obnomex.Tests
 			Assert.DoesNotContain(name, new Session(site).Get("/default.aspx"));
 
 			Assert.Contains("value=\"" + name + "\"", admin.Get("/manage/special/detail.aspx?specialid=" + id));
-			string renamed = Unique("改名专辑");
+			string renamed = SiteFixture.Unique("改名专辑");
 			after = admin.Post("/manage/service/topic_action.aspx", "Command", "Special_Modify", "specialid", id.ToString(), "name", renamed, "type", "1", "content", "<b>新说明</b>");
 			Assert.Contains("恭喜您！修改专辑信息成功。", after);
 			Assert.Equal(1L, site.Sql("SELECT Type FROM DB_SPECIAL WHERE ID=@p0", id));
@@ -204,8 +199,8 @@ namespace Obnomex.Tests
 		[Fact]
 		public void FilesAreListedAndDeletedWithTheirFileOnDisk()
 		{
-			int owner = site.Member(Unique("fo") + "@x.test", "pass1234");
-			string dir = Path.Combine(site.WebRoot, "Resources", "uploads", "user_" + owner), name = Unique("文件") + ".txt";
+			int owner = site.Member(SiteFixture.Unique("fo") + "@x.test", "pass1234");
+			string dir = Path.Combine(site.WebRoot, "Resources", "uploads", "user_" + owner), name = SiteFixture.Unique("文件") + ".txt";
 			Directory.CreateDirectory(dir);
 			File.WriteAllText(Path.Combine(dir, "saved.txt"), "hello");
 			site.Sql("INSERT INTO DB_USER_FILE (UserID, Name, Normal, Length, Extension) VALUES (@p0, @p1, @p2, 5, 'txt')", owner, name, "/Resources/uploads/user_" + owner + "/saved.txt");
@@ -262,7 +257,7 @@ namespace Obnomex.Tests
 		[Fact]
 		public void ActionsRefuseMissingInputAndVisitors()
 		{
-			int id = Topic(Unique("不可改"), 1);
+			int id = Topic(SiteFixture.Unique("不可改"), 1);
 			var admin = Admin();
 			string[][] refused =
 			{

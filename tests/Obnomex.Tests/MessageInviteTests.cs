@@ -11,11 +11,6 @@ namespace Obnomex.Tests
 		readonly SiteFixture site;
 		public MessageInviteTests(SiteFixture site) { this.site = site; }
 
-		static string Unique(string name)
-		{
-			return name + Guid.NewGuid().ToString("N").Substring(0, 8);
-		}
-
 		int Message(int from, int to, string title)
 		{
 			site.Sql("INSERT INTO DB_USER_MESSAGE (Title, SendID, RecvID, Content, isRead) VALUES (@p0, @p1, @p2, @p3, 0)", title, from, to, "内容：" + title);
@@ -32,7 +27,7 @@ namespace Obnomex.Tests
 		[Fact]
 		public void InboxListsMyMessagesAndDeletesTheCheckedOnes()
 		{
-			string a = Unique("ma"), b = Unique("mb");
+			string a = SiteFixture.Unique("ma"), b = SiteFixture.Unique("mb");
 			int aid = site.Member(a + "@x.test", "pass1234"), bid = site.Member(b + "@x.test", "pass1234");
 			int m1 = Message(aid, bid, "收件一"), m2 = Message(aid, bid, "收件二");
 			Message(aid, bid, "收件三");
@@ -54,7 +49,7 @@ namespace Obnomex.Tests
 		[Fact]
 		public void InboxSearchFindsByTitleOrSender()
 		{
-			string a = Unique("sa"), c = Unique("sc"), b = Unique("sb");
+			string a = SiteFixture.Unique("sa"), c = SiteFixture.Unique("sc"), b = SiteFixture.Unique("sb");
 			int aid = site.Member(a + "@x.test", "pass1234"), cid = site.Member(c + "@x.test", "pass1234"), bid = site.Member(b + "@x.test", "pass1234");
 			Message(aid, bid, "周末聚会");
 			Message(cid, bid, "项目进度");
@@ -75,7 +70,7 @@ namespace Obnomex.Tests
 		[Fact]
 		public void ReadingMarksReadLowersTheCountAndOffersAReplyToTheSender()
 		{
-			string a = Unique("ra"), b = Unique("rb");
+			string a = SiteFixture.Unique("ra"), b = SiteFixture.Unique("rb");
 			int aid = site.Member(a + "@x.test", "pass1234"), bid = site.Member(b + "@x.test", "pass1234");
 			int mid = Message(aid, bid, "请阅读");
 			Message(aid, bid, "另一条");
@@ -98,7 +93,7 @@ namespace Obnomex.Tests
 		{
 			site.Sql("INSERT INTO DB_GRADE (Name, canPost) VALUES ('消息组', 1)");
 			int grade = Convert.ToInt32(site.Sql("SELECT MAX(ID) FROM DB_GRADE"));
-			string a = Unique("wa"), b = Unique("wb"), c = Unique("wc"), d = Unique("wd");
+			string a = SiteFixture.Unique("wa"), b = SiteFixture.Unique("wb"), c = SiteFixture.Unique("wc"), d = SiteFixture.Unique("wd");
 			site.Member(a + "@x.test", "pass1234", grade);
 			int bid = site.Member(b + "@x.test", "pass1234", grade), cid = site.Member(c + "@x.test", "pass1234", grade), did = site.Member(d + "@x.test", "pass1234", grade);
 			var s = SignedIn(a + "@x.test", "pass1234");
@@ -121,7 +116,7 @@ namespace Obnomex.Tests
 		[Fact]
 		public void PostAndDeleteWithMissingFieldsAreRefused()
 		{
-			string a = Unique("ea");
+			string a = SiteFixture.Unique("ea");
 			site.Member(a + "@x.test", "pass1234");
 			var s = SignedIn(a + "@x.test", "pass1234");
 			long before = (long)site.Sql("SELECT COUNT(*) FROM DB_USER_MESSAGE");
@@ -136,7 +131,7 @@ namespace Obnomex.Tests
 		[Fact]
 		public void InvitationMailLinkLetsItsEmailJoinButNotAnother()
 		{
-			string a = Unique("ia"), e1 = Unique("in") + "@y.test", e2 = Unique("io") + "@y.test";
+			string a = SiteFixture.Unique("ia"), e1 = SiteFixture.Unique("in") + "@y.test", e2 = SiteFixture.Unique("io") + "@y.test";
 			int aid = site.Member(a + "@x.test", "pass1234");
 			var s = SignedIn(a + "@x.test", "pass1234");
 
@@ -169,7 +164,7 @@ namespace Obnomex.Tests
 		[Fact]
 		public void InviteHistoryShowsWhoJoinedWithSearch()
 		{
-			string a = Unique("ha"), joined = Unique("hj"), waiting = Unique("hw");
+			string a = SiteFixture.Unique("ha"), joined = SiteFixture.Unique("hj"), waiting = SiteFixture.Unique("hw");
 			int aid = site.Member(a + "@x.test", "pass1234");
 			site.Sql("INSERT INTO DB_USER (Email, Member, Nick, Code, InviteID) VALUES (@p0, @p1, @p1, 'c1', @p2)", joined + "@y.test", joined, aid);
 			site.Sql("INSERT INTO DB_USER (Email, Code, InviteID) VALUES (@p0, 'c2', @p1)", waiting + "@y.test", aid);
@@ -191,7 +186,7 @@ namespace Obnomex.Tests
 		{
 			site.Sql("INSERT INTO DB_GRADE (Name, canInvite) VALUES ('不可邀请', 0)");
 			int grade = Convert.ToInt32(site.Sql("SELECT MAX(ID) FROM DB_GRADE"));
-			string a = Unique("na");
+			string a = SiteFixture.Unique("na");
 			site.Member(a + "@x.test", "pass1234", grade);
 			var s = SignedIn(a + "@x.test", "pass1234");
 

@@ -13,11 +13,6 @@ namespace Obnomex.Tests
 
 		const string Handler = "/web/service/topic_action.aspx";
 
-		static string Unique(string name)
-		{
-			return name + Guid.NewGuid().ToString("N").Substring(0, 8);
-		}
-
 		/// <summary>建一个会员并登录，返回会话；id 为其会员 ID</summary>
 		Session Signed(string nick, out int id, int grade = 1)
 		{
@@ -29,7 +24,7 @@ namespace Obnomex.Tests
 
 		int Member(string prefix)
 		{
-			return site.Member(Unique(prefix) + "@x.test", "pass1234");
+			return site.Member(SiteFixture.Unique(prefix) + "@x.test", "pass1234");
 		}
 
 		int Topic(int userid, string title, int parentid = 0)
@@ -62,7 +57,7 @@ namespace Obnomex.Tests
 		[Fact]
 		public void PostFormPostsATopicWithTags()
 		{
-			string nick = Unique("pa"), title = Unique("新主题");
+			string nick = SiteFixture.Unique("pa"), title = SiteFixture.Unique("新主题");
 			int uid;
 			var s = Signed(nick, out uid);
 			var form = s.Get("/web/personal/topic/post.aspx");
@@ -81,10 +76,10 @@ namespace Obnomex.Tests
 		[Fact]
 		public void AuditingOnMakesATopicWaitAndOffPublishesIt()
 		{
-			string waiting = Unique("待审主题"), open = Unique("公开主题");
+			string waiting = SiteFixture.Unique("待审主题"), open = SiteFixture.Unique("公开主题");
 			int a, b;
-			var sa = Signed(Unique("au"), out a);
-			var sb = Signed(Unique("ao"), out b);
+			var sa = Signed(SiteFixture.Unique("au"), out a);
+			var sb = Signed(SiteFixture.Unique("ao"), out b);
 			var ini = SetTop("auditing", "true");
 			try
 			{
@@ -107,9 +102,9 @@ namespace Obnomex.Tests
 		[Fact]
 		public void PostWithoutTitleContentOrCategoryOrSignInIsRefused()
 		{
-			string title = Unique("缺项");
+			string title = SiteFixture.Unique("缺项");
 			int uid;
-			var s = Signed(Unique("pv"), out uid);
+			var s = Signed(SiteFixture.Unique("pv"), out uid);
 			Assert.Contains("标题不能为空", Message(s, s.Post(Handler, "Command", "Topic_Post", "title", "", "sortid", "1", "content", "正文")));
 			Assert.Contains("主题正文不能为空", Message(s, s.Post(Handler, "Command", "Topic_Post", "title", title, "sortid", "1", "content", "")));
 			Assert.Contains("请选择主题所属的分类", Message(s, s.Post(Handler, "Command", "Topic_Post", "title", title, "sortid", "", "content", "正文")));
@@ -125,20 +120,20 @@ namespace Obnomex.Tests
 		public void PostingAgainWithinTheTimeSpanIsRefused()
 		{
 			int uid;
-			var s = Signed(Unique("pt"), out uid);
-			int topic = Topic(Member("po"), Unique("别人的主题"));
+			var s = Signed(SiteFixture.Unique("pt"), out uid);
+			int topic = Topic(Member("po"), SiteFixture.Unique("别人的主题"));
 			var ini = SetTop("timeSpan", "2");
 			try
 			{
-				s.Post(Handler, "Command", "Topic_Post", "title", Unique("第一篇"), "sortid", "1", "content", "正文");
-				var html = s.Post(Handler, "Command", "Topic_Post", "title", Unique("第二篇"), "sortid", "1", "content", "正文");
+				s.Post(Handler, "Command", "Topic_Post", "title", SiteFixture.Unique("第一篇"), "sortid", "1", "content", "正文");
+				var html = s.Post(Handler, "Command", "Topic_Post", "title", SiteFixture.Unique("第二篇"), "sortid", "1", "content", "正文");
 				Assert.Contains("您发表主题的速度太快了", Message(s, html));
 				html = s.Post(Handler, "Command", "Topic_Reply", "topicid", topic.ToString(), "content", "太快的回复");
 				Assert.Contains("您发表主题的速度太快了", Message(s, html));
 				Assert.Equal(1L, site.Sql("SELECT COUNT(*) FROM DB_TOPIC WHERE UserID=@p0", uid));
 
 				SetTop("timeSpan", "0");
-				s.Post(Handler, "Command", "Topic_Post", "title", Unique("第三篇"), "sortid", "1", "content", "正文");
+				s.Post(Handler, "Command", "Topic_Post", "title", SiteFixture.Unique("第三篇"), "sortid", "1", "content", "正文");
 				Assert.Equal(2L, site.Sql("SELECT COUNT(*) FROM DB_TOPIC WHERE UserID=@p0", uid));
 			}
 			finally { Restore(ini); }
@@ -149,8 +144,8 @@ namespace Obnomex.Tests
 		{
 			int b;
 			int a = Member("ra");
-			var s = Signed(Unique("rb"), out b);
-			string title = Unique("被回复");
+			var s = Signed(SiteFixture.Unique("rb"), out b);
+			string title = SiteFixture.Unique("被回复");
 			int topic = Topic(a, title);
 			s.Post(Handler, "Command", "Topic_Reply", "topicid", topic.ToString(), "quiteid", "", "content", "我的回复", "ishtml", "");
 			Assert.Contains("/web/topic/detail.aspx?topicid=" + topic, s.LastUrl);
@@ -164,8 +159,8 @@ namespace Obnomex.Tests
 			int c;
 			int a = Member("qa");
 			int b = Member("qb");
-			var s = Signed(Unique("qc"), out c);
-			int topic = Topic(a, Unique("引用主题"));
+			var s = Signed(SiteFixture.Unique("qc"), out c);
+			int topic = Topic(a, SiteFixture.Unique("引用主题"));
 			int quoted = Topic(b, "Re:", topic);
 			s.Post(Handler, "Command", "Topic_Reply", "topicid", topic.ToString(), "quiteid", quoted.ToString(), "content", "同意", "ishtml", "1");
 			Assert.Equal("<div class=\"quite\">正文：Re:</div>&nbsp; <br>同意", site.Sql("SELECT Content FROM DB_TOPIC WHERE ParentID=@p0 AND UserID=@p1", topic, c));
@@ -176,8 +171,8 @@ namespace Obnomex.Tests
 		{
 			int b;
 			int a = Member("ja");
-			var s = Signed(Unique("jb"), out b);
-			int topic = Topic(a, Unique("推荐主题"));
+			var s = Signed(SiteFixture.Unique("jb"), out b);
+			int topic = Topic(a, SiteFixture.Unique("推荐主题"));
 			Assert.Equal("0", s.Get("/web/service/ajax_action.aspx?Command=Topic_Jugde&topicid=" + topic).Trim());
 			Assert.Equal(1L, site.Sql("SELECT JCount FROM DB_TOPIC WHERE ID=@p0", topic));
 			Assert.Equal(1L, site.Sql("SELECT COUNT(*) FROM DB_TOPIC_ATTENTION WHERE TopicID=@p0 AND UserID=@p1 AND Type=2", topic, b));
@@ -190,9 +185,9 @@ namespace Obnomex.Tests
 		public void RecommendTwiceOwnMissingOrSignedOutIsRefused()
 		{
 			int a, b;
-			var sa = Signed(Unique("ka"), out a);
-			var sb = Signed(Unique("kb"), out b);
-			int topic = Topic(a, Unique("推荐规则"));
+			var sa = Signed(SiteFixture.Unique("ka"), out a);
+			var sb = Signed(SiteFixture.Unique("kb"), out b);
+			int topic = Topic(a, SiteFixture.Unique("推荐规则"));
 			string url = "/web/service/ajax_action.aspx?Command=Topic_Jugde&topicid=";
 			Assert.Equal("0", sb.Get(url + topic).Trim());
 			Assert.Equal("2", sb.Get(url + topic).Trim());
@@ -207,8 +202,8 @@ namespace Obnomex.Tests
 		{
 			int b;
 			int a = Member("ca");
-			var s = Signed(Unique("cb"), out b);
-			int topic = Topic(a, Unique("被举报"));
+			var s = Signed(SiteFixture.Unique("cb"), out b);
+			int topic = Topic(a, SiteFixture.Unique("被举报"));
 			var page = s.Get("/web/topic/action.aspx?Command=Complaint&topicid=" + topic);
 			Assert.Contains("value=\"Topic_Complaint\"", page);
 			Assert.Contains("name=\"topicid\" id=\"topicid\" type=\"hidden\" value=\"" + topic + "\"", page);
@@ -225,9 +220,9 @@ namespace Obnomex.Tests
 		{
 			int b, c;
 			int a = Member("da");
-			var sb = Signed(Unique("db"), out b);
-			var sc = Signed(Unique("dc"), out c);
-			int topic = Topic(a, Unique("删除回复"));
+			var sb = Signed(SiteFixture.Unique("db"), out b);
+			var sc = Signed(SiteFixture.Unique("dc"), out c);
+			int topic = Topic(a, SiteFixture.Unique("删除回复"));
 			int reply = Topic(b, "Re:", topic);
 			Assert.Contains("function do_topic_delete(parentid, topicid)", sb.Get("/resource/skins/default/common.js"));
 
@@ -244,11 +239,11 @@ namespace Obnomex.Tests
 		public void MyTopicsSearchOrderPageAndDeleteTheChecked()
 		{
 			int uid;
-			var s = Signed(Unique("mt"), out uid);
+			var s = Signed(SiteFixture.Unique("mt"), out uid);
 			int first = 0, second = 0;
 			for (int i = 1; i <= 13; i++)
 			{
-				int id = Topic(uid, Unique("我的主题" + i.ToString("00") + "-"));
+				int id = Topic(uid, SiteFixture.Unique("我的主题" + i.ToString("00") + "-"));
 				site.Sql("UPDATE DB_TOPIC SET PDate=datetime('now','localtime',@p1) WHERE ID=@p0", id, (i - 80) + " minutes");
 				if (i == 1) first = id;
 				if (i == 2) second = id;
@@ -272,11 +267,11 @@ namespace Obnomex.Tests
 		{
 			int b;
 			int a = Member("ya");
-			var s = Signed(Unique("yb"), out b);
-			string title = Unique("回复过的");
+			var s = Signed(SiteFixture.Unique("yb"), out b);
+			string title = SiteFixture.Unique("回复过的");
 			int topic = Topic(a, title);
 			Topic(b, "Re:", topic);
-			Topic(a, Unique("没回复的"));
+			Topic(a, SiteFixture.Unique("没回复的"));
 			var html = s.Get("/web/personal/topic/myreply.aspx");
 			Assert.Contains("共回复过 <label>1</label> 个主题", html);
 			Assert.Contains(title, html);
@@ -285,11 +280,11 @@ namespace Obnomex.Tests
 		[Fact]
 		public void WhoRecommendedMeByDateAndOnlyWithCanAttention()
 		{
-			string fan = Unique("wf");
+			string fan = SiteFixture.Unique("wf");
 			int a, b, c;
-			var sa = Signed(Unique("wa"), out a);
+			var sa = Signed(SiteFixture.Unique("wa"), out a);
 			var sb = Signed(fan, out b);
-			int topic = Topic(a, Unique("有人推荐"));
+			int topic = Topic(a, SiteFixture.Unique("有人推荐"));
 			sb.Get("/web/service/ajax_action.aspx?Command=Topic_Jugde&topicid=" + topic);
 			var html = sa.Get("/web/personal/topic/attention.aspx");
 			Assert.Contains("calendar.js", html);
@@ -297,9 +292,9 @@ namespace Obnomex.Tests
 			Assert.Contains(fan, html);
 			Assert.DoesNotContain(fan, sa.Get("/web/personal/topic/attention.aspx?fdate=2000-1-1&tdate=2000-1-31"));
 
-			string grade = Unique("无关注");
+			string grade = SiteFixture.Unique("无关注");
 			site.Sql("INSERT INTO DB_GRADE (Name, canPost, canAttention) VALUES (@p0, 1, 0)", grade);
-			var sc = Signed(Unique("wc"), out c, Convert.ToInt32(site.Sql("SELECT ID FROM DB_GRADE WHERE Name=@p0", grade)));
+			var sc = Signed(SiteFixture.Unique("wc"), out c, Convert.ToInt32(site.Sql("SELECT ID FROM DB_GRADE WHERE Name=@p0", grade)));
 			sc.Get("/web/personal/topic/attention.aspx");
 			Assert.DoesNotContain("attention.aspx", sc.LastUrl);
 		}
@@ -308,11 +303,11 @@ namespace Obnomex.Tests
 		public void EditorDialogsListImagesFilesTopicsAndMedia()
 		{
 			int uid;
-			var s = Signed(Unique("ea"), out uid);
+			var s = Signed(SiteFixture.Unique("ea"), out uid);
 			site.Sql("INSERT INTO DB_USER_FILE (UserID, Name, Normal, Extension) VALUES (@p0, '图一', '/Resources/uploads/e1.jpg', 'jpg'), (@p0, '压缩包', '/Resources/uploads/e2.zip', 'zip'), (@p0, '歌', '/Resources/uploads/e3.mp3', 'mp3')", uid);
 			int zip = Convert.ToInt32(site.Sql("SELECT ID FROM DB_USER_FILE WHERE UserID=@p0 AND Name='压缩包'", uid));
 			int mp3 = Convert.ToInt32(site.Sql("SELECT ID FROM DB_USER_FILE WHERE UserID=@p0 AND Name='歌'", uid));
-			int topic = Topic(uid, Unique("可链接"));
+			int topic = Topic(uid, SiteFixture.Unique("可链接"));
 			foreach (var page in new[] { "getimage", "getlink", "getmedia" })
 			{
 				var dialog = s.Get("/web/personal/topic/" + page + ".aspx");
@@ -334,7 +329,7 @@ namespace Obnomex.Tests
 		public void MediaDialogPagerReloadsTheMediaList()
 		{
 			int uid;
-			var s = Signed(Unique("em"), out uid);
+			var s = Signed(SiteFixture.Unique("em"), out uid);
 			for (int i = 0; i < 11; i++)
 				site.Sql("INSERT INTO DB_USER_FILE (UserID, Name, Normal, Extension) VALUES (@p0, @p1, '/Resources/uploads/m.mp3', 'mp3')", uid, "曲" + i);
 			var html = s.Get("/web/service/ajax_action.aspx?Command=Editor_Medias&searchkey=&PageID=1");

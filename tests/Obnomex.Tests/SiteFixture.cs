@@ -79,6 +79,12 @@ namespace Obnomex.Tests
 			return Convert.ToInt32(Sql("SELECT ID FROM DB_USER WHERE Email=@p0", email));
 		}
 
+		/// <summary>名称加上随机后缀，测试之间互不干扰</summary>
+		public static string Unique(string name)
+		{
+			return name + Guid.NewGuid().ToString("N").Substring(0, 8);
+		}
+
 		/// <summary>邮件接收器收到的全部邮件</summary>
 		public string[] Mails()
 		{
