@@ -32,6 +32,7 @@ error_log $var/nginx/error.log;
 events { worker_connections 256; }
 http {
 	access_log off;
+	charset utf-8;
 	client_max_body_size 100m;
 	client_body_temp_path $var/nginx/body;
 	fastcgi_temp_path $var/nginx/fastcgi;

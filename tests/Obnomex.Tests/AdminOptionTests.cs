@@ -88,18 +88,21 @@ namespace Obnomex.Tests
 				Assert.Contains("selected=\"selected\" value=\"" + name + "\"", page);
 				Assert.Matches("<textarea name=\"lcContent\"[^>]*>\\s*\\S", page);
 			}
-			var file = Path.Combine(site.WebRoot, "resource", "templates", "deffocuer.inc");
-			var saved = File.ReadAllText(file);
-			try
+			foreach (var shown in new[] { new[] { "deffocuer.inc", "/default.aspx" }, new[] { "getinvite.inc", "/web/member/invite.aspx" } })
 			{
-				var html = admin.Post(Action, "Command", "Content_Update", "lcFile", "deffocuer.inc", "lcContent", "<p>九号<b>公告</b></p>");
-				Assert.Contains("修改固定信息内容成功", html);
-				Assert.Contains("&lt;p&gt;九号&lt;b&gt;公告", html);
-				Assert.Contains("<p>九号<b>公告</b></p>", new Session(site).Get("/default.aspx"));
-			}
-			finally
-			{
-				File.WriteAllText(file, saved);
+				var file = Path.Combine(site.WebRoot, "resource", "templates", shown[0]);
+				var saved = File.ReadAllText(file);
+				try
+				{
+					var html = admin.Post(Action, "Command", "Content_Update", "lcFile", shown[0], "lcContent", "<p>九号<b>公告</b></p>");
+					Assert.Contains("修改固定信息内容成功", html);
+					Assert.Contains("&lt;p&gt;九号&lt;b&gt;公告", html);
+					Assert.Contains("<p>九号<b>公告</b></p>", new Session(site).Get(shown[1]));
+				}
+				finally
+				{
+					File.WriteAllText(file, saved);
+				}
 			}
 		}
 

@@ -1,3 +1,4 @@
+using System.Net.Http;
 using Xunit;
 
 namespace Obnomex.Tests
@@ -15,6 +16,7 @@ namespace Obnomex.Tests
 			var html = new Session(site).Get("/");
 			Assert.Contains("首页可见的主题", html);
 			Assert.Contains("/web/member/signin.aspx", html);
+			Assert.Equal("utf-8", new HttpClient().GetAsync(site.BaseUrl + "/").Result.Content.Headers.ContentType.CharSet);
 		}
 	}
 }

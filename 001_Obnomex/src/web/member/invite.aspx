@@ -10,7 +10,7 @@
 		<uc:header runat="server" />
 		<uc:tooler runat="server" />
 		<div class="main">
-			<!-- #include virtual="/resource/templates/getinvite.inc" -->
+			<%= Obnomex.Base.fileRead("/resource/templates/getinvite.inc") %>
 		</div>
 		<uc:footer runat="server" />
 		<asp:Literal id="luiFooter" runat="server" />

@@ -20,6 +20,7 @@ function show_user_card(el, uid) {
 function hide_user_card(uid) {
 	var card = $("user_card_" + uid);
 	if (card) card.style.display = "none";
+}
 
 // 专辑投票：0 成功，2 已投过，3 未登录，其它为失败
 function do_special_judge(specialid, topicid) {
@@ -34,6 +35,7 @@ function do_special_judge(specialid, topicid) {
 		else alert("对不起！投票失败。");
 	};
 	xhr.send(null);
+}
 
 // 色彩选择框（dialog.color.aspx）：把选中的颜色写回打开它的输入框
 function do_select_color(color) {
@@ -44,6 +46,7 @@ function do_select_color(color) {
 		else box.style.background = box.value;
 	}
 	window.close();
+}
 
 // 推荐主题：0 成功，2 今天已推荐过，3 自己的主题，4 主题不存在，5 未登录，其它为失败；成功后推荐数加 1
 function do_topic_judge(topicid) {

@@ -58,6 +58,7 @@ function contact_done() {
 	d.getElementById("recvsnick").value = nicks.join(",");
 	d.getElementById("recvs").value = nicks.join(",");
 	window.close();
+}
 
 // 专辑主题管理：载入可加入专辑的主题（页码在 _pageid）
 function do_special_mytopic() {
