@@ -164,6 +164,26 @@ namespace Obnomex.Tests
 		}
 
 		[Fact]
+		public void OnlyGradeAddedAndEditedAsDefaultShowsOnHomePage()
+		{
+			var admin = Admin();
+			site.Sql("CREATE TABLE GRADE9 AS SELECT * FROM DB_GRADE; DELETE FROM DB_GRADE");
+			try
+			{
+				Assert.Contains("增加新会员分组成功", admin.Post(Action, "Command", "Grade_Add", "gradeid", "0", "name", "九号唯一分组", "isdefault", "1"));
+				Assert.Contains("九号唯一分组</a>", new Session(site).Get("/default.aspx"));
+				int id = Id("DB_GRADE", "九号唯一分组");
+				Assert.Contains("修改会员分组信息成功", admin.Post(Action, "Command", "Grade_Edit", "gradeid", id.ToString(), "name", "九号唯一分组改", "isdefault", "1"));
+				Assert.Contains("九号唯一分组改</a>", new Session(site).Get("/default.aspx"));
+			}
+			finally
+			{
+				site.Sql("DELETE FROM DB_GRADE; INSERT INTO DB_GRADE SELECT * FROM GRADE9; DROP TABLE GRADE9");
+				admin.Get(Action + "?Command=Refirshed_Summary");
+			}
+		}
+
+		[Fact]
 		public void ManagerAddedByEmailIsListedWithLogsAndMovedBack()
 		{
 			var admin = Admin();

@@ -250,7 +250,7 @@ namespace Obnomex.Components.Data
             sSQL += "Values(@Name, @Remark, @Icon, @canPost, @canInvite, @canUpload, @canAttention, @canTopic, @canSpecial, @canUser, @canFile, @canStyle, @canConfig, @isDefault)";
             iRet = dbc.RunProc(sSQL, parms);
             // When the new grade is the default, every other grade is cleared by name; grades
-            // sharing this name keep their flag, and iRet becomes the number of rows cleared.
+            // sharing this name keep their flag, and iRet stays the result of the insert.
             if (iRet > 0 && isdefault == 1)
             {
                 OleDbParameter[] p = 
@@ -258,10 +258,10 @@ namespace Obnomex.Components.Data
                     dbc.MakeInParam("@Name", OleDbType.VarChar, 250, sName)
                 };
                 sSQL = "Update DB_GRADE Set isDefault=0 Where Name<>@Name";
-                iRet = dbc.RunProc(sSQL, p);
+                dbc.RunProc(sSQL, p);
             }
-            // If the clearing updates no row, for example because only one grade exists, iRet is
-            // 0, the cache is not rebuilt and false is returned even though the insert succeeded.
+            // The clearing may update no row, for example when only one grade exists; the insert
+            // still succeeded, so the cache is rebuilt and true is returned.
             if (iRet > 0)
             {
                 // Rebuilds the cached grade list file, counting only users with a non-empty
@@ -344,7 +344,7 @@ namespace Obnomex.Components.Data
                     dbc.MakeInParam("@Name", OleDbType.VarChar, 250, sName)
                 };
                 sSQL = "Update DB_GRADE Set isDefault=0 Where Name<>@Name";
-                iRet = dbc.RunProc(sSQL, p);
+                dbc.RunProc(sSQL, p);
             }
             // Changes that are not followed by a rebuild of grade_all.xml leave the cached list
             // stale.
@@ -411,9 +411,9 @@ namespace Obnomex.Components.Data
                     dbc.MakeInParam("@ID", OleDbType.Integer, 8, id)
                 };
                 sSQL = "Update DB_GRADE Set isDefault=0 Where ID<>@ID";
-                // Returns false when no other grade exists, because the clearing then updates no
-                // row.
-                iRet = dbc.RunProc(sSQL, p2);
+                // The result stays that of setting the flag, since the clearing updates no row
+                // when no other grade exists.
+                dbc.RunProc(sSQL, p2);
             }
             dbc.Dispose();
             return iRet > 0;
