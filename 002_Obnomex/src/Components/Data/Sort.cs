@@ -42,6 +42,8 @@ namespace Obnomex.Components.Data
 				things[i].TCount=Base.toInt(dr.GetValue(8));
 				i++;
 			}
+			dr.Close();
+			DB.Dispose();
 		
 			SortResults[] t;
 			// Builds the result array at the count from a separate query, then trims it to the
@@ -112,6 +114,8 @@ namespace Obnomex.Components.Data
 				things[i].NamePath=Base.toString(dr.GetValue(3));
 				i++;
 			}
+			dr.Close();
+			DB.Dispose();
 		
 			SortResults[] t;
 			if(i>=s)
@@ -454,6 +458,8 @@ namespace Obnomex.Components.Data
 				things[i].Checked=Base.toInt(dr.GetValue(2));
 				i++;
 			}
+			dr.Close();
+			DB.Dispose();
 			GradeResults[] t;
 			if(i>=s)
 			{
@@ -493,6 +499,8 @@ namespace Obnomex.Components.Data
 				things[i].Checked=Base.toInt(dr.GetValue(2));
 				i++;
 			}
+			dr.Close();
+			DB.Dispose();
 			GradeResults[] t;
 			if(i>=s)
 			{

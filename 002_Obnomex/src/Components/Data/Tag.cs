@@ -32,7 +32,7 @@ namespace Obnomex.Components.Data
 			OleDbDataReader reader = null;
 
 			order = Regex.Replace(order == null ? "" : order, @"[^\w\s,\[\]]", "");
-			sql = "Select Top " + length + " ID, Name, Name_Html, Vouch, TCount From DB_TAG Order By " + order;
+			sql = "Select Top " + length + " ID, Name, Name_Html, Vouch, TCount From DB_TAG" + (Base.isNull(order) ? "" : " Order By " + order);
 			db.RunProc(sql, out reader);
 			while ( reader.Read() )
 			{
@@ -44,6 +44,8 @@ namespace Obnomex.Components.Data
 				results[index].TCount = Base.toInt( reader.GetValue(4) );
 				index++;
 			}
+			reader.Close();
+			db.Dispose();
 			
 			// 保证返回数组长度的准确
 			if ( index >= length )
@@ -80,6 +82,8 @@ namespace Obnomex.Components.Data
 				results[index].TCount = Base.toInt( reader.GetValue(4) );
 				index++;
 			}
+			reader.Close();
+			db.Dispose();
 			numResults = index;
 
 			// 保证返回数组长度的准确
