@@ -71,8 +71,7 @@ namespace Obnomex.Components.Data
 			}
 
 			if (RecordCount > 1) {
-				Dr.Read();
-				numResults++;
+				if (Dr.Read()) numResults++;
 			}
 
 			while (Dr.Read()) {
@@ -148,8 +147,7 @@ namespace Obnomex.Components.Data
 			}
 
 			if (RecordCount > 1) {
-				Dr.Read();
-				numResults++;
+				if (Dr.Read()) numResults++;
 			}
 
 			while (Dr.Read()) {
@@ -224,8 +222,7 @@ namespace Obnomex.Components.Data
 			}
 
 			if (RecordCount > 1) {
-				Dr.Read();
-				numResults++;
+				if (Dr.Read()) numResults++;
 			}
 
 			while (Dr.Read()) {
@@ -300,8 +297,7 @@ namespace Obnomex.Components.Data
 			}
 
 			if (RecordCount > 1) {
-				Dr.Read();
-				numResults++;
+				if (Dr.Read()) numResults++;
 			}
 
 			while (Dr.Read()) {
@@ -378,7 +374,7 @@ namespace Obnomex.Components.Data
 			String NormalFile = Base.sysLocal + Config.uodPath + "user_" + userid + "/" + normal;
 			String NormalPath = Base.mapPath(NormalFile);
 			if (System.IO.File.Exists(NormalPath)) {
-				String Name = Base.formatSql(Base.fileName(name));
+				String Name = Base.fileName(name);
 				String Extension = Base.fileExtension(name);
 				DbProvider Db = new DbProvider();
 				OleDbParameter[] Parms = {
@@ -418,8 +414,8 @@ namespace Obnomex.Components.Data
 		public bool Modify(int id, String name, int share, String content)
 		{
 			String SQL;
-			String Name = Base.formatSql(name);
-			String Content = (Base.isNull(content))?"":Base.formatSql(content);
+			String Name = name;
+			String Content = (Base.isNull(content))?"":content;
 			DbProvider Db = new DbProvider();
 			OleDbParameter[] Parms = {
 				Db.MakeInParam("@Name", OleDbType.VarChar, 255, Name),
@@ -497,6 +493,7 @@ namespace Obnomex.Components.Data
 		{
 			int Count = 0;
 			ids = SafeIds(ids);
+			if (ids == "") return 0;
 			DbProvider Db = new DbProvider();
 			OleDbDataReader Dr = null;
 			Db.RunProc("Select Normal, Mini From DB_USER_FILE Where ID In (" + ids + ")", out Dr);
@@ -631,8 +628,7 @@ namespace Obnomex.Components.Data
 			}
 
 			if (RecordCount > 1) {
-				Dr.Read();
-				numResults++;
+				if (Dr.Read()) numResults++;
 			}
 
 			while (Dr.Read()) {

@@ -92,8 +92,8 @@ namespace Obnomex.Components.Data
             }
             if (iStart > 1)
             {
-                dr.Read();
-                numResults++;
+                if (dr.Read())
+                    numResults++;
             }
             // The loop keeps reading past the page so numResults ends as the total row count.
             for (;dr.Read();numResults++)
@@ -203,8 +203,8 @@ namespace Obnomex.Components.Data
         public bool Exists(string email, string code)
         {
             bool isUid;
-            string sEmail = Base.formatSql(email);
-            string sCode = Base.formatSql(code);
+            string sEmail = email;
+            string sCode = code;
             DbProvider dbc = new DbProvider();
             OleDbDataReader dr;
             OleDbParameter[] parms = 
@@ -227,8 +227,8 @@ namespace Obnomex.Components.Data
         public bool Validate(string email, string code)
         {
             bool isUid;
-            string sEmail = Base.formatSql(email);
-            string sCode = Base.formatSql(code);
+            string sEmail = email;
+            string sCode = code;
             DbProvider dbc = new DbProvider();
             OleDbDataReader dr;
             OleDbParameter[] parms = 

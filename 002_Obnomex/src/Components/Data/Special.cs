@@ -83,8 +83,8 @@ namespace Obnomex.Components.Data
 
 			if ( start > 1 )
 			{
-				dr.Read();
-				numResults ++;
+				if ( dr.Read() )
+					numResults ++;
 			}
 			// Reading continues past a full page only to finish the row count.
 			while ( dr.Read() )
@@ -171,8 +171,8 @@ namespace Obnomex.Components.Data
 
 			if ( start > 1 )
 			{
-				dr.Read();
-				numResults ++;
+				if ( dr.Read() )
+					numResults ++;
 			}
 			while ( dr.Read() )
 			{
@@ -253,8 +253,8 @@ namespace Obnomex.Components.Data
 
 			if ( start > 1 )
 			{
-				dr.Read();
-				numResults ++;
+				if ( dr.Read() )
+					numResults ++;
 			}
 			while ( dr.Read() )
 			{
@@ -614,6 +614,7 @@ namespace Obnomex.Components.Data
 			string strSql;
 			int numResult = 0;
 			string _ids = formatIds(ids);
+			if ( _ids == "" ) return 0;
 			DbProvider dbp = new DbProvider();
 
 			strSql  = "Delete From DB_SPECIAL Where ID In (" + _ids + ")";
@@ -694,6 +695,7 @@ namespace Obnomex.Components.Data
 		{
 			int lastNumResult = 0;
 			string strSql;
+			if ( formatIds(topicsid) == "" ) return 0;
 			DbProvider dbp = new DbProvider();
 
 			strSql = "Insert Into DB_SPECIAL_TOPIC ([SpecialID], [TopicID]) ";
@@ -728,6 +730,7 @@ namespace Obnomex.Components.Data
 		{
 			int lastNumResult = 0;
 			string strSql;
+			if ( formatIds(topicsid) == "" ) return 0;
 			DbProvider dbp = new DbProvider();
 
 			// TCount is lowered by the number of link rows actually deleted, so ids that are not
@@ -928,8 +931,8 @@ namespace Obnomex.Components.Data
 
 			if ( start > 1 )
 			{
-				dr.Read();
-				numResults ++;
+				if ( dr.Read() )
+					numResults ++;
 			}
 			while ( dr.Read() )
 			{

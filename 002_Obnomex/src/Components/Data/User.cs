@@ -145,8 +145,7 @@ namespace Obnomex.Components.Data
 
 			if (wcount > 1)
 			{
-				Rs.Read();
-				numResults += 1;
+				if (Rs.Read()) numResults += 1;
 			}
 
 			while (Rs.Read())
@@ -760,8 +759,7 @@ namespace Obnomex.Components.Data
 
 			if (wcount > 1)
 			{
-				Rs.Read();
-				numResults += 1;
+				if (Rs.Read()) numResults += 1;
 			}
 
 			while (Rs.Read())
