@@ -69,8 +69,8 @@ namespace Obnomex.Components.Data
             }
             if (iStart > 1)
             {
-                dr.Read();
-                numResults++;
+                if (dr.Read())
+                    numResults++;
             }
             for (;dr.Read();numResults++)
             {
