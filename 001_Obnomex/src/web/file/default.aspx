@@ -18,7 +18,7 @@
 					<ItemTemplate>
 						<tr>
 							<td><%# (string)Eval("Mini") == "" ? "" : "<img src=\"" + Eval("Mini") + "\" />" %></td>
-							<td><a href="download.aspx?fileid=<%# Eval("ID") %>"><%# Eval("Name") %></a><br /><%# Eval("Remark") %></td>
+							<td><a href="download.aspx?fileid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode((string)Eval("Name")) %></a><br /><%# HttpUtility.HtmlEncode((string)Eval("Remark")) %></td>
 							<td><%# Obnomex.Base.formatSize((long)Eval("Length")) %></td>
 							<td><a href="default.aspx?userid=<%# Eval("UserID") %>"><%# Eval("Author") %></a></td>
 							<td><%# Eval("DCount") %></td>

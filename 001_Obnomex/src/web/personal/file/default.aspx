@@ -33,7 +33,7 @@
 						<ItemTemplate>
 							<tr>
 								<td><input type="checkbox" name="File" value="<%# Eval("ID") %>" /></td>
-								<td><a href="<%# Eval("Normal") %>"><%# Eval("Name") %></a></td>
+								<td><a href="<%# Eval("Normal") %>"><%# HttpUtility.HtmlEncode((string)Eval("Name")) %></a></td>
 								<td><%# Obnomex.Base.formatSize((long)Eval("Length")) %></td>
 								<td><%# Eval("ShareName") %></td>
 								<td><%# Eval("Date") %></td>
