@@ -515,6 +515,7 @@ namespace Obnomex.Components.Data
 		public int Share(string ids)
 		{
 			int Count = 0;
+			if (SafeIds(ids) == "") return 0;
 			DbProvider Db = new DbProvider();
 			Count =	Db.RunProc("Update DB_USER_FILE Set [Share]=1 Where ID In (" + SafeIds(ids) + ")");
 			Db.Dispose();
@@ -526,6 +527,7 @@ namespace Obnomex.Components.Data
 		public int Noshare(string ids)
 		{
 			int Count = 0;
+			if (SafeIds(ids) == "") return 0;
 			DbProvider Db = new DbProvider();
 			Count =	Db.RunProc("Update DB_USER_FILE Set [Share]=0 Where ID In (" + SafeIds(ids) + ")");
 			Db.Dispose();
