@@ -61,6 +61,16 @@ namespace Obnomex.Tests
 
 			var pinned = admin.Post("/manage/service/topic_action.aspx", "Command", "Topic_Setop", "Topic", id.ToString(), "returnurl", Url("/manage/topic/default.aspx?sortid=" + sortId));
 			Assert.Contains("[置顶] <a href=\"../../web/topic/detail.aspx?topicid=" + id + "\"", pinned);
+
+			string nick = SiteFixture.Unique("tn");
+			int author = site.Member(nick + "@x.test", "pass1234");
+			site.Sql("UPDATE DB_USER SET Nick=@p0 WHERE ID=@p1", "<b>" + nick + "</b>", author);
+			var marked = admin.Get("/manage/topic/detail.aspx?topicid=" + Topic("<b>后台标题</b>", 1, author));
+			Assert.Contains("编辑主题“&lt;b&gt;后台标题&lt;/b&gt;”", marked);
+			Assert.DoesNotContain("<b>后台标题</b>", marked);
+			var byAuthor = admin.Get("/manage/topic/default.aspx?userid=" + author);
+			Assert.Contains("会员“&lt;b&gt;" + nick + "&lt;/b&gt;”", byAuthor);
+			Assert.DoesNotContain("<b>" + nick, byAuthor);
 		}
 
 		[Fact]
@@ -194,6 +204,20 @@ namespace Obnomex.Tests
 			Assert.Contains("有 1 个专辑被删除", after);
 			Assert.DoesNotContain(other, after);
 			Assert.Contains(renamed, after);
+
+			string nick = SiteFixture.Unique("sn");
+			int marker = site.Member(nick + "@x.test", "pass1234");
+			site.Sql("UPDATE DB_USER SET Nick=@p0 WHERE ID=@p1", "<b>" + nick + "</b>", marker);
+			int marked = Special("<b>后台专辑</b>", marker);
+			var byOwner = admin.Get("/manage/special/default.aspx?userid=" + marker);
+			Assert.Contains("会员“&lt;b&gt;" + nick + "&lt;/b&gt;”的专辑：", byOwner);
+			var form = admin.Get("/manage/special/detail.aspx?specialid=" + marked);
+			Assert.Contains("修改专辑“&lt;b&gt;后台专辑&lt;/b&gt;”信息", form);
+			foreach (var html in new[] { byOwner, form })
+			{
+				Assert.DoesNotContain("<b>后台专辑</b>", html);
+				Assert.DoesNotContain("<b>" + nick, html);
+			}
 		}
 
 		[Fact]

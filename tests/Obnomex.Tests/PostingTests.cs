@@ -213,6 +213,10 @@ namespace Obnomex.Tests
 			Assert.Equal(1L, site.Sql("SELECT COUNT(*) FROM DB_TOPIC_MANAGE WHERE TopicID=@p0 AND Action=1 AND ManageID=@p1 AND Remark='广告内容'", topic, b));
 			var html = s.Post(Handler, "Command", "Topic_Complaint", "topicid", topic.ToString(), "remark", "再次");
 			Assert.Contains("您不能对同一主题执行多次举报操作", Message(s, html));
+
+			var marked = s.Get("/web/topic/action.aspx?Command=Complaint&topicid=" + Topic(a, "<b>举报标题</b>"));
+			Assert.Contains("&lt;b&gt;举报标题&lt;/b&gt;", marked);
+			Assert.DoesNotContain("<b>举报标题</b>", marked);
 		}
 
 		[Fact]
@@ -227,12 +231,18 @@ namespace Obnomex.Tests
 			Assert.Contains("function do_topic_delete(parentid, topicid)", sb.Get("/resource/skins/default/common.js"));
 
 			Assert.Contains("您没有权限执行此操作", Message(sc, sc.Get("/web/topic/action.aspx?Command=Delete&topicid=" + reply)));
+			Assert.Contains("您没有权限执行此操作", Message(sc, sc.Get(Handler + "?Command=Topic_Delete&TopicID=" + reply)));
 
 			sb.Get(Handler + "?Command=Topic_Delete&TopicID=" + reply);
 			Assert.Contains("/web/topic/detail.aspx?topicid=" + topic, sb.LastUrl);
 			Assert.Equal("<font color=\"#969696\"> ===== 此回复已被[作者]删除 ===== </font>", site.Sql("SELECT Content FROM DB_TOPIC WHERE ID=@p0", reply));
 			Assert.Equal("正文：Re:", site.Sql("SELECT Content FROM DB_TOPIC_MANAGE WHERE TopicID=@p0 AND Action=0", reply));
 			Assert.Contains("您不能对同一主题执行多次删除操作", Message(sb, sb.Get(Handler + "?Command=Topic_Delete&TopicID=" + reply)));
+
+			var admin = new Session(site);
+			admin.SignIn("admin@obnomex.local", "admin888");
+			admin.Get(Handler + "?Command=Topic_Delete&TopicID=" + topic);
+			Assert.Equal("<font color=\"#969696\"> ===== 此主题已被[管理员]删除 ===== </font>", site.Sql("SELECT Content FROM DB_TOPIC WHERE ID=@p0", topic));
 		}
 
 		[Fact]
@@ -255,6 +265,10 @@ namespace Obnomex.Tests
 			var found = s.Get("/web/personal/topic/default.aspx?searchkey=" + Uri.EscapeDataString("我的主题05") + "&sorder=" + Uri.EscapeDataString("PDate Asc"));
 			Assert.Contains("共有 <label>1</label> 个主题", found);
 			Assert.Contains("<option selected=\"selected\" value=\"PDate Asc\">", found);
+
+			int other = Topic(Member("mo"), SiteFixture.Unique("别人的主题"));
+			Assert.Contains("对不起！永久删除主题失败。", s.Post(Handler, "Command", "Topic_Deletes", "Topic", first.ToString(), "Topic", other.ToString()));
+			Assert.Equal(1L, site.Sql("SELECT COUNT(*) FROM DB_TOPIC WHERE ID=@p0", other));
 
 			var after = s.Post(Handler, "Command", "Topic_Deletes", "Topic", first.ToString(), "Topic", second.ToString(),
 				"returnurl", site.BaseUrl + "/web/personal/topic/default.aspx");

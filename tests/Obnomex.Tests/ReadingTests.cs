@@ -52,6 +52,7 @@ namespace Obnomex.Tests
 			html = s.Get("/web/topic/default.aspx?sorder=VCount");
 			Assert.Contains("访问最多的主题", Regex.Matches(html, "<h3>(.*?)</h3>")[1].Value);
 			Assert.Contains("default.aspx?sorder=RDate", html);
+			Assert.Contains("default.aspx?sorder=%22x%22&pageid=2", s.Get("/web/topic/default.aspx?sorder=" + Uri.EscapeDataString("\"x\"")));
 
 			int count = Convert.ToInt32(site.Sql("SELECT COUNT(*) FROM DB_TOPIC WHERE ParentID=0 AND State=1 AND SortID IN (SELECT ID FROM DB_SORT WHERE ReadPopem=0)"));
 			int pages = (count + 11) / 12;
@@ -178,6 +179,17 @@ namespace Obnomex.Tests
 			Assert.Contains("<textarea name=\"content\"", html);
 			Assert.Contains("name=\"ishtml\" value=\"1\"", html);
 			Assert.Contains("javascript:do_topic_delete(0, " + id + ");", html);
+
+			string nick = SiteFixture.Unique("da");
+			int author = site.Member(nick + "@x.test", "pass1234");
+			site.Sql("UPDATE DB_USER SET Nick=@p0 WHERE ID=@p1", "<b>" + nick + "</b>", author);
+			int marked = Topic("<b>标记标题</b>", sort, "内容", author);
+			Topic("Re:", sort, "回复", author, marked);
+			var page = new Session(site).Get("/web/topic/detail.aspx?topicid=" + marked);
+			Assert.Contains("<h2>&lt;b&gt;标记标题&lt;/b&gt;</h2>", page);
+			Assert.Contains("&lt;b&gt;" + nick + "&lt;/b&gt;</a>", page);
+			Assert.DoesNotContain("<b>标记标题</b>", page);
+			Assert.DoesNotContain("<b>" + nick, page);
 		}
 
 		[Fact]

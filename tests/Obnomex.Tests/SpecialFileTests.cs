@@ -83,6 +83,21 @@ namespace Obnomex.Tests
 			var items = new Session(site).Get("/web/special/detail.aspx?specialid=" + vote);
 			Assert.Contains("投票选项甲", items);
 			Assert.Contains("do_special_judge(" + vote + ", " + t2 + ")", items);
+
+			string nick = SiteFixture.Unique("sn");
+			int marker = site.Member(nick + "@x.test", "secret1");
+			site.Sql("UPDATE DB_USER SET Nick=@p0 WHERE ID=@p1", "<b>" + nick + "</b>", marker);
+			site.Sql("INSERT INTO DB_SPECIAL (Name, Content, Type, UserID) VALUES ('<b>标记专辑</b>', '说明', 0, @p0)", marker);
+			var list = new Session(site).Get("/web/special/default.aspx?userid=" + marker);
+			Assert.Contains("会员“&lt;b&gt;" + nick + "&lt;/b&gt;”的全部专辑", list);
+			var page = new Session(site).Get("/web/special/detail.aspx?specialid=" + site.Sql("SELECT MAX(ID) FROM DB_SPECIAL"));
+			Assert.Contains("<h2>&lt;b&gt;标记专辑&lt;/b&gt;</h2>", page);
+			Assert.Contains("&lt;b&gt;" + nick + "&lt;/b&gt;</a>", page);
+			foreach (var html in new[] { list, page })
+			{
+				Assert.DoesNotContain("<b>标记专辑</b>", html);
+				Assert.DoesNotContain("<b>" + nick, html);
+			}
 		}
 
 		[Fact]
@@ -131,6 +146,24 @@ namespace Obnomex.Tests
 			Assert.Contains("恭喜您！删除专辑成功。", deleted);
 			Assert.DoesNotContain("改过的专辑", deleted);
 			Assert.Equal(0L, site.Sql("SELECT Count(*) FROM DB_SPECIAL_TOPIC WHERE SpecialID=@p0", id));
+			Assert.Contains("对不起！此专辑不存在或已被删除。", s.Get("/web/personal/special/manage.aspx?specialid=" + id));
+		}
+
+		[Fact]
+		public void OnlyTheOwnerChangesFillsEmptiesOrDeletesASpecial()
+		{
+			int owner = site.Member("sp-guarded@obnomex.local", "secret1");
+			int t1 = Topic("守护主题一"), t2 = Topic("守护主题二");
+			string id = Special("守护专辑", 0, owner, t1).ToString(), handler = "/web/service/topic_action.aspx";
+			var other = SignedIn("sp-other@obnomex.local");
+			Assert.Contains("对不起！修改专辑信息失败。", other.Post(handler, "Command", "Special_Modify", "specialid", id, "name", "被改的专辑", "type", "1", "content", "x"));
+			Assert.Contains("对不起！为专辑添加主题失败。", other.Post(handler, "Command", "Special_Topic_Entry", "specialid", id, "topicsid", t2.ToString()));
+			Assert.Contains("对不起！从专辑中删除主题失败。", other.Post(handler, "Command", "Special_Topic_Delete", "specialid", id, "Topic", t1.ToString()));
+			Assert.Contains("对不起！删除专辑失败。", other.Post(handler, "Command", "Special_Delete", "specialid", id));
+			new Session(site).Post(handler, "Command", "Special_Delete", "specialid", id);
+
+			Assert.Equal("守护专辑", site.Sql("SELECT Name FROM DB_SPECIAL WHERE ID=@p0", id));
+			Assert.Equal(t1.ToString(), Convert.ToString(site.Sql("SELECT Group_Concat(TopicID) FROM DB_SPECIAL_TOPIC WHERE SpecialID=@p0", id)));
 		}
 
 		[Fact]
@@ -138,7 +171,7 @@ namespace Obnomex.Tests
 		{
 			var s = SignedIn("sp-twice@obnomex.local");
 			int t = Topic("重复加入的主题");
-			int id = Special("重复专辑", 0, 1);
+			int id = Special("重复专辑", 0, Convert.ToInt32(site.Sql("SELECT ID FROM DB_USER WHERE Email='sp-twice@obnomex.local'")));
 			s.Post("/web/service/topic_action.aspx", "Command", "Special_Topic_Entry", "specialid", id.ToString(), "topicsid", t.ToString());
 			var again = s.Post("/web/service/topic_action.aspx", "Command", "Special_Topic_Entry", "specialid", id.ToString(), "topicsid", t.ToString());
 			Assert.Contains("对不起！为专辑添加主题失败。", again);

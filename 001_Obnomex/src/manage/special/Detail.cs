@@ -43,7 +43,7 @@ namespace Obnomex.Manage.Special
 				}
 				else
 				{
-					lsTitle.Text="修改专辑“"+Special["Name"]+"”信息";
+					lsTitle.Text="修改专辑“"+HttpUtility.HtmlEncode(Base.toString(Special["Name"]))+"”信息";
 					specialid.Value=iSpecialID.ToString();
 					name.Value=Base.toString(Special["Name"]);
 					type0.Checked=Base.toInt(Special["Type"])==1?false:true;

@@ -50,12 +50,12 @@ namespace Obnomex.Manage.Special
 			{
 				User myUser=new User();
 				Hashtable htbUser=myUser.Detail(iUserID);
-				if(htbUser!=null) lsUser.Text="会员“"+htbUser["Nick"]+"”的专辑：";
+				if(htbUser!=null) lsUser.Text="会员“"+HttpUtility.HtmlEncode(Base.toString(htbUser["Nick"]))+"”的专辑：";
 			}
 			rSpecial.DataSource=myService.GetAll(mySearchkey,iUserID,mySortOrder,iPageID,iPageSize,ref iReturn);
 			rSpecial.DataBind();
 			int pPage=(int)Math.Ceiling((double)iReturn/(double)iPageSize);
-			string pUrlPattern="default.aspx?userid="+iUserID+"&sorder="+mySortOrder+"&searchkey="+mySearchkey+"&pageid=";
+			string pUrlPattern="default.aspx?userid="+iUserID+"&sorder="+HttpUtility.UrlEncode(mySortOrder)+"&searchkey="+HttpUtility.UrlEncode(mySearchkey)+"&pageid=";
 			lStat.Text="共有 <label>"+iReturn+"</label> 个专辑，每页 <label>"+iPageSize+"</label> 个";
 			lPage.Text=Common.Output_Pages(pUrlPattern,iPageID,pPage);
 			Common.Output_Meta(luiTitle,"专辑管理","专辑管理","manage.js","");

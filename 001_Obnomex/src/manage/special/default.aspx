@@ -35,9 +35,9 @@
 						<ItemTemplate>
 							<tr>
 								<td><input type="checkbox" name="Special" value="<%# Eval("ID") %>" /></td>
-								<td><a href="../../web/special/detail.aspx?specialid=<%# Eval("ID") %>"><%# Eval("Name") %></a></td>
+								<td><a href="../../web/special/detail.aspx?specialid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode((string)Eval("Name")) %></a></td>
 								<td><%# Eval("Type_Name") %></td>
-								<td><a href="default.aspx?userid=<%# Eval("UserID") %>"><%# Eval("Nick") %></a></td>
+								<td><a href="default.aspx?userid=<%# Eval("UserID") %>"><%# HttpUtility.HtmlEncode((string)Eval("Nick")) %></a></td>
 								<td><%# Eval("VCount") %>/<%# Eval("TCount") %></td>
 								<td><%# Eval("Date") %></td>
 								<td><a href="detail.aspx?specialid=<%# Eval("ID") %>">编辑</a>

@@ -25,7 +25,7 @@
 					<asp:Repeater id="rSpecial" runat="server">
 						<ItemTemplate>
 							<tr>
-								<td><a href="../../web/special/detail.aspx?specialid=<%# Eval("ID") %>"><%# Eval("Name") %></a></td>
+								<td><a href="../../web/special/detail.aspx?specialid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode((string)Eval("Name")) %></a></td>
 								<td><%# Eval("TCount") %></td>
 								<td><a href="#" onclick="return do_manage_command(document.forms['fLocks'], 'Special_Unlock', 'specialid', <%# Eval("ID") %>)">取消锁定</a></td>
 							</tr>

@@ -38,7 +38,7 @@
 							<tr>
 								<td><input type="checkbox" name="Topic" value="<%# Eval("ID") %>" /></td>
 								<td><%# (int)Eval("isTop") == 1 ? "[置顶] " : "" %><a href="../../web/topic/detail.aspx?topicid=<%# Eval("ID") %>"><%# Eval("Title_Html") %></a></td>
-								<td><a href="default.aspx?userid=<%# Eval("UserID") %>"><%# Eval("Nick") %></a></td>
+								<td><a href="default.aspx?userid=<%# Eval("UserID") %>"><%# HttpUtility.HtmlEncode((string)Eval("Nick")) %></a></td>
 								<td><%# Eval("Sort") %></td>
 								<td><%# Eval("PDate") %></td>
 								<td><%# Eval("VCount") %>/<%# Eval("RCount") %>/<%# Eval("JCount") %></td>

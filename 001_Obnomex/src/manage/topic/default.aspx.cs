@@ -65,7 +65,7 @@ namespace Obnomex.Manage.Topic
 			{
 				User xUser=new User();
 				Hashtable xUserInfo = xUser.Detail(userid);
-				if(xUserInfo != null) 	ltUser.Text = "会员“" + xUserInfo["Nick"] + "”";
+				if(xUserInfo != null) 	ltUser.Text = "会员“" + HttpUtility.HtmlEncode(Base.toString(xUserInfo["Nick"])) + "”";
 			}
 			rTopic.DataSource = xTopic.GetPublics(sortid, userid, searchkey, sorder, pageid, pagesize, ref Total);
 			rTopic.DataBind();

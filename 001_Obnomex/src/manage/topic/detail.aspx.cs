@@ -61,7 +61,7 @@ namespace Obnomex.Manage.Topic
 					this.returnurl.Value = Request.Params["returnurl"];
 					this.topicid.Value = topicid.ToString();
 				
-					ltTitle.Text = "编辑主题“" + thInfo["Title"] + "”";
+					ltTitle.Text = "编辑主题“" + HttpUtility.HtmlEncode(Base.toString(thInfo["Title"])) + "”";
 					title.Value = Base.toString(thInfo["Title"]);
 					bold.Checked = (Base.toInt(thInfo["Bold"]) == 1);
 					color.Value =  Base.toString(thInfo["Color"]);

@@ -255,7 +255,15 @@ namespace Obnomex.Web.Service
 			else if (puserid > 0)
 			{
 				Topic topic = new Topic();
-				int count = topic.Delete(Request.Params["Topic"]);
+				// 没有主题管理权限的会员只能删除自己发表的主题
+				bool popem = true;
+				if (Base.toInt(Base.getSession("canTopic")) <= 0)
+					foreach (string id in Request.Params["Topic"].Split(','))
+					{
+						Hashtable info = topic.Detail(Base.toInt(id));
+						popem = popem && info != null && Base.toInt(info["UserID"]) == puserid;
+					}
+				int count = popem ? topic.Delete(Request.Params["Topic"]) : 0;
 
 				if (count > 0)
 					Base.setAction(0, "恭喜您！永久删除主题成功，有 " + count + " 个主题被删除。");
@@ -295,8 +303,14 @@ namespace Obnomex.Web.Service
                 int     parentid = Base.toInt(info["ParentID"]);
                 int     formtopicid = parentid == 0 ? topicid : parentid;
 
+                // 检查操作会员是不是作者或者管理员
+                if (puserid != Base.toInt(info["UserID"]) && Base.toInt(Base.getSession("canTopic")) <= 0)
+                {
+                    Base.setAction(1, "对不起！您没有权限执行此操作。");
+                    returnurl = "../../web/topic/detail.aspx?topicid=" + formtopicid;
+                }
                 // 检查操作会员是不是执行过同样的操作
-                if (topic.isAction(topicid, puserid, Actions.Topic_Remove)) 
+                else if (topic.isAction(topicid, puserid, Actions.Topic_Remove)) 
                 {
                     Base.setAction(1, "对不起！您不能对同一主题执行多次删除操作。");
                     returnurl = "../../web/topic/detail.aspx?topicid=" + formtopicid;
@@ -452,7 +466,9 @@ namespace Obnomex.Web.Service
 				else
 				{
 					Special special = new Special();
-					bool isTrue = special.Modify(specialid, Request.Params["name"], Base.toInt(Request.Params["type"]), Request.Params["content"]);
+					Hashtable sinfo = special.Detail(specialid);
+					// 只能修改自己创建的专辑
+					bool isTrue = sinfo != null && Base.toInt(sinfo["UserID"]) == puserid && special.Modify(specialid, Request.Params["name"], Base.toInt(Request.Params["type"]), Request.Params["content"]);
 
 					if (isTrue)
 					{
@@ -479,12 +495,15 @@ namespace Obnomex.Web.Service
 		private void Special_Delete()
 		{
 			string returnurl = "";
+			int puserid = Base.toInt(Base.getSession("ID"));
 			int specialid = Base.toInt(Request.Params["specialid"]);
 
 			if (specialid > 0)
 			{
 				Special special = new Special();
-				int count = special.Delete(specialid);
+				Hashtable info = special.Detail(specialid);
+				// 只能删除自己创建的专辑
+				int count = puserid > 0 && info != null && Base.toInt(info["UserID"]) == puserid ? special.Delete(specialid) : 0;
 
 				if (count > 0)
 					Base.setAction(0, "恭喜您！删除专辑成功。");
@@ -514,7 +533,9 @@ namespace Obnomex.Web.Service
 				if (puserid > 0)
 				{
 					Special special = new Special();
-					int count = special.Add_Topics(specialid, Request.Params["TopicsID"]);
+					Hashtable info = special.Detail(specialid);
+					// 只能为自己创建的专辑添加主题
+					int count = info != null && Base.toInt(info["UserID"]) == puserid ? special.Add_Topics(specialid, Request.Params["TopicsID"]) : 0;
 					if (count > 0)
 						Base.setAction(0, "恭喜您！为专辑添加主题成功，添加了 " + count + " 个主题。");
 					else
@@ -548,7 +569,9 @@ namespace Obnomex.Web.Service
 				if (puserid > 0)
 				{
 					Special special = new Special();
-					int count = special.Remove_Topics(specialid, Request.Params["Topic"]);
+					Hashtable info = special.Detail(specialid);
+					// 只能从自己创建的专辑中删除主题
+					int count = info != null && Base.toInt(info["UserID"]) == puserid ? special.Remove_Topics(specialid, Request.Params["Topic"]) : 0;
 
 					if (count > 0)
 						Base.setAction(0, "恭喜您！从专辑中删除主题成功，删除了 " + count + " 个主题。");

@@ -40,11 +40,11 @@ namespace Obnomex.Web.Special
 			}
 			special.Visit(SpecialID);
 			int type = Base.toInt(spec["Type"]);
-			lsSpecialPath.Text	= Base.toString(spec["Name"]);
-            lsTitle.Text       = Base.toString(spec["Name"]);
+			lsSpecialPath.Text	= HttpUtility.HtmlEncode(Base.toString(spec["Name"]));
+            lsTitle.Text       = HttpUtility.HtmlEncode(Base.toString(spec["Name"]));
             lsAuthor.Text = " <a href=\"../user/user," + spec["UserID"] + ".aspx\" "
 				+ "onmouseover=\"show_user_card(this, " + spec["UserID"] + ");\" onmouseout=\"hide_user_card(" + spec["UserID"] + ");\" target=\"_blank\" class=\"g1\">"
-				+ spec["Nick"] + "</a>";
+				+ HttpUtility.HtmlEncode(Base.toString(spec["Nick"])) + "</a>";
 			lsType.Text			= (type == 1) ? "<a class=\"g1\">投票,辩论</a>"	: "<a class=\"g1\">连载,专题</a>";
 			lsContent.Text		= Base.toString(spec["Content"]);
 			lsDate.Text			= "<a class=\"g1\">" + Base.toString(spec["Date"]) + "</a>";

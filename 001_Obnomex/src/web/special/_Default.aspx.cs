@@ -32,7 +32,7 @@ namespace Obnomex.Web.Special
             if (UserID > 0)
             {
                 User user = new User(); Hashtable hUser;
-                hUser = user.Detail(UserID); Extr = hUser == null ? "" : "会员“" + hUser["Nick"] + "”的";
+                hUser = user.Detail(UserID); Extr = hUser == null ? "" : "会员“" + HttpUtility.HtmlEncode(Base.toString(hUser["Nick"])) + "”的";
             }
             lsTitle.Text = Extr + "全部专辑";
 
@@ -73,7 +73,7 @@ namespace Obnomex.Web.Special
             rSpecials.DataBind();
             //分页
             int totalPage = (int)Math.Ceiling(Convert.ToDouble(RecordCount) / Convert.ToDouble(PageSize));
-			string PageUrl = "default.aspx?userid="	+ UserID + "&sorder=" + sOrder	+ "&pageid=";
+			string PageUrl = "default.aspx?userid="	+ UserID + "&sorder=" + HttpUtility.UrlEncode(sOrder)	+ "&pageid=";
 			lStats.Text = "共有 <label>" + RecordCount + "</label> 个专辑，每页 <label>" + PageSize + "</label> 个";
 			lPages.Text = Common.Output_Pages(PageUrl, PageID, totalPage);
 			Common.Output_Meta(luiTitle, "主题专辑", "主题专辑");

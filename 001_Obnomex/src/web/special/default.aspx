@@ -17,9 +17,9 @@
 				<asp:Repeater id="rSpecials" runat="server">
 					<ItemTemplate>
 						<tr>
-							<td><a href="detail.aspx?specialid=<%# Eval("ID") %>"><%# Eval("Name") %></a><br /><%# Eval("Summary") %></td>
+							<td><a href="detail.aspx?specialid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode((string)Eval("Name")) %></a><br /><%# Eval("Summary") %></td>
 							<td><%# Eval("Type_Name") %></td>
-							<td><a href="default.aspx?userid=<%# Eval("UserID") %>"><%# Eval("Nick") %></a></td>
+							<td><a href="default.aspx?userid=<%# Eval("UserID") %>"><%# HttpUtility.HtmlEncode((string)Eval("Nick")) %></a></td>
 							<td><%# Eval("TCount") %></td>
 							<td><%# Eval("VCount") %></td>
 							<td><%# Eval("Date") %></td>

@@ -20,7 +20,7 @@
 					<ItemTemplate>
 						<tr>
 							<td><a href="../topic/detail.aspx?topicid=<%# Eval("ID") %>"><%# Eval("Title_Html") %></a></td>
-							<td><%# Eval("Nick") %></td>
+							<td><%# HttpUtility.HtmlEncode((string)Eval("Nick")) %></td>
 							<td><%# Eval("Sort") %></td>
 							<td><%# Eval("PDate") %></td>
 							<td><%# Eval("VCount") %>/<%# Eval("RCount") %></td>
@@ -32,7 +32,7 @@
 					<ItemTemplate>
 						<tr>
 							<td><a href="../topic/detail.aspx?topicid=<%# Eval("ID") %>"><%# Eval("Title_Html") %></a></td>
-							<td><%# Eval("Nick") %></td>
+							<td><%# HttpUtility.HtmlEncode((string)Eval("Nick")) %></td>
 							<td><%# Eval("Votes") %></td>
 							<td><a href="javascript:do_special_judge(<%# Eval("isTop") %>, <%# Eval("ID") %>);">投一票</a></td>
 						</tr>

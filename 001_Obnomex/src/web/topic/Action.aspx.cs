@@ -40,11 +40,11 @@ namespace Obnomex.Web.Topic
                     ParentID = Base.toInt(info["ParentID"]);
                     if (Request.Params["Command"] == "Complaint")
                     {
-                        ltActionPath.Text = "<a href='detail.aspx?topicid=" + TopicID + "' class='b1'>" + info["Title"] + "</a> -&gt; 主题举报";
+                        ltActionPath.Text = "<a href='detail.aspx?topicid=" + TopicID + "' class='b1'>" + HttpUtility.HtmlEncode(Base.toString(info["Title"])) + "</a> -&gt; 主题举报";
                         laTitle.Text = "主题举报";
 
                         Command.Value = "Topic_Complaint"; topicid.Value = TopicID.ToString();
-                        title.Text = Base.toString(info["Title"]);
+                        title.Text = HttpUtility.HtmlEncode(Base.toString(info["Title"]));
                         if (UserID > 0) 
                         {
                             if (topic.isAction(TopicID, UserID, 0))
@@ -59,11 +59,11 @@ namespace Obnomex.Web.Topic
                     }
                     else if (Request.Params["Command"] == "Delete")
                     {
-                        ltActionPath.Text = "<a href='detail.aspx?topicid=" + TopicID + "' class='b1'>" + info["Title"] + "</a> -&gt; 删除主题";
+                        ltActionPath.Text = "<a href='detail.aspx?topicid=" + TopicID + "' class='b1'>" + HttpUtility.HtmlEncode(Base.toString(info["Title"])) + "</a> -&gt; 删除主题";
                         laTitle.Text = "删除主题";
 
                         Command.Value = "Topic_Delete"; topicid.Value = TopicID.ToString();
-                        title.Text = Base.toString(info["Title"]);
+                        title.Text = HttpUtility.HtmlEncode(Base.toString(info["Title"]));
                         if ((UserID != Base.toInt(info["UserID"])) && (canTopic <= 0)) { is_goback = true; message = "对不起，您没有权限执行此操作。"; }
                         else is_goback = false;
 

@@ -43,6 +43,8 @@ namespace Obnomex.Web.Topic
             int year = Base.toInt(Request.Params["syear"], now.Year);
             int month = Base.toInt(Request.Params["smonth"], now.Month);
             int day = Base.toInt(Request.Params["sday"], now.Day);
+            // 年份或月份无效时，与 Page_Load 一样显示当前月份
+            if (month < 1 || month > 12 || year < 1 || year > 9999) { year = now.Year; month = now.Month; }
             string[] monthNames = new string[] { "", "一月", "二月", "三月", "四月", "五月", "六月", "七月", "八月", "九月", "十月", "十一月", "十二月" };
             int[] monthDays = new int[] { 0, 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
             int todayDay = now.Day;
@@ -155,6 +157,7 @@ namespace Obnomex.Web.Topic
                     dayNum++;
                 }
                 html += "\t</tr>";
+                if (dayNum <= monthDays[showMonth]) html += "\t<tr>";
                 firstWeekDay = 0;
             }
             html += "</table> ";

@@ -1,5 +1,6 @@
 namespace Obnomex.Web.Topic{
 	using System;
+	using System.Web;
 	using System.Web.UI;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
@@ -42,9 +43,9 @@ namespace Obnomex.Web.Topic{
 							string xIDPath=(xSortInfo==null ? "" : Base.toString(xSortInfo["IDPath"]));
 							string xNamePath=(xSortInfo==null ? "" : Base.toString(xSortInfo["NamePath"]));
 							ltSortPath.Text=Common.Sort_Path_Link_Topic(xIDPath,xNamePath);
-							ltTopicName.Text=Base.toString(xTopicInfo["Title"]);
-							ltTitle.Text=Base.toString(xTopicInfo["Title"]);
-							ltAuthor.Text="<a href=\"../../web/user/user,"+xTopicInfo["UserID"]+".aspx\" class=\"g1\" target=\"_blank\" onmouseover=\"show_user_card(this, "+xTopicInfo["UserID"]+");\" onmouseout=\"hide_user_card("+xTopicInfo["UserID"]+");\">"+xTopicInfo["Nick"]+"</a>";
+							ltTopicName.Text=HttpUtility.HtmlEncode(Base.toString(xTopicInfo["Title"]));
+							ltTitle.Text=HttpUtility.HtmlEncode(Base.toString(xTopicInfo["Title"]));
+							ltAuthor.Text="<a href=\"../../web/user/user,"+xTopicInfo["UserID"]+".aspx\" class=\"g1\" target=\"_blank\" onmouseover=\"show_user_card(this, "+xTopicInfo["UserID"]+");\" onmouseout=\"hide_user_card("+xTopicInfo["UserID"]+");\">"+HttpUtility.HtmlEncode(Base.toString(xTopicInfo["Nick"]))+"</a>";
 							ltSort.Text="<a href=\"../../web/topic/sort,"+xTopicInfo["SortID"]+".aspx\" class=\"g1\" target=\"_blank\">"+xTopicInfo["Sort"]+"</a>";
 							ltPDate.Text="<label>"+xTopicInfo["PDate"]+"</label>";
 							ltContent.Text=Base.toString(xTopicInfo["Content"]);

@@ -63,7 +63,7 @@ namespace Obnomex.Web.Topic
             rTopics.DataBind();
             //分页
             int totalPage = (int)Math.Ceiling(Convert.ToDouble(RecordCount) / Convert.ToDouble(PageSize));
-            string PageUrl = "default.aspx?sorder=" + sOrder + "&pageid=";
+            string PageUrl = "default.aspx?sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
             lStats.Text = "共有 <label>" + RecordCount + "</label> 个主题，每页 <label>" + PageSize + "</label> 个";
             lPages.Text = Common.Output_Pages(PageUrl, PageID, totalPage);
             Common.Output_Meta(luiTitle, "主题大杂烩", "主题大杂烩");

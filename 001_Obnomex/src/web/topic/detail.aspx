@@ -19,7 +19,7 @@
 			<asp:Repeater id="rReplys" runat="server">
 				<ItemTemplate>
 					<div class="reply">
-						<p><%# Obnomex.Components.Plus.Common.Topic_Positin_Text(Container.ItemIndex, 12) %> 楼 <a href="/web/user/user,<%# Eval("UserID") %>.aspx" onmouseover="show_user_card(this, <%# Eval("UserID") %>);" onmouseout="hide_user_card(<%# Eval("UserID") %>);"><%# Eval("Nick") %></a> <%# Eval("PDate") %><%# Obnomex.Components.Plus.Common.Topic_Manage_Link(Eval("UserID"), Request.Params["topicid"], Eval("ID")) %> <a href="#reply" onclick="$('quiteid').value='<%# Eval("ID") %>';">引用</a></p>
+						<p><%# Obnomex.Components.Plus.Common.Topic_Positin_Text(Container.ItemIndex, 12) %> 楼 <a href="/web/user/user,<%# Eval("UserID") %>.aspx" onmouseover="show_user_card(this, <%# Eval("UserID") %>);" onmouseout="hide_user_card(<%# Eval("UserID") %>);"><%# HttpUtility.HtmlEncode((string)Eval("Nick")) %></a> <%# Eval("PDate") %><%# Obnomex.Components.Plus.Common.Topic_Manage_Link(Eval("UserID"), Request.Params["topicid"], Eval("ID")) %> <a href="#reply" onclick="$('quiteid').value='<%# Eval("ID") %>';">引用</a></p>
 						<div class="content"><%# Eval("Content") %></div>
 					</div>
 				</ItemTemplate>

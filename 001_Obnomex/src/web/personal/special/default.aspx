@@ -32,7 +32,7 @@
 					<asp:Repeater id="rSpecial" runat="server">
 						<ItemTemplate>
 							<tr>
-								<td><a href="../../special/detail.aspx?specialid=<%# Eval("ID") %>"><%# Eval("Name") %></a></td>
+								<td><a href="../../special/detail.aspx?specialid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode((string)Eval("Name")) %></a></td>
 								<td><%# Eval("Type_Name") %></td>
 								<td><%# Eval("TCount") %></td>
 								<td><%# Eval("VCount") %></td>

@@ -50,7 +50,7 @@ namespace Obnomex.Web.Personal.Special
 				}
 				else
 				{
-					lsTitle.Text = "修改专辑“"+userinfo["Name"]+"”信息";
+					lsTitle.Text = "修改专辑“"+HttpUtility.HtmlEncode(Base.toString(userinfo["Name"]))+"”信息";
 					specialid.Value = sid.ToString();
 					name.Value = Base.toString(userinfo["Name"]);
 					type0.Checked = (Base.toInt(userinfo["Type"])!=1);

@@ -46,13 +46,19 @@ namespace Obnomex.Web.Personal.Special
 			
 			Data.Special special = new Data.Special();
 			Hashtable userinfo = special.Detail(sid);
+			if(userinfo == null)
+			{
+				Base.setAction(1,"对不起！此专辑不存在或已被删除。");
+				Response.Redirect("default.aspx");
+				return;
+			}
 			
-			lsTitle.Text = "专辑“"+userinfo["Name"]+"”主题管理";
+			lsTitle.Text = "专辑“"+HttpUtility.HtmlEncode(Base.toString(userinfo["Name"]))+"”主题管理";
 			rTopic.DataSource = special.GetTopic(sid,so,pid,ps,ref rCount);		
 			rTopic.DataBind();
 			
 			int pc = (int)Math.Ceiling((double)rCount / ps);
-			string purl = "manage.aspx?specialid="+sid+"&sorder="+so+"&pageid=";
+			string purl = "manage.aspx?specialid="+sid+"&sorder="+HttpUtility.UrlEncode(so)+"&pageid=";
 			lStat.Text = "共有 <label>" + rCount + "</label> 个主题，每页 <label>" + ps + "</label> 个";
 			lPage.Text = Common.Output_Pages(purl, pid, pc);
 			
