@@ -71,7 +71,7 @@ namespace Obnomex.Manage.Option
 			
 			// 输出页码等信息
 			int _iPageCount = (int)Math.Ceiling((double)_iTotalA / (double)_iPageSize);
-			string _sUrl = "managers.aspx?sorder=" + _sSorder + "&pageid=";
+			string _sUrl = "managers.aspx?sorder=" + HttpUtility.UrlEncode(_sSorder) + "&pageid=";
 			
 			lStat.Text = "共有 <label>" + _iTotalA + "</label> 个管理员，每页 <label>" + _iPageSize + "</label> 个";
 			lPage.Text = Obnomex.Components.Plus.Common.Output_Pages(_sUrl, _iPageID, _iPageCount);

@@ -67,7 +67,7 @@ namespace Obnomex.Web.File
 
 			int iPageCount = (int)Math.Ceiling((double)iCount/(double)iSize);
 
-			myTitle = "default.aspx?userid=" + userid + "&sorder=" + sOrder + "&pageid=";
+			myTitle = "default.aspx?userid=" + userid + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
 
 			lStats.Text = "共有 <label>"+iCount+"</label> 个文件，每页 <label>"+iSize+"</label> 个";
 			lPages.Text = Common.Output_Pages(myTitle,pageid,iPageCount);

@@ -46,7 +46,7 @@ namespace Obnomex.Web.Personal.Invite
 			rInvites.DataBind();
 			
 			int pc = (int)Math.Ceiling((double)rCount / ps);
-			string page_url = "default.aspx?sorder="+so+"&searchkey="+key+"&pageid=";
+			string page_url = "default.aspx?sorder="+HttpUtility.UrlEncode(so)+"&searchkey="+HttpUtility.UrlEncode(key)+"&pageid=";
 			lStat.Text = "共发出 <label>" + rCount + "</label> 个邀请，每页 <label>" + ps + "</label> 条";
 			lPage.Text = Common.Output_Pages(page_url, pid, pc);
 			

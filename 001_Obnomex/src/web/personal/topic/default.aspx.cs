@@ -47,7 +47,7 @@ namespace Obnomex.Web.Personal.Topic
 			rTopic.DataBind();
 			
 			int pc = (int)Math.Ceiling((double)rCount / ps);
-			string purl = "default.aspx?sorder="+so+"&searchkey="+key+"&pageid=";
+			string purl = "default.aspx?sorder="+HttpUtility.UrlEncode(so)+"&searchkey="+HttpUtility.UrlEncode(key)+"&pageid=";
 			lStat.Text = "共有 <label>" + rCount + "</label> 个主题，每页 <label>" + ps + "</label> 个";
 			lPage.Text = Common.Output_Pages(purl, pid, pc);
 			
