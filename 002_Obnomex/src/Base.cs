@@ -44,7 +44,7 @@ namespace Obnomex
 		public static bool isNumeric(object _value)
 		{
 			String _word = (isNull(_value)) ? "" : _value.ToString();
-			return Regex.IsMatch(_word, "^(-?[0-9]*[.]*[0-9]*)$");
+			return Regex.IsMatch(_word, "^(-?([0-9]+[.]?[0-9]*|[.][0-9]+))$");
 		}
 
 		///
@@ -366,7 +366,7 @@ namespace Obnomex
 			_word = Regex.Replace(_word, "<%[\\s\\S]+% *>", "", RegexOptions.IgnoreCase | RegexOptions.Multiline);
 			_word = Regex.Replace(_word, "<!.[^<>]*>", "", RegexOptions.IgnoreCase | RegexOptions.Multiline);
 			_word = Regex.Replace(_word, " href *= *[\\s\\S]*script *:.[^<>]*>", ">");
-			_word = Regex.Replace(_word, " on[\\s\\S] *= * .[^<>]*>", ">");
+			_word = Regex.Replace(_word, " on\\w+ *= *.[^<>]*>", ">");
 			return _word;
 		}
 
@@ -666,12 +666,14 @@ namespace Obnomex
 					HttpContext.Current.Response.Cookies.Add(_userCookie);
 				}
 				else
+				{
 					HttpContext.Current.Response.Cookies["Obnomex_Ticket"].Value = encodeTicket(username);
+					HttpContext.Current.Response.Cookies["Obnomex_Ticket"].Expires = System.DateTime.Now.AddDays(14);
+				}
 			else
 			{
 				HttpContext.Current.Response.Cookies["Obnomex_Ticket"].Expires = System.DateTime.Now.AddDays(-1);
 				HttpContext.Current.Response.Cookies["Obnomex_Ticket"].Value = null;
-				HttpContext.Current.Response.Cookies.Remove("Obnomex_Ticket");
 			}
 			if (HttpContext.Current.Session["Obnomex_Ticket"] == null)
 				HttpContext.Current.Session.Add("Obnomex_Ticket", username);

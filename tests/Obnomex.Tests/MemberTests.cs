@@ -106,6 +106,12 @@ namespace Obnomex.Tests
 			var plain = new Session(site);
 			plain.SignIn("keep@x.local", "keep1");
 			Assert.Null(plain.Cookies.GetCookies(new Uri(site.BaseUrl))["Obnomex_Ticket"]);
+
+			// 已有票券时再次记住登录仍保存 14 天；不记住登录则删除票券
+			s.Post("/web/service/user_action.aspx", "Command", "SignIn", "Email", "keep@x.local", "Password", "keep1", "remember", "1");
+			Assert.True(s.Cookies.GetCookies(new Uri(site.BaseUrl))["Obnomex_Ticket"].Expires > DateTime.Now.AddDays(13));
+			s.SignIn("keep@x.local", "keep1");
+			Assert.Null(s.Cookies.GetCookies(new Uri(site.BaseUrl))["Obnomex_Ticket"]);
 		}
 
 		[Fact]
