@@ -61,7 +61,7 @@ namespace Obnomex
 		///
 		public static String uodPath
 		{
-			get { var _uodPath = GetValue("uodSettings", "path"); return (_uodPath.Substring(_uodPath.Length - 1) == "/") ? _uodPath : _uodPath + "/"; }
+			get { var _uodPath = GetValue("uodSettings", "path"); return (_uodPath.EndsWith("/")) ? _uodPath : _uodPath + "/"; }
 			set { SetValue("uodSettings", "path", value); }
 		}
 		///
@@ -173,6 +173,7 @@ namespace Obnomex
 		///
 		/// 设置值
 		///
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		private static void SetValue(String sectionName, String key, String _value)
 		{
 			String _xpath = @"/configuration/" + sectionName + "/add[@key='?']";

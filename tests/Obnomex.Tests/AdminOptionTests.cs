@@ -54,13 +54,13 @@ namespace Obnomex.Tests
 			var ini = Path.Combine(site.WebRoot, "resource", "configs", "Ini.config");
 			var saved = File.ReadAllText(ini);
 			Func<string, string> value = key => Regex.Match(saved, "key=\"" + key + "\" value=\"([^\"]*)\"").Groups[1].Value;
-			Func<string, string> update = invite => Admin().Post(Action, "Command", "Option_Update", "name", "九号改名站点", "keys", "k", "introduce", "i",
+			Func<string, string, string> update = (invite, path) => Admin().Post(Action, "Command", "Option_Update", "name", "九号改名站点", "keys", "k", "introduce", "i",
 				"datapath", value("database"), "datapass", value("password"), "onlyinvite", invite, "auditing", "0", "timespan", "2",
-				"uodpath", value("path"), "uodblock", "1024", "uodextension", value("extensions"), "smtpserver", value("server"),
+				"uodpath", path, "uodblock", "1024", "uodextension", value("extensions"), "smtpserver", value("server"),
 				"smtpemail", value("email"), "smtpaccount", "system", "smtppassword", "1234", "smtpvalidate", "1", "smtpjoin", "0");
 			try
 			{
-				Assert.Contains("设置系统参数信息成功", update("1"));
+				Assert.Contains("设置系统参数信息成功", update("1", value("path")));
 				var home = new Session(site).Get("/default.aspx");
 				Assert.Contains("<title>九号改名站点</title>", home);
 				Assert.Contains("/web/member/join.aspx", home);
@@ -69,8 +69,9 @@ namespace Obnomex.Tests
 				Assert.Matches("id=\"onlyinvite2\"[^>]*checked", form);
 				Assert.Matches("id=\"smtpjoin1\"[^>]*checked", form);
 
-				update("0");
+				update("0", "");
 				Assert.Contains("/web/member/invite.aspx", new Session(site).Get("/default.aspx"));
+				Assert.Contains("name=\"uodpath\"", Admin().Get("/manage/option/option.aspx"));
 			}
 			finally
 			{
