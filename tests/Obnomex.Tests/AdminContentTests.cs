@@ -56,8 +56,11 @@ namespace Obnomex.Tests
 			var list = admin.Post("/manage/service/topic_action.aspx", "Command", "Topic_Modify", "topicid", id.ToString(), "title", edited,
 				"color", "#FF0000", "sortid", sortId.ToString(), "tags", "甲,乙", "content", "<p>新的正文</p>");
 			Assert.Contains("恭喜您！编辑主题信息成功。", list);
-			Assert.Contains("<font color=#FF0000>" + edited + "</font>", list);
+			Assert.Contains("<font color=\"#FF0000\">" + edited + "</font>", list);
 			Assert.Contains("编辑后分类", admin.Get("/manage/topic/default.aspx?sortid=" + sortId));
+			admin.Post("/manage/service/topic_action.aspx", "Command", "Topic_Modify", "topicid", id.ToString(), "title", edited,
+				"color", "<b>x</b>", "sortid", sortId.ToString(), "content", "<p>新的正文</p>");
+			Assert.Equal("<font color=\"&lt;b&gt;x&lt;/b&gt;\">" + edited + "</font>", site.Sql("SELECT Title_Html FROM DB_TOPIC WHERE ID=@p0", id));
 
 			var pinned = admin.Post("/manage/service/topic_action.aspx", "Command", "Topic_Setop", "Topic", id.ToString(), "returnurl", Url("/manage/topic/default.aspx?sortid=" + sortId));
 			Assert.Contains("[置顶] <a href=\"../../web/topic/detail.aspx?topicid=" + id + "\"", pinned);

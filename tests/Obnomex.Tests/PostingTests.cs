@@ -65,11 +65,11 @@ namespace Obnomex.Tests
 			Assert.Contains("<option value=\"1\">", form);
 			Assert.Contains("editor.js", form);
 
-			var html = s.Post(Handler, "Command", "Topic_Post", "title", title, "sortid", "1", "tags", "甲标签 乙标签", "content", "<b>正文</b>", "ishtml", "1");
+			var html = s.Post(Handler, "Command", "Topic_Post", "title", title + "<i>斜</i>", "sortid", "1", "tags", "甲标签 乙标签", "content", "<b>正文</b>", "ishtml", "1");
 			Assert.EndsWith("/web/personal/topic/default.aspx", s.LastUrl);
 			Assert.Contains("恭喜您！发表新主题成功", html);
-			Assert.Contains(title, html);
-			int id = Convert.ToInt32(site.Sql("SELECT ID FROM DB_TOPIC WHERE Title=@p0 AND UserID=@p1 AND Content='<b>正文</b>'", title, uid));
+			Assert.Contains(title + "&lt;i&gt;斜&lt;/i&gt;", html);
+			int id = Convert.ToInt32(site.Sql("SELECT ID FROM DB_TOPIC WHERE Title=@p0 AND UserID=@p1 AND Content='<b>正文</b>'", title + "<i>斜</i>", uid));
 			Assert.Equal("甲标签,乙标签", site.Sql("SELECT group_concat(TagName) FROM DB_TOPIC_TAG WHERE TopicID=@p0", id));
 		}
 

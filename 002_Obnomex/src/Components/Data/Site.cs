@@ -5,6 +5,7 @@ using System.Data.OleDb;
 using System.IO;
 using System.Xml;
 using System.Collections;
+using System.Globalization;
 
 namespace Obnomex.Components.Data
 {
@@ -94,10 +95,10 @@ namespace Obnomex.Components.Data
 			SQLString =  "Select ID, Name, Name_Html, Vouch, TCount From DB_TAG Where Vouch=1";
 			db.RunProc(SQLString,Base.sysLocal + "/resource/includes/xmls/tag_vouch.xml");
 
-			SQLString =  "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And State=1 And PDate>#" + DateTime.Now.AddDays(-90) + "# Order By RCount Desc, ID Desc";
+			SQLString =  "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And State=1 And PDate>#" + DateTime.Now.AddDays(-90).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "# Order By RCount Desc, ID Desc";
 			db.RunProc(SQLString,Base.sysLocal + "/resource/includes/xmls/topic_hots.xml");
 
-			SQLString =  "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And PDate>#" + DateTime.Now.AddDays(-30) + "# And State=1 Order By PDate Desc, ID Desc ";
+			SQLString =  "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And PDate>#" + DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "# And State=1 Order By PDate Desc, ID Desc ";
 			db.RunProc(SQLString,Base.sysLocal + "/resource/includes/xmls/topic_news.xml");
 
 			SQLString =  "Select Top 10 ID, Email, Nick, Sex, Birthday, Mood, Header From DB_USER Where (Member is not null And Member<>'') Order By First Desc, ID Desc";

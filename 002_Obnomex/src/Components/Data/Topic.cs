@@ -2,6 +2,8 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Collections;
+using System.Globalization;
+using System.Web;
 
 namespace Obnomex.Components.Data
 {
@@ -793,7 +795,7 @@ namespace Obnomex.Components.Data
         public bool Post(int userid, string title, string content, bool ishtml, int sortid, int acount, string miniurl, int jlogin, int jvisit, string tags)
 		{
             string sql;
-            string t1 = Base.formatSql(title);
+            string t1 = title;
             string c1 = Base.isNull(content)?"":Base.formatHtml(content);
             int state = Config.topAuditing?0:1;
             if(ishtml) c1 = c1.Replace("  "," &nbsp;");
@@ -801,7 +803,7 @@ namespace Obnomex.Components.Data
             OleDbParameter[] paras = new OleDbParameter[]
             {
 				dp.MakeInParam("@Title",	OleDbType.VarChar,   255,		t1),
-				dp.MakeInParam("@Title_Html",OleDbType.VarChar,   255,		t1),
+				dp.MakeInParam("@Title_Html",OleDbType.VarChar,   255,		HttpUtility.HtmlEncode(t1)),
 				dp.MakeInParam("@Content",	OleDbType.LongVarChar,   1024000,	c1),
 				dp.MakeInParam("@UserID",	OleDbType.Integer,   8,			userid),
 				dp.MakeInParam("@SortID",	OleDbType.Integer,   8,			sortid),
@@ -826,7 +828,7 @@ namespace Obnomex.Components.Data
 				sql = "Select ID, Name, (Select Count(*) From DB_TOPIC Where ParentID=0 And SortID=DB_SORT.ID And State=1) As TCount From DB_SORT Where ParentID=0 Order By ID";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/sort_roots.xml");
 
-                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And PDate>#" + DateTime.Now.AddDays(-30) + "# And State=1 Order By PDate Desc, ID Desc ";
+                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And PDate>#" + DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "# And State=1 Order By PDate Desc, ID Desc ";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/topic_news.xml");
 
                 Refrished();
@@ -841,14 +843,14 @@ namespace Obnomex.Components.Data
         public bool Reply(int userid, int parentid, string title, string content, bool ishtml)
 		{
             string sql;
-            string t1 = Base.formatSql(title);
+            string t1 = title;
             string c1 = Base.isNull(content)?"":Base.formatHtml(content);
             if(ishtml) c1 = c1.Replace("  "," &nbsp;");
             DbProvider dp = new DbProvider();
             OleDbParameter[] paras1 = new OleDbParameter[]
             {
 				dp.MakeInParam("@Title",   OleDbType.VarChar,     255,     t1),
-				dp.MakeInParam("@Title_Html",OleDbType.VarChar,     255,     t1),
+				dp.MakeInParam("@Title_Html",OleDbType.VarChar,     255,     HttpUtility.HtmlEncode(t1)),
                 dp.MakeInParam("@Content",	OleDbType.LongVarChar, 1024000,		c1),
                 dp.MakeInParam("@UserID",	OleDbType.Integer,   8,			userid),
 				dp.MakeInParam("@ParentID",OleDbType.Integer,   8,			parentid)
@@ -867,10 +869,10 @@ namespace Obnomex.Components.Data
 				sql = "Update DB_TOPIC Set [RCount]=[RCount]+1, [RDate]=Now() Where ID=@ParentID";
 				dp.RunProc(sql, paras2);
 
-                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And State=1 And PDate>#" + DateTime.Now.AddDays(-90) + "# Order By RCount Desc, ID Desc";
+                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And State=1 And PDate>#" + DateTime.Now.AddDays(-90).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "# Order By RCount Desc, ID Desc";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/topic_hots.xml");
 
-                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And PDate>#" + DateTime.Now.AddDays(-30) + "# And State=1 Order By PDate Desc, ID Desc ";
+                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And PDate>#" + DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "# And State=1 Order By PDate Desc, ID Desc ";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/topic_news.xml");
 
                 Refrished();
@@ -897,13 +899,13 @@ namespace Obnomex.Components.Data
 	        string tags)
         {
             string sql;
-            string t1 = Base.formatSql(title);
-            string t2 = t1;
+            string t1 = title;
+            string t2 = HttpUtility.HtmlEncode(t1);
             string c1 = Base.isNull(content)?"":Base.formatHtml(content);
             if(ishtml) c1 = c1.Replace("  "," &nbsp;");
             string b  = "<font";
             string f  = "</font>";
-            if(!Base.isNull(color)) b = b + " color=" + color;
+            if(!Base.isNull(color)) b = b + " color=\"" + HttpUtility.HtmlEncode(color) + "\"";
             b = b + ">";
             if(b=="<font>")
             {
@@ -913,7 +915,7 @@ namespace Obnomex.Components.Data
             if(bold>0)
             {
                 b = b + "<b>";
-                f = f + "</b>";
+                f = "</b>" + f;
             }
             t2 = b + t2 + f;
             DbProvider dp = new DbProvider();
@@ -941,10 +943,10 @@ namespace Obnomex.Components.Data
             {
                 if(!Base.isNull(tags)) SetTag(id, Base.toInt(Base.getSession("ID")), t1, tags);
                 
-                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And State=1 And PDate>#" + DateTime.Now.AddDays(-90) + "# Order By RCount Desc, ID Desc";
+                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And State=1 And PDate>#" + DateTime.Now.AddDays(-90).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "# Order By RCount Desc, ID Desc";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/topic_hots.xml");
 
-                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And PDate>#" + DateTime.Now.AddDays(-30) + "# And State=1 Order By PDate Desc, ID Desc ";
+                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And PDate>#" + DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "# And State=1 Order By PDate Desc, ID Desc ";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/topic_news.xml");
 
                 dp.Dispose();
@@ -985,10 +987,10 @@ namespace Obnomex.Components.Data
                 sql = "Select ID, Name, (Select Count(*) From DB_TOPIC Where ParentID=0 And SortID=DB_SORT.ID And State=1) As TCount From DB_SORT Where ParentID=0 Order By ID";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/sort_roots.xml");
                 
-                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And PDate>#" + DateTime.Now.AddDays(-30) + "# And State=1 Order By PDate Desc, ID Desc ";
+                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And PDate>#" + DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "# And State=1 Order By PDate Desc, ID Desc ";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/topic_news.xml");
 
-                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And PDate>#" + DateTime.Now.AddDays(-90) + "# And State=1 Order By RCount Desc, ID Desc";
+                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And PDate>#" + DateTime.Now.AddDays(-90).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "# And State=1 Order By RCount Desc, ID Desc";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/topic_hots.xml");
 
                 Refrished();
@@ -1075,7 +1077,7 @@ namespace Obnomex.Components.Data
                 sql = "Select ID, Name, (Select Count(*) From DB_TOPIC Where ParentID=0 And SortID=DB_SORT.ID And State=1) As TCount From DB_SORT Where ParentID=0 Order By ID";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/sort_roots.xml");
                 
-                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And PDate>#" + DateTime.Now.AddDays(-30) + "# And State=1 Order By PDate Desc, ID Desc ";
+                sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And PDate>#" + DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "# And State=1 Order By PDate Desc, ID Desc ";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/topic_news.xml");
             }
             
@@ -1191,6 +1193,7 @@ namespace Obnomex.Components.Data
 
                 sql = "Delete From DB_TOPIC_MANAGE Where TopicID=" + id + "";
                 dp.RunProc(sql);
+                dp.Dispose();
                 return true;
             }
             else
@@ -1356,8 +1359,8 @@ namespace Obnomex.Components.Data
 			
 			sql =  "Select Top 31 DateValue(PDate), Count(*) ";
 			sql += "From DB_TOPIC Where ParentID=0 And State=1 ";
-			sql += "And PDate>#" +	Date.ToShortDateString() 
-				+  "# And PDate<#" + Date.AddMonths(1).ToShortDateString() 
+			sql += "And PDate>#" +	Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) 
+				+  "# And PDate<#" + Date.AddMonths(1).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) 
 				+  "# ";
 			sql += "Group By DateValue(PDate) Order By DateValue(PDate) ";
 			
