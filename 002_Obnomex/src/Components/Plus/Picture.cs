@@ -21,9 +21,11 @@ namespace Obnomex.Components.Plus
 			Image image = Image.FromFile(filename);
 			Bitmap bitmap = new Bitmap(image.Width, image.Height);
 			Graphics graphics = Graphics.FromImage(bitmap);
+			Font fontName = new Font("黑体", 14), fontUrl = new Font("MS Sans", 9);
+			SolidBrush brush = new SolidBrush(Color.Black);
 
-			SizeF namefont = graphics.MeasureString(name, new Font("黑体", 14));
-			SizeF urlfont = graphics.MeasureString(url, new Font("MS Sans", 9));
+			SizeF namefont = graphics.MeasureString(name, fontName);
+			SizeF urlfont = graphics.MeasureString(url, fontUrl);
 			float f1 = namefont.Width;
 			float f2 = urlfont.Width;
 			float f = (f1 > f2) ? f1 : f2;
@@ -31,10 +33,13 @@ namespace Obnomex.Components.Plus
 
 			graphics.DrawImage(image, 0, 0, image.Width, image.Height);
 			graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
-			graphics.FillRectangle(new SolidBrush(Color.Black), 6, 6, f + 12, h);
-			graphics.DrawString(name, new Font("黑体", 14), Brushes.White, 12, 12);
-			graphics.DrawString(url, new Font("MS Sans", 9), Brushes.White, 12, 32);
+			graphics.FillRectangle(brush, 6, 6, f + 12, h);
+			graphics.DrawString(name, fontName, Brushes.White, 12, 12);
+			graphics.DrawString(url, fontUrl, Brushes.White, 12, 32);
 
+			fontName.Dispose();
+			fontUrl.Dispose();
+			brush.Dispose();
 			graphics.Dispose();
 			image.Dispose();
 			bitmap.Save(filename, ImageFormat.Jpeg);
@@ -47,7 +52,7 @@ namespace Obnomex.Components.Plus
 		public static void PhotoRotate(string virual, int mode)
 		{
 			string filename = Base.mapPath(virual);
-			Image image = Image.FromFile(filename);
+			Image image = Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(filename)));
 			RotateFlipType type;
 			switch (mode)
 			{
@@ -153,11 +158,17 @@ namespace Obnomex.Components.Plus
 			Bitmap bitmap = new Bitmap(toW, toH);
 			Graphics graphics = Graphics.FromImage(bitmap);
 
-			graphics.DrawImage(image, new Rectangle(0, 0, toW, toH), new Rectangle(fromX, fromY, fromW, fromH), GraphicsUnit.Pixel);
-			bitmap.Save(filename, ImageFormat.Jpeg);
-			graphics.Dispose();
-			bitmap.Dispose();
-			image.Dispose();
+			try
+			{
+				graphics.DrawImage(image, new Rectangle(0, 0, toW, toH), new Rectangle(fromX, fromY, fromW, fromH), GraphicsUnit.Pixel);
+				bitmap.Save(filename, ImageFormat.Jpeg);
+			}
+			finally
+			{
+				graphics.Dispose();
+				bitmap.Dispose();
+				image.Dispose();
+			}
 		}
 
 		/// <summary>
