@@ -62,7 +62,7 @@ namespace Obnomex.Components.Data
 				if (r.Read()) numResults++;
 
 			if (idx>1) {
-				r.Read(); numResults++;
+				if (r.Read()) numResults++;
 			}
 			
 			while (r.Read()) {
@@ -191,7 +191,7 @@ namespace Obnomex.Components.Data
 				if (r.Read()) numResults++;
 
 			if (idx>1) {
-				r.Read(); numResults++;
+				if (r.Read()) numResults++;
 			}
 			
 			while (r.Read()) {

@@ -59,8 +59,8 @@ namespace Obnomex.Components.Data
             
             if(startRow>1)
             {
-                reader.Read();    
-                numResults = numResults + 1;
+                if(reader.Read())
+                    numResults = numResults + 1;
             }
             
             while(reader.Read())
@@ -141,8 +141,8 @@ namespace Obnomex.Components.Data
             
             if(startRow>1)
             {
-                reader            .Read();    
-                numResults = numResults + 1;
+                if(reader.Read())
+                    numResults = numResults + 1;
             }
             
             while(reader.Read())
@@ -209,8 +209,8 @@ namespace Obnomex.Components.Data
             
             if(startRow>1)
             {
-                reader            .Read();    
-                numResults = numResults + 1;
+                if(reader.Read())
+                    numResults = numResults + 1;
             }
             
             while(reader.Read())
@@ -267,8 +267,8 @@ namespace Obnomex.Components.Data
             
             if(startRow>1)
             {
-                reader            .Read();    
-                numResults = numResults + 1;
+                if(reader.Read())
+                    numResults = numResults + 1;
             }
             
             while(reader.Read())
@@ -342,8 +342,8 @@ namespace Obnomex.Components.Data
             
             if(startRow>1)
             {
-                reader.Read();    
-                numResults = numResults + 1;
+                if(reader.Read())
+                    numResults = numResults + 1;
             }
             
             while(reader.Read())
@@ -422,8 +422,8 @@ namespace Obnomex.Components.Data
             
             if(startRow>1)
             {
-                reader.Read();    
-                numResults = numResults + 1;
+                if(reader.Read())
+                    numResults = numResults + 1;
             }
             
             while(reader.Read())
@@ -496,8 +496,8 @@ namespace Obnomex.Components.Data
             
             if(startRow>1)
             {
-                reader.Read();    
-                numResults = numResults + 1;
+                if(reader.Read())
+                    numResults = numResults + 1;
             }
             
             while(reader.Read())
@@ -1305,8 +1305,8 @@ namespace Obnomex.Components.Data
             
             if(startRow>1)
             {
-                reader            .Read();    
-                numResults = numResults + 1;
+                if(reader.Read())
+                    numResults = numResults + 1;
             }
             
             while(reader.Read())
@@ -1415,8 +1415,8 @@ namespace Obnomex.Components.Data
             
             if(startRow>1)
             {
-                reader            .Read();    
-                numResults = numResults + 1;
+                if(reader.Read())
+                    numResults = numResults + 1;
             }
             
             while(reader.Read())
@@ -1494,8 +1494,8 @@ namespace Obnomex.Components.Data
             
             if(startRow>1)
             {
-                reader            .Read();    
-                numResults = numResults + 1;
+                if(reader.Read())
+                    numResults = numResults + 1;
             }
             
             while(reader.Read())
@@ -1573,8 +1573,8 @@ namespace Obnomex.Components.Data
             
             if(startRow>1)
             {
-                reader            .Read();    
-                numResults = numResults + 1;
+                if(reader.Read())
+                    numResults = numResults + 1;
             }
             
             while(reader.Read())
@@ -1652,8 +1652,8 @@ namespace Obnomex.Components.Data
             
             if(startRow>1)
             {
-                reader            .Read();    
-                numResults = numResults + 1;
+                if(reader.Read())
+                    numResults = numResults + 1;
             }
             
             while(reader.Read())
@@ -1736,8 +1736,8 @@ namespace Obnomex.Components.Data
             
             if(startRow>1)
             {
-                reader            .Read();    
-                numResults = numResults + 1;
+                if(reader.Read())
+                    numResults = numResults + 1;
             }
             
             while(reader.Read())
@@ -1816,8 +1816,8 @@ namespace Obnomex.Components.Data
             
             if(startRow>1)
             {
-                reader            .Read();    
-                numResults = numResults + 1;
+                if(reader.Read())
+                    numResults = numResults + 1;
             }
             
             while(reader.Read())
