@@ -512,6 +512,19 @@ namespace Obnomex
 						_queryString = _queryString + "&" + HttpContext.Current.Request.QueryString.Keys[i] + "=" + HttpContext.Current.Request.QueryString[i];
 			return (_filterurl + _queryString);
 		}
+		///
+		/// 转向 returnurl 参数给的地址（其中的 | 换回 &），不是本站的地址时转向 fallback
+		///
+		public static String returnUrl(String fallback)
+		{
+			String _url = toString(HttpContext.Current.Request.Params["returnurl"], "").Replace("|", "&").Trim();
+			Uri _uri;
+			if (isNull(_url) || Regex.IsMatch(_url, @"^(\\|/[/\\])|\p{Cc}") || !Uri.TryCreate(_url, UriKind.RelativeOrAbsolute, out _uri))
+				return fallback;
+			if (_url.StartsWith("/") || !_uri.IsAbsoluteUri)
+				return _url;
+			return ((_uri.Scheme == Uri.UriSchemeHttp || _uri.Scheme == Uri.UriSchemeHttps) && String.Equals(_uri.Host, HttpContext.Current.Request.Url.Host, StringComparison.OrdinalIgnoreCase)) ? _url : fallback;
+		}
 		#endregion
 
 		#region File

@@ -205,10 +205,17 @@ namespace Obnomex.Tests
 			File.WriteAllText(Path.Combine(dir, "saved.txt"), "hello");
 			site.Sql("INSERT INTO DB_USER_FILE (UserID, Name, Normal, Length, Extension) VALUES (@p0, @p1, @p2, 5, 'txt')", owner, name, "/Resources/uploads/user_" + owner + "/saved.txt");
 			int id = Convert.ToInt32(site.Sql("SELECT MAX(ID) FROM DB_USER_FILE"));
+			site.Sql("UPDATE DB_USER SET Nick='<b>fo</b>' WHERE ID=@p0", owner);
 			var admin = Admin();
 			var list = admin.Get("/manage/file/default.aspx?userid=" + owner);
 			Assert.Contains(name, list);
 			Assert.Contains("name=\"File\" value=\"" + id + "\"", list);
+			Assert.Contains("会员“&lt;b&gt;fo&lt;/b&gt;”的文件：", list);
+
+			var member = new Session(site);
+			member.SignIn((string)site.Sql("SELECT Email FROM DB_USER WHERE ID=@p0", owner), "pass1234");
+			Assert.Contains("您不具备文件管理权限", member.Post("/manage/service/file_action.aspx", "Command", "File_Deletes", "File", id.ToString()));
+			Assert.True(File.Exists(Path.Combine(dir, "saved.txt")));
 
 			var after = admin.Post("/manage/service/file_action.aspx", "Command", "File_Deletes", "File", id.ToString(), "returnurl", Url("/manage/file/default.aspx?userid=" + owner));
 			Assert.Contains("有 1 个文件被删除", after);
@@ -238,6 +245,8 @@ namespace Obnomex.Tests
 			Assert.Contains("float:left; background: url(mylogo.gif) left 5px no-repeat;", css);
 			Assert.Contains(".main { margin-right:385px", css);
 			Assert.True(File.Exists(Path.Combine(site.WebRoot, "resource", "skins", "default", "mylogo.gif")));
+			admin.Post("/manage/service/style_action.aspx", "Command", "Style_Common", "WIDTH_PAGE", "960px", "ALIGN_PAGE", "left", "HEADER_LAYOUT", "1", "CENTER_LAYOUT", "2");
+			Assert.Contains("float:right; background: url(mylogo.gif) right 5px no-repeat;", admin.Get("/resource/skins/default/common.css"));
 
 			page = admin.Get("/manage/style/style_color.aspx");
 			Assert.Contains("id=\"COLOR_BG_HEADER\" type=\"text\" onclick=\"do_open_color(this)\" value=\"#47A4BE\"", page);

@@ -104,6 +104,11 @@ namespace Obnomex.Tests
 					File.WriteAllText(file, saved);
 				}
 			}
+			// 文件名只取名称部分，模板目录外的文件不会被改写
+			var outside = Path.Combine(site.WebRoot, "resource", "outside.inc");
+			File.WriteAllText(outside, "原样");
+			admin.Post(Action, "Command", "Content_Update", "lcFile", "../outside.inc", "lcContent", "改写");
+			Assert.Equal("原样", File.ReadAllText(outside));
 		}
 
 		[Fact]
@@ -203,6 +208,8 @@ namespace Obnomex.Tests
 			var html = member.Get("/manage/option/tags.aspx");
 			Assert.EndsWith("/manage/default/default.aspx", member.LastUrl);
 			Assert.Contains("您不具备系统配置权限", html);
+			Assert.Contains("您不具备系统配置权限", member.Post(Action, "Command", "Manager_Add", "email", "nocfg9@obnomex.local", "manage_grade", "2"));
+			Assert.Equal(1L, site.Sql("SELECT GradeID FROM DB_USER WHERE Email='nocfg9@obnomex.local'"));
 
 			var anonymous = new Session(site);
 			anonymous.Get("/manage/option/option.aspx");

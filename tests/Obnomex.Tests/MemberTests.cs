@@ -43,10 +43,11 @@ namespace Obnomex.Tests
 			var form = s.Get("/web/member/join.aspx?email=invited@x.local&code=c0de-1");
 			Assert.Contains("value=\"invited@x.local\"", form);
 			Assert.Contains("value=\"c0de-1\"", form);
-			var html = s.Post("/web/member/join_save.aspx", "email", "invited@x.local", "Code", "c0de-1", "password", "p1", "confirm", "p1", "nick", "受邀", "sex", "1", "birthday", "1990-05-06");
+			var html = s.Post("/web/member/join_save.aspx", "email", "invited@x.local", "Code", "c0de-1", "password", "p1", "confirm", "p1", "nick", "受&邀", "sex", "1", "birthday", "1990-05-06");
 			Assert.Contains("pSuccess", html);
+			Assert.Contains("受&amp;邀", html);
 			Assert.Equal("invited", site.Sql("SELECT Member FROM DB_USER WHERE Email='invited@x.local'"));
-			Assert.Contains("受邀", new Session(site).SignIn("invited@x.local", "p1"));
+			Assert.Contains("受&amp;邀", new Session(site).SignIn("invited@x.local", "p1"));
 			s.Get("/web/member/join.aspx?email=invited@x.local&code=c0de-1");
 			Assert.Contains("Result=Invite_Not_Validate", s.LastUrl);
 		}
@@ -65,9 +66,11 @@ namespace Obnomex.Tests
 				Assert.Contains("两次密码输入不相同", s.Post("/web/member/join_save.aspx", "email", "open@x.local", "password", "p1", "confirm", "p2", "nick", "开放"));
 				Assert.Contains("会员账号已经被人使用", s.Post("/web/member/join_save.aspx", "email", "admin@obnomex.local", "password", "p1", "confirm", "p1", "nick", "开放"));
 
-				Assert.Contains("pSuccess", s.Post("/web/member/join_save.aspx", "email", "open@x.local", "password", "p1", "confirm", "p1", "nick", "开放", "sex", "0", "birthday", "1990-05-06"));
+				var joined = s.Post("/web/member/join_save.aspx", "email", "open@x.local", "password", "p1", "confirm", "p1", "nick", "开&放", "sex", "0", "birthday", "1990-05-06");
+				Assert.Contains("pSuccess", joined);
+				Assert.Contains("开&amp;放", joined);
 				Assert.NotNull(Mail("open@x.local"));
-				Assert.Contains("开放", new Session(site).SignIn("open@x.local", "p1"));
+				Assert.Contains("开&amp;放", new Session(site).SignIn("open@x.local", "p1"));
 			}
 			finally { restoreMail(); restore(); }
 		}
@@ -114,7 +117,9 @@ namespace Obnomex.Tests
 			site.Member("forget@x.local", "lost-pw9");
 			var s = new Session(site);
 			Assert.Contains("forget_send.aspx", s.Get("/web/member/forget.aspx"));
-			Assert.Contains("pSuccess", s.Post("/web/member/forget_send.aspx", "email", "forget@x.local"));
+			var sent = s.Post("/web/member/forget_send.aspx", "email", "forget@x.local", "nick", "忘&记");
+			Assert.Contains("pSuccess", sent);
+			Assert.Contains("忘&amp;记", sent);
 			var mail = Mail("forget@x.local");
 			Assert.NotNull(mail);
 			var password = Regex.Match(mail, "<b>(.*?)</b>").Groups[1].Value;

@@ -44,6 +44,12 @@ namespace Obnomex.Tests
 			Assert.DoesNotContain("收件一", after);
 			Assert.Contains("收件三", after);
 			Assert.Contains("站内消息<font color=yellow><b>(1)</b></font>", s.Get("/web/personal/message/default.aspx"));
+
+			// 别人的消息删不掉；站外的返回地址换成收件箱
+			int other = Message(bid, aid, "别人的");
+			s.Post("/web/service/message_action.aspx", "Command", "Delete", "Message", other.ToString(), "returnurl", "http://127.0.0.2:1/");
+			Assert.EndsWith("/web/personal/message/default.aspx", s.LastUrl);
+			Assert.Equal(1L, site.Sql("SELECT COUNT(*) FROM DB_USER_MESSAGE WHERE ID=@p0", other));
 		}
 
 		[Fact]
@@ -86,6 +92,10 @@ namespace Obnomex.Tests
 			var reply = s.Get("/web/personal/message/post.aspx?recvsid=" + aid + "&title=" + Uri.EscapeDataString("回复：请阅读"));
 			Assert.Contains("id=\"recvs\" type=\"text\" readonly=\"readonly\" value=\"" + a + "\"", reply);
 			Assert.Contains("value=\"回复：请阅读\"", reply);
+
+			int others = Message(bid, aid, "给别人的");
+			Assert.DoesNotContain("内容：给别人的", s.Get("/web/personal/message/detail.aspx?messageid=" + others));
+			Assert.Equal(0L, site.Sql("SELECT isRead FROM DB_USER_MESSAGE WHERE ID=@p0", others));
 		}
 
 		[Fact]
@@ -102,6 +112,8 @@ namespace Obnomex.Tests
 			var ids = Regex.Matches(grader, "name=\"Recv\" value=\"(\\d+)\" title=\"[^\"]*\" onclick=\"javascript:sc_select_state\\(this\\);\"").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)).ToArray();
 			Assert.Equal(new[] { bid, cid, did }, ids.OrderBy(x => x).ToArray());
 			Assert.Contains("value=\"" + did + "\" title=\"" + d + "\"", s.Get("/web/service/ajax_action.aspx?Command=User_Find&method=Nick&searchkey=" + d + "&PageID=1"));
+			site.Sql("UPDATE DB_USER SET Nick=@p0 WHERE ID=@p1", "<b>" + d + "</b>", did);
+			Assert.Contains("title=\"&lt;b&gt;" + d + "&lt;/b&gt;\"", s.Get("/web/service/ajax_action.aspx?Command=User_Find&method=Grader&searchkey=&PageID=1"));
 
 			var sent = s.Post("/web/service/message_action.aspx", "Command", "Post", "title", "三人同收", "recvsid", string.Join(",", ids), "recvsnick", b + "," + c + "," + d, "content", "大家好");
 			Assert.Contains("发送3条新的站内消息成功", sent);

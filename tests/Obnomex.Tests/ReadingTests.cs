@@ -260,7 +260,7 @@ namespace Obnomex.Tests
 		public void MembersByGradeAndAMemberPage()
 		{
 			int uid = site.Member("memberpage@obnomex.local", "member123");
-			site.Sql("UPDATE DB_USER SET Mood=@p0, First='2099-01-01 00:00:00' WHERE ID=@p1", "今天很好", uid);
+			site.Sql("UPDATE DB_USER SET Mood=@p0, Remark=@p1, First='2099-01-01 00:00:00' WHERE ID=@p2", "<i>今天很好</i>", "<b>简介</b>", uid);
 			int sort = Sort("会员分类");
 			int id = Topic("会员的主题", sort, "内容", uid);
 			site.Sql("INSERT INTO DB_SPECIAL (Name, UserID) VALUES (@p0, @p1)", "会员的专辑", uid);
@@ -278,7 +278,8 @@ namespace Obnomex.Tests
 			var html = s.Get("/" + author);
 			Assert.Contains("会员“memberpage”全部主题", html);
 			Assert.Contains("会员的主题", html);
-			Assert.Contains("今天很好", html);
+			Assert.Contains("&lt;i&gt;今天很好&lt;/i&gt;", html);
+			Assert.Contains("&lt;b&gt;简介&lt;/b&gt;", html);
 			Assert.Contains("会员的专辑", html);
 			Assert.Contains("共享的文件.txt", html);
 			Assert.Contains("post.aspx?recvsid=" + uid, html);
@@ -292,6 +293,10 @@ namespace Obnomex.Tests
 			var html = s.Get("/web/service/ajax_action.aspx?Command=User_Detail&userid=" + uid);
 			Assert.Contains("<span class=\"bold\">card</span>", html);
 			Assert.Contains("recvsid=" + uid, html);
+			site.Sql("UPDATE DB_USER SET Nick='<b>card</b>', Mood='<i>晴</i>' WHERE ID=@p0", uid);
+			html = s.Get("/web/service/ajax_action.aspx?Command=User_Detail&userid=" + uid);
+			Assert.Contains("<span class=\"bold\">&lt;b&gt;card&lt;/b&gt;</span>", html);
+			Assert.Contains("<div class=\"mood\">&lt;i&gt;晴&lt;/i&gt;</div>", html);
 			var js = s.Get("/resource/skins/default/common.js");
 			Assert.Contains("function show_user_card(el, uid)", js);
 			Assert.Contains("function hide_user_card(uid)", js);

@@ -222,6 +222,15 @@ namespace Obnomex.Tests
 			Assert.Equal(1L, site.Sql("SELECT Share FROM DB_USER_FILE WHERE ID=@p0", b));
 			s.Post("/web/service/file_action.aspx", "Command", "File_Noshare", "File", a + "," + b);
 			Assert.Equal(0L, site.Sql("SELECT Sum(Share) FROM DB_USER_FILE WHERE UserID=@p0", user));
+
+			// 别的会员改不了、共享不了、删不掉这些文件；站外的返回地址换成“我的文件”
+			var other = SignedIn("not-my-files@obnomex.local");
+			Assert.Contains("对不起！修改文件信息失败。", other.Post("/web/service/file_action.aspx", "Command", "File_Modify", "fileid", a.ToString(), "name", "别人改的.zip"));
+			other.Post("/web/service/file_action.aspx", "Command", "File_Share", "File", a.ToString(), "returnurl", "http://127.0.0.2:1/");
+			Assert.EndsWith("/web/personal/file/default.aspx", other.LastUrl);
+			Assert.Contains("对不起！删除文件失败。", other.Post("/web/service/file_action.aspx", "Command", "File_Delete", "File", a.ToString()));
+			Assert.Equal(0L, site.Sql("SELECT Share FROM DB_USER_FILE WHERE ID=@p0 AND Name='改名.zip'", a));
+
 			var left = s.Post("/web/service/file_action.aspx", "Command", "File_Delete", "File", b.ToString());
 			Assert.Contains("有 1 个文件被删除", left);
 			Assert.DoesNotContain("b.rar", left);
@@ -229,6 +238,7 @@ namespace Obnomex.Tests
 
 			s.Get("/web/personal/file/result.aspx");
 			Assert.EndsWith("/web/personal/file/default.aspx", s.LastUrl);
+			Assert.Contains("上传 1&amp;2 个新文件成功", s.Get("/web/personal/file/result.aspx?Command=Upload_Finshed&filecount=1%262"));
 		}
 
 		[Fact]

@@ -23,8 +23,8 @@ namespace Obnomex.Manage.Control
 			
 			string[] strHtml = new string[3];
 			string _url = Base.filterurl(new string[]{"returnurl"});
-			string _signinUrl = _url.ToLower().IndexOf("signin.aspx") >= 0 ? Request.Params["returnurl"] : _url.Replace("&", "|");
-			string _signoutUrl = (_url.ToLower().IndexOf("/manage/") >= 0 || _url.ToLower().IndexOf("/personal/") >= 0) ? "../../default.aspx" : _url.Replace("&", "|");
+			string _signinUrl = HttpUtility.HtmlAttributeEncode(_url.ToLower().IndexOf("signin.aspx") >= 0 ? Request.Params["returnurl"] : _url.Replace("&", "|"));
+			string _signoutUrl = HttpUtility.HtmlAttributeEncode((_url.ToLower().IndexOf("/manage/") >= 0 || _url.ToLower().IndexOf("/personal/") >= 0) ? "../../default.aspx" : _url.Replace("&", "|"));
 			strHtml[0] = "<span> 您好，如果已是会员，请 <a href=\"{0}/web/member/signin.aspx?returnurl=" + _signinUrl + "\" class=\"w2\">登录</a>， 不是请 <a href=\"{0}/web/member/join.aspx\" class=\"w2\">免费注册</a> </span>";
 			strHtml[1] = "<span> 您好，如果已是会员，请 <a href=\"{0}/web/member/signin.aspx?returnurl=" + _signinUrl + "\" class=\"w2\">登录</a>， 不是请 <a href=\"{0}/web/member/invite.aspx\" class=\"w2\">申请邀请函</a> </span>";
 			strHtml[2] = "<span> 欢迎您，{1} <a href=\"{0}/web/personal/default.aspx\" class=\"w2\">我的个人中心</a> <a href=\"{0}/web/personal/message/default.aspx\" class=\"w2\">站内消息{3}</a> {4} <a href=\"{0}/web/service/user_action.aspx?Command=SignOut&returnurl=" + _signoutUrl + "\" class=\"w2\">退出</a> </span>";

@@ -62,7 +62,7 @@ namespace Obnomex.Manage.File
 			{
 				User dUser = new User();
 				Hashtable hUser = dUser.Detail(_iUserID);
-				if (hUser != null) lfUser.Text = "会员“" + hUser["Nick"] + "”的文件：";
+				if (hUser != null) lfUser.Text = "会员“" + HttpUtility.HtmlEncode(Base.toString(hUser["Nick"])) + "”的文件：";
 			}
 			
 			// 输出结果

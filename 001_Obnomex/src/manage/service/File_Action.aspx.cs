@@ -12,6 +12,11 @@ namespace Obnomex.Manage.Service
 			{
 				this.Response.Redirect(Base.sysLocal+"/web/member/signin.aspx?returnurl="+Base.filterurl(new string[] {"returnurl"}).Replace("&","|"));
 			}
+			else if(Base.toInt(Base.getSession("canFile"))<=0)
+			{
+				Base.setAction(1,"对不起！您不具备文件管理权限");
+				this.Response.Redirect("../default/default.aspx");
+			}
 			else
 			{
 				switch(this.Request.Params["Command"])
@@ -66,7 +71,7 @@ namespace Obnomex.Manage.Service
 					Base.setAction(1,"对不起！删除文件失败。");
 				}
 			}
-			url=Base.isNull(this.Request.Params["returnurl"])?"../file/default.aspx":this.Request.Params["returnurl"].Replace("|","&");
+			url=Base.returnUrl("../file/default.aspx");
 			this.Response.Redirect(url);
 		}
 

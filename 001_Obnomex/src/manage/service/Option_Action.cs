@@ -24,6 +24,11 @@ namespace Obnomex.Manage.Service
 			{
 				Response.Redirect( Base.sysLocal + "/web/member/signin.aspx?returnurl=" + Base.filterurl( new string[]{ "returnurl" } ).Replace( "&" , "|" ));
 			}
+			else if ( Request.Params[ "Command" ] != "Refirshed_Summary" && Base.toInt( Base.getSession( "canConfig" ) ) <= 0 )
+			{
+				Base.setAction( 1 , "对不起！您不具备系统配置权限" );
+				Response.Redirect( "../default/default.aspx" );
+			}
 			else
 			{
 				switch ( Request.Params[ "Command" ] )
@@ -123,7 +128,7 @@ namespace Obnomex.Manage.Service
 		/// </summary>
 		private void Content_Update()
 		{
-			string lcFile	= Request.Params[ "lcFile" ] ;
+			string lcFile	= Base.fileName( Base.toString( Request.Params[ "lcFile" ] , "" ) ) ;
 			string lcContent = Request.Params[ "lcContent" ] ;
 
 			Base.fileWrite( "/resource/templates/" + lcFile , lcContent );
@@ -336,7 +341,7 @@ namespace Obnomex.Manage.Service
 				else
 					Base.setAction( 1 , "对不起！重设管理员分组失败。" );
 			}
-			goUrl = Base.isNull( Request.Params[ "returnurl" ] ) ?  "../option/managers.aspx" : Request.Params[ "returnurl" ].Replace( "|" , "&" );
+			goUrl = Base.returnUrl( "../option/managers.aspx" );
 			Response.Redirect( goUrl );
 		}
 
@@ -370,7 +375,7 @@ namespace Obnomex.Manage.Service
 				else
 					Base.setAction( 1 , "对不起！添加新的管理员失败，您选择管理员分组。" );
 			}
-			goUrl = Base.isNull( Request.Params[ "returnurl" ] ) ?  "../option/managers.aspx" : Request.Params[ "returnurl" ].Replace( "|" , "&" ) ;
+			goUrl = Base.returnUrl( "../option/managers.aspx" );
 			Response.Redirect( goUrl );
 		}
 

@@ -70,7 +70,8 @@ namespace Obnomex.Manage.Service
 			Style.SetItem("WIDTH_PAGE",Request.Params["WIDTH_PAGE"]);//页面宽度
 			Style.SetItem("ALIGN_PAGE",Request.Params["ALIGN_PAGE"]);//对齐方式
 
-			string logo = "logo.gif";
+			string logo = System.Text.RegularExpressions.Regex.Match(Base.toString(Style.GetItem("COMMON_HEAD_LOGO_IMAGE"), ""), @"url\((.+?)\)").Groups[1].Value;//没有上传新图标时保留原图标
+			if(Base.isNull(logo)) logo = "logo.gif";
 			if(Request.Files["LOGO_IMAGE"] != null && !Base.isNull(Request.Files["LOGO_IMAGE"].FileName))
 			{
 				string name = Base.fileName(Request.Files["LOGO_IMAGE"].FileName);

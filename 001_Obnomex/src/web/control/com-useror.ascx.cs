@@ -44,18 +44,19 @@ namespace Obnomex.Web.Control
 			if (hInfo == null)
 				return;
 			
-			luNick.Text = Base.toString(hInfo["Nick"]);
+			luNick.Text = HttpUtility.HtmlEncode(Base.toString(hInfo["Nick"]));
 			luHeader.Src = ((Base.isNull(hInfo["Header"]))? Base.sysLocal + "/resource/skins/default/noheader_" + hInfo["Sex"] + ".gif" : Base.toString(hInfo["Header"]));
 			luSex.Text = ((Base.toInt(hInfo["Sex"]) == 1)? "女" : "男");
-			luAge.Text = Base.toString(DateTime.Now.Year - Base.toDateTime(hInfo["Birthday"]).Year);
+			DateTime birthday = Base.toDateTime(hInfo["Birthday"]);
+			luAge.Text = Base.toString(DateTime.Now.Year - birthday.Year - (DateTime.Now < birthday.AddYears(DateTime.Now.Year - birthday.Year) ? 1 : 0));
 			luBirthday.Text = Base.toDateTime(hInfo["Birthday"]).ToLongDateString();
 			luGrade.Text = Base.toString(hInfo["GradeName"]);
 			luLast.Text = Base.toDateTime(hInfo["Last"]).ToString();
 			luTopics.Text = Base.toString(hInfo["Post"]);
 			luSpecials.Text = Base.toString(hInfo["Reply"]);
 			luSend.Text = "<a href='../../web/personal/message/post.aspx?recvsid=" + userid + "' class='w1' target='_blank'>发送站内消息</a>";
-			luMood.Text = Base.toString(hInfo["Mood"]);
-			luRemark.Text = Base.toString(hInfo["Remark"]);
+			luMood.Text = HttpUtility.HtmlEncode(Base.toString(hInfo["Mood"]));
+			luRemark.Text = HttpUtility.HtmlEncode(Base.toString(hInfo["Remark"]));
 
 			//赋值专辑
 			int Total = 0;

@@ -58,7 +58,7 @@ namespace Obnomex.Web.Member
 						{
 							pSuccess.Visible = true;
 							lEmail.Text = Request.Params["email"];
-							lNick.Text = Request.Params["nick"];
+							lNick.Text = HttpUtility.HtmlEncode(Request.Params["nick"]);
 						}
 						else
 						{

@@ -61,8 +61,8 @@ namespace Obnomex.Web.Member
 				{
 					if (Config.popJoin) Mail.SendMail(Request.Params["email"],"恭喜您！注册成为"+Config.appName + "正式会员",Base.fileRead("/resource/templates/mailjoin.inc"));
 					pSuccess.Visible = true;
-					lEmail.Text = Request.Params["email"];
-					lNick.Text = Request.Params["nick"];
+					lEmail.Text = HttpUtility.HtmlEncode(Request.Params["email"]);
+					lNick.Text = HttpUtility.HtmlEncode(Request.Params["nick"]);
 							
 				}
 				else
@@ -111,8 +111,8 @@ namespace Obnomex.Web.Member
 			{
 				if (Config.popJoin) Mail.SendMail(Request.Params["email"],"恭喜您！注册成为"+Config.appName + "正式会员",Base.fileRead("/resource/templates/mailjoin.inc"));
 				pSuccess.Visible = true;
-				lEmail.Text = Request.Params["email"];
-				lNick.Text = Request.Params["nick"];
+				lEmail.Text = HttpUtility.HtmlEncode(Request.Params["email"]);
+				lNick.Text = HttpUtility.HtmlEncode(Request.Params["nick"]);
 			}
 			else
 			{

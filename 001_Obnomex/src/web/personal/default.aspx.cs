@@ -24,15 +24,15 @@ namespace Obnomex.Web.Personal
     private void Page_Load(object sender, EventArgs e) {
 			//个人信息
 			int uid = Base.toInt(Base.getSession("ID"));
-			lNick.Text = Base.toString(Base.getSession("Nick"));
+			lNick.Text = HttpUtility.HtmlEncode(Base.toString(Base.getSession("Nick")));
 			// Sex 0 shows male, any other value female.
 			lSex.Text = Base.toInt(Base.getSession("Sex")) == 0 ? "男" : "女";
-			// Age counts calendar years only, so it is one year high before this year's birthday,
-			// e.g. born December 2000 shows 24 throughout 2024.
-			lAge.Text = Base.toString(DateTime.Now.Year - Base.toDateTime(Base.getSession("Birthday")).Year);
+			// Age counts a year less until this year's birthday has come.
+			DateTime birthday = Base.toDateTime(Base.getSession("Birthday"));
+			lAge.Text = Base.toString(DateTime.Now.Year - birthday.Year - (DateTime.Now < birthday.AddYears(DateTime.Now.Year - birthday.Year) ? 1 : 0));
 			lBirthday.Text = Base.toDateTime(Base.getSession("Birthday")).ToLongDateString();
 			lGrade.Text = Base.toString(Base.getSession("GradeName"));
-			lMood.Text = Base.toString(Base.getSession("Mood"));
+			lMood.Text = HttpUtility.HtmlEncode(Base.toString(Base.getSession("Mood")));
 			lLast.Text = Base.toDateTime(Base.getSession("Last")).ToString();
 			// Without an avatar, a default image is picked by the Sex value in its file name.
 			lHeader.Src = Base.toString(Base.getSession("Header"), "../../resource/skins/default/noheader_" + Base.getSession("Sex") + ".gif");

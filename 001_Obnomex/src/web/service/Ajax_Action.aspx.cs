@@ -73,12 +73,13 @@ namespace Obnomex.Web.Service
 			if(__User!=null)
 			{
 				string sexDesc=Base.toInt(__User["Sex"])==0 ? "男" : "女";
-				string ageDesc=Base.toString(System.DateTime.Now.Year - Base.toDateTime(__User["Birthday"]).Year);
+				System.DateTime birthday=Base.toDateTime(__User["Birthday"]);
+				string ageDesc=Base.toString(System.DateTime.Now.Year - birthday.Year - (System.DateTime.Now < birthday.AddYears(System.DateTime.Now.Year - birthday.Year) ? 1 : 0));
 				string Header=Base.isNull(__User["Header"])==false ? __User["Header"].ToString() : Base.sysLocal + "/resource/skins/default/noheader_" + __User["Sex"] + ".gif";
 				string Signature=Base.sysLocal;
 
 				string Result;
-				Result=" <div class=\"nick\">·<span class=\"bold\">" + __User["Nick"] + "</span>( " + sexDesc + " / " + ageDesc + " 岁)</div>";
+				Result=" <div class=\"nick\">·<span class=\"bold\">" + Server.HtmlEncode(Base.toString(__User["Nick"])) + "</span>( " + sexDesc + " / " + ageDesc + " 岁)</div>";
 				Result+="\t<div class=\"detail\"> ";
 				Result+="\t\t<div class=\"face\"><img src=\"" + Header + "\" width=\"64\" height=\"64\"></div> ";
 				Result+="\t\t<div class=\"info\"> ";
@@ -88,7 +89,7 @@ namespace Obnomex.Web.Service
 				Result+="\t\t\t<div align=\"center\">[<a href=\"" + Signature + "/web/personal/message/post.aspx?recvsid=" + __User["ID"] + "\" target=\"_blank\">发送站内消息</a>]</div> ";
 				Result+="\t\t</div> ";
 				Result+="\t</div> ";
-				Result+="\t<div class=\"mood\">" + __User["Mood"] + "</div> ";
+				Result+="\t<div class=\"mood\">" + Server.HtmlEncode(Base.toString(__User["Mood"])) + "</div> ";
 
                 #region "返回结果"
 				Response.Write(Result);
@@ -128,7 +129,7 @@ namespace Obnomex.Web.Service
 					{
 						#region "获取会员"
 						strBuilder.Append("<td width=\"20%\" class=\"item\">");
-						strBuilder.Append(string.Format("<table width=\"100%\"><tr><td class=\"item\"><input type=\"checkbox\" id=\"Recv{0}\" name=\"Recv\" value=\"{0}\" title=\"{1}\" onclick=\"javascript:sc_select_state(this);\"><label for=\"Recv{0}\">{1}</label></td></tr></table>",__Users[old_k].ID,__Users[old_k].Nick));
+						strBuilder.Append(string.Format("<table width=\"100%\"><tr><td class=\"item\"><input type=\"checkbox\" id=\"Recv{0}\" name=\"Recv\" value=\"{0}\" title=\"{1}\" onclick=\"javascript:sc_select_state(this);\"><label for=\"Recv{0}\">{1}</label></td></tr></table>",__Users[old_k].ID,Server.HtmlEncode(__Users[old_k].Nick)));
 						strBuilder.Append("</td>");
 						#endregion
 					}
@@ -220,7 +221,7 @@ namespace Obnomex.Web.Service
 			{
 				strBuilder.Append("<tr>");
 					strBuilder.Append("<td><div class=\"t_450\">");
-					strBuilder.Append("<input type=\"checkbox\" id=\"Topic" + __Topics[i].ID + "\" name=\"Topic\" value=\"" + __Topics[i].ID + "\" title=\"" + __Topics[i].Title + "\" onpropertychange=\"javascript:sc_select_state(this);\"><label for=\"Topic" + __Topics[i].ID + "\">" + __Topics[i].Title + "</label>");
+					strBuilder.Append("<input type=\"checkbox\" id=\"Topic" + __Topics[i].ID + "\" name=\"Topic\" value=\"" + __Topics[i].ID + "\" title=\"" + Server.HtmlEncode(__Topics[i].Title) + "\" onpropertychange=\"javascript:sc_select_state(this);\"><label for=\"Topic" + __Topics[i].ID + "\">" + Server.HtmlEncode(__Topics[i].Title) + "</label>");
 					strBuilder.Append("</div></td>");
 					strBuilder.Append("<td width=\"120\">");
 					strBuilder.Append(__Topics[i].PDate);
@@ -486,7 +487,7 @@ namespace Obnomex.Web.Service
 			{
 				strBuilder.Append("<tr>");
 					strBuilder.Append("<td><div class=\"t_450\">");
-					strBuilder.Append("<input type=\"checkbox\" id=\"Link" + __Topics[i].ID + "\" name=\"Link\" value=\"" + __Topics[i].ID + "\" title=\"" + __Topics[i].Title + "\" onclick=\"javascript:sc_select_state(this);\"><label for=\"Link" + __Topics[i].ID + "\">" + __Topics[i].Title + "</label>");
+					strBuilder.Append("<input type=\"checkbox\" id=\"Link" + __Topics[i].ID + "\" name=\"Link\" value=\"" + __Topics[i].ID + "\" title=\"" + Server.HtmlEncode(__Topics[i].Title) + "\" onclick=\"javascript:sc_select_state(this);\"><label for=\"Link" + __Topics[i].ID + "\">" + Server.HtmlEncode(__Topics[i].Title) + "</label>");
 					strBuilder.Append("</div></td>");
 					strBuilder.Append("<td width=\"120\">");
 					strBuilder.Append(__Topics[i].PDate);

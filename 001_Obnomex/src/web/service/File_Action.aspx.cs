@@ -70,7 +70,7 @@ namespace Obnomex.Web.Service
 				_File objFile=new _File();
 
 				#region "删除文件"
-				int Times=objFile.Delete(Request.Params["File"]);
+				int Times=objFile.Delete(MyFiles(objFile));
 				#endregion
 
 				if(Times>0)
@@ -83,7 +83,7 @@ namespace Obnomex.Web.Service
 				}
 			}
 
-            returnurl=(Base.isNull(Request.Params["returnurl"])) ? "../personal/file/default.aspx" : Request.Params["returnurl"].Replace("|","&");
+            returnurl=Base.returnUrl("../personal/file/default.aspx");
 			Response.Redirect(returnurl);
 		}
 
@@ -100,7 +100,7 @@ namespace Obnomex.Web.Service
 				_File objFile=new _File();
 
 				#region "设置文件为共享"
-				int Times=objFile.Share(Request.Params["File"]);
+				int Times=objFile.Share(MyFiles(objFile));
 				#endregion
 
 				if(Times>0)
@@ -113,7 +113,7 @@ namespace Obnomex.Web.Service
 				}
 			}
 
-            returnurl=(Base.isNull(Request.Params["returnurl"])) ? "../personal/file/default.aspx" : Request.Params["returnurl"].Replace("|","&");
+            returnurl=Base.returnUrl("../personal/file/default.aspx");
 			Response.Redirect(returnurl);
 		}
 
@@ -130,7 +130,7 @@ namespace Obnomex.Web.Service
 				_File objFile=new _File();
 
 				#region "取消文件共享"
-				int Times=objFile.Noshare(Request.Params["File"]);
+				int Times=objFile.Noshare(MyFiles(objFile));
 				#endregion
 
 				if(Times>0)
@@ -143,7 +143,7 @@ namespace Obnomex.Web.Service
 				}
 			}
 
-            returnurl=(Base.isNull(Request.Params["returnurl"])) ? "../personal/file/default.aspx" : Request.Params["returnurl"].Replace("|","&");
+            returnurl=Base.returnUrl("../personal/file/default.aspx");
 			Response.Redirect(returnurl);
 		}
 
@@ -163,7 +163,8 @@ namespace Obnomex.Web.Service
 				_File objFile=new _File();
 
 				#region "修改文件"
-				if(objFile.Modify(FileID,Request.Params["name"],Base.toInt(Request.Params["share"]),Request.Params["content"]))
+				System.Collections.Hashtable hFile=objFile.Detail(FileID);
+				if(hFile!=null && Base.toInt(hFile["UserID"])==MemberID && objFile.Modify(FileID,Request.Params["name"],Base.toInt(Request.Params["share"]),Request.Params["content"]))
 				{
 					Base.setAction(0,"恭喜您！修改文件信息成功。");
 					returnurl=Base.sysLocal + "/web/personal/file/default.aspx";
@@ -178,6 +179,20 @@ namespace Obnomex.Web.Service
             
 			Response.Redirect(returnurl);
         }
+
+		/// <summary>
+		/// 选中的文件中属于当前会员的 ID
+		/// </summary>
+		private string MyFiles(_File objFile)
+		{
+			string ids="";
+			foreach(string id in Request.Params["File"].Split(','))
+			{
+				System.Collections.Hashtable hFile=objFile.Detail(Base.toInt(id));
+				if(hFile!=null && Base.toInt(hFile["UserID"])==Base.toInt(Base.getSession("ID"))) ids+=id+",";
+			}
+			return ids;
+		}
 
 		private void Default()
 		{

@@ -61,7 +61,7 @@ namespace Obnomex.Web.Service
 			else
 			{
 				Message message = new Message();
-				int count = message.Delete(Request.Params["Message"]);
+				int count = message.Delete(Request.Params["Message"], Base.toInt(Base.getSession("ID")));
 
 				if (count > 0)
 				{
@@ -71,7 +71,7 @@ namespace Obnomex.Web.Service
 				else Base.setAction(1, "对不起！删除站内消息失败。");
 			}
 
-			returnurl = Base.isNull(Request.Params["returnurl"]) ? "../personal/message/default.aspx" : Request.Params["returnurl"].Replace("|", "&");
+			returnurl = Base.returnUrl("../personal/message/default.aspx");
 			Response.Redirect(returnurl);
 		}
 		#endregion

@@ -271,13 +271,17 @@ namespace Obnomex.Components.Data
 			return rtn;
 		}
 
-		public int Delete(string ids)
+		public int Delete(string ids, int userid)
 		{
 			int rtn = 0;
 
 			DbProvider db = new DbProvider();
 
-			rtn = db.RunProc("Delete From DB_USER_MESSAGE Where ID In (" + safeIds(ids) + ")");
+			OleDbParameter[] prams = {	
+									  db.MakeInParam("@UserID", OleDbType.Integer, 8, userid)
+									 };
+
+			rtn = db.RunProc("Delete From DB_USER_MESSAGE Where RecvID=@UserID And ID In (" + safeIds(ids) + ")", prams);
 
 			db.Dispose();
 

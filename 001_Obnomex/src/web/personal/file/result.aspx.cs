@@ -28,7 +28,7 @@ namespace Obnomex.Web.Personal.File
 				case "Upload_Finshed":
 				{	
 					tfIcon.Src = "../../../resource/skins/default/pic_success.gif";
-					tfTitle.Text  = "恭喜您！上传 " + Request.Params["filecount"] + " 个新文件成功。";
+					tfTitle.Text  = "恭喜您！上传 " + HttpUtility.HtmlEncode(Request.Params["filecount"]) + " 个新文件成功。";
 
 					if (Application["upload_result_" + Base.getSession("ID")] != null)
 					{

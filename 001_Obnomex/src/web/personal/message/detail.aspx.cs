@@ -39,7 +39,7 @@ namespace Obnomex.Web.Personal.Message
 			Data.Message message = new Data.Message();
 			Hashtable userinfo = message.Detail(mid);
 			
-			if(userinfo != null)
+			if(userinfo != null && Base.toInt(userinfo["RecvID"]) == Base.toInt(Base.getSession("ID")))
 			{
 				mtitle = Base.toString(userinfo["Title"]);
 				title.Value = mtitle;
