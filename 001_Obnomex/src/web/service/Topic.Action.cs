@@ -248,7 +248,7 @@ namespace Obnomex.Web.Service
 			string returnurl = "";
 			int puserid = Base.toInt(Base.getSession("ID"));
 
-			returnurl = Base.isNull(Request.Params["returnurl"]) ? "../personal/topic/default.aspx" : Request.Params["returnurl"].Replace("|", "&");
+			returnurl = Base.returnUrl("../personal/topic/default.aspx");
 
 			if (Base.isNull(Request.Params["Topic"]))
 				Base.setAction(1, "对不起！永久删除主题失败，您没有选择任何主题。");
@@ -513,7 +513,7 @@ namespace Obnomex.Web.Service
 			else
 				Base.setAction(1, "对不起！删除专辑失败，您没有选择专辑。");
 
-			returnurl = Base.isNull(Request.Params["returnurl"]) ? "../personal/special/default.aspx" : Request.Params["returnurl"].Replace("|", "&");
+			returnurl = Base.returnUrl("../personal/special/default.aspx");
 			Response.Redirect(returnurl);
 		}
 		#endregion
@@ -524,7 +524,7 @@ namespace Obnomex.Web.Service
 			int puserid = Base.toInt(Base.getSession("ID"));
 			int specialid = Base.toInt(Request.Params["specialid"]);
 
-			returnurl = Base.isNull(Request.Params["returnurl"]) ? "../personal/special/manage.aspx?specialid=" + specialid : Request.Params["returnurl"].Replace("|", "&");
+			returnurl = Base.returnUrl("../personal/special/manage.aspx?specialid=" + specialid);
 
 			if (Base.isNull(Request.Params["TopicsID"]))
 				Base.setAction(1, "对不起！为专辑添加主题失败，您没有选择任何主题。");
@@ -560,7 +560,7 @@ namespace Obnomex.Web.Service
 			int puserid = Base.toInt(Base.getSession("ID"));
 			int specialid = Base.toInt(Request.Params["specialid"]);
 
-			returnurl = Base.isNull(Request.Params["returnurl"]) ? "../personal/special/manage.aspx?specialid=" + specialid : Request.Params["returnurl"].Replace("|", "&");
+			returnurl = Base.returnUrl("../personal/special/manage.aspx?specialid=" + specialid);
 
 			if (Base.isNull(Request.Params["Topic"]))
 				Base.setAction(1, "对不起！从专辑中删除主题失败，您没有选择任何主题。");
