@@ -23,7 +23,7 @@
 					<ItemTemplate>
 						<tr>
 							<td><a href="web/topic/detail.aspx?topicid=<%# Eval("ID") %>"><%# Eval("Title_Html") %></a></td>
-							<td><a href="web/user/user,<%# Eval("UserID") %>.aspx"><%# Eval("Nick") %></a></td>
+							<td><a href="web/user/user,<%# Eval("UserID") %>.aspx"><%# HttpUtility.HtmlEncode(Eval("Nick")) %></a></td>
 							<td><%# Eval("Sort") %></td>
 							<td><%# Eval("PDate") %></td>
 							<td><%# Eval("VCount") %>/<%# Eval("RCount") %>/<%# Eval("JCount") %></td>

@@ -79,7 +79,7 @@ namespace Obnomex.Tests
 			string a = SiteFixture.Unique("ra"), b = SiteFixture.Unique("rb");
 			int aid = site.Member(a + "@x.test", "pass1234"), bid = site.Member(b + "@x.test", "pass1234");
 			int mid = Message(aid, bid, "请阅读");
-			Message(aid, bid, "另一条");
+			int marked = Message(aid, bid, "<i>另一条</i>");
 			var s = SignedIn(b + "@x.test", "pass1234");
 			Assert.Contains("站内消息<font color=yellow><b>(2)</b></font>", s.Get("/web/personal/message/default.aspx"));
 
@@ -96,6 +96,7 @@ namespace Obnomex.Tests
 			int others = Message(bid, aid, "给别人的");
 			Assert.DoesNotContain("内容：给别人的", s.Get("/web/personal/message/detail.aspx?messageid=" + others));
 			Assert.Equal(0L, site.Sql("SELECT isRead FROM DB_USER_MESSAGE WHERE ID=@p0", others));
+			Assert.Contains("<h2>&lt;i&gt;另一条&lt;/i&gt;</h2>", s.Get("/web/personal/message/detail.aspx?messageid=" + marked));
 		}
 
 		[Fact]

@@ -190,6 +190,8 @@ namespace Obnomex.Tests
 			Assert.Contains("&lt;b&gt;" + nick + "&lt;/b&gt;</a>", page);
 			Assert.DoesNotContain("<b>标记标题</b>", page);
 			Assert.DoesNotContain("<b>" + nick, page);
+			Assert.Contains("&lt;b&gt;" + nick + "&lt;/b&gt;</a>", new Session(site).Get("/web/topic/sort," + sort + ".aspx"));
+			Assert.Contains("<h2>会员“&lt;b&gt;" + nick + "&lt;/b&gt;”全部主题</h2>", new Session(site).Get("/web/user/user," + author + ".aspx"));
 		}
 
 		[Fact]
@@ -275,7 +277,7 @@ namespace Obnomex.Tests
 			site.Sql("UPDATE DB_USER SET Mood=@p0, Remark=@p1, First='2099-01-01 00:00:00' WHERE ID=@p2", "<i>今天很好</i>", "<b>简介</b>", uid);
 			int sort = Sort("会员分类");
 			int id = Topic("会员的主题", sort, "内容", uid);
-			site.Sql("INSERT INTO DB_SPECIAL (Name, UserID) VALUES (@p0, @p1)", "会员的专辑", uid);
+			site.Sql("INSERT INTO DB_SPECIAL (Name, UserID) VALUES (@p0, @p1)", "<b>会员的专辑</b>", uid);
 			site.Sql("INSERT INTO DB_USER_FILE (Name, UserID, Share, Length) VALUES (@p0, @p1, 1, 2048)", "共享的文件.txt", uid);
 			var s = new Session(site);
 
@@ -292,7 +294,7 @@ namespace Obnomex.Tests
 			Assert.Contains("会员的主题", html);
 			Assert.Contains("&lt;i&gt;今天很好&lt;/i&gt;", html);
 			Assert.Contains("&lt;b&gt;简介&lt;/b&gt;", html);
-			Assert.Contains("会员的专辑", html);
+			Assert.Contains("&lt;b&gt;会员的专辑&lt;/b&gt;", html);
 			Assert.Contains("共享的文件.txt", html);
 			Assert.Contains("post.aspx?recvsid=" + uid, html);
 		}

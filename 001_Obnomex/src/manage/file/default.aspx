@@ -33,8 +33,8 @@
 						<ItemTemplate>
 							<tr>
 								<td><input type="checkbox" name="File" value="<%# Eval("ID") %>" /></td>
-								<td><a href="<%# Eval("Normal") %>"><%# Eval("Name") %></a></td>
-								<td><a href="default.aspx?userid=<%# Eval("UserID") %>"><%# Eval("Author") %></a></td>
+								<td><a href="<%# Eval("Normal") %>"><%# HttpUtility.HtmlEncode(Eval("Name")) %></a></td>
+								<td><a href="default.aspx?userid=<%# Eval("UserID") %>"><%# HttpUtility.HtmlEncode(Eval("Author")) %></a></td>
 								<td><%# Obnomex.Base.formatSize((long)Eval("Length")) %></td>
 								<td><%# Eval("ShareName") %></td>
 								<td><%# Eval("Date") %></td>

@@ -24,7 +24,7 @@
 			<asp:Repeater id="rLogs" runat="server">
 				<ItemTemplate>
 					<tr>
-						<td><%# Eval("Nick") %></td>
+						<td><%# HttpUtility.HtmlEncode(Eval("Nick")) %></td>
 						<td><%# Eval("Log") %></td>
 						<td><%# Eval("Ip") %></td>
 						<td><%# Eval("Date") %></td>

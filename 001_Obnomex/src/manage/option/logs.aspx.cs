@@ -57,7 +57,7 @@ namespace Obnomex.Manage.Option
 			
 			// 输出结果
 			if (hUser == null) llNick.Text = "";
-			else llNick.Text = Base.toString(hUser["Nick"]);
+			else llNick.Text = HttpUtility.HtmlEncode(Base.toString(hUser["Nick"]));
 			rLogs.DataSource  = dLog.GetList(_iUserID, _dFrom, _dTo, _iPageID, _iPageSize, ref _iTotal);
 			rLogs.DataBind();
 			int _iPageCount = (int)Math.Ceiling((double)_iTotal / (double)_iPageSize);

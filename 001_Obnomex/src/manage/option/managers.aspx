@@ -33,7 +33,7 @@
 						<tr>
 							<td><input type="checkbox" name="Manager" value="<%# Eval("ID") %>" /></td>
 							<td><%# Eval("Email") %></td>
-							<td><%# Eval("Nick") %></td>
+							<td><%# HttpUtility.HtmlEncode(Eval("Nick")) %></td>
 							<td><%# Eval("Grade") %></td>
 							<td><%# Eval("Last") %></td>
 							<td><a href="logs.aspx?managerid=<%# Eval("ID") %>">管理日志</a></td>

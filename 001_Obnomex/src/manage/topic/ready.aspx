@@ -33,7 +33,7 @@
 							<tr>
 								<td><input type="checkbox" name="Topic" value="<%# Eval("ID") %>" /></td>
 								<td><a href="detail.aspx?topicid=<%# Eval("ID") %>"><%# Eval("Title_Html") %></a></td>
-								<td><%# Eval("Nick") %></td>
+								<td><%# HttpUtility.HtmlEncode(Eval("Nick")) %></td>
 								<td><%# Eval("Sort") %></td>
 								<td><%# Eval("PDate") %></td>
 							</tr>

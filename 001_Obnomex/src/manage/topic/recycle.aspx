@@ -24,7 +24,7 @@
 					<asp:Repeater id="rTopic" runat="server">
 						<ItemTemplate>
 							<tr>
-								<td><a href="../../web/topic/detail.aspx?topicid=<%# Eval("ID") %>"><%# Eval("Title") %></a></td>
+								<td><a href="../../web/topic/detail.aspx?topicid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode(Eval("Title")) %></a></td>
 								<td><%# Eval("Title_Html") %></td>
 								<td><%# Eval("PDate") %></td>
 								<td>

@@ -34,7 +34,7 @@
 							<tr>
 								<td><input type="checkbox" name="User" value="<%# Eval("ID") %>" /></td>
 								<td><%# Eval("Email") %></td>
-								<td><a href="../../web/user/detail.aspx?userid=<%# Eval("ID") %>"><%# Eval("Nick") %></a></td>
+								<td><a href="../../web/user/detail.aspx?userid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode(Eval("Nick")) %></a></td>
 								<td><%# Eval("SexName") %></td>
 								<td><a href="default.aspx?gradeid=<%# Eval("GradeID") %>"><%# Eval("GradeName") %></a></td>
 								<td><%# Eval("Last") %></td>

@@ -2,7 +2,7 @@
 <div class="guider">
 	<%= Obnomex.Base.fileRead("/resource/templates/comguider.inc") %>
 	<h3>推荐专辑</h3>
-	<ul><asp:Repeater id="rSpecialLocks" runat="server"><ItemTemplate><li><a href="/web/special/detail.aspx?specialid=<%# Eval("ID") %>"><%# Eval("Name") %></a> (<%# Eval("TCount") %>)</li></ItemTemplate></asp:Repeater></ul>
+	<ul><asp:Repeater id="rSpecialLocks" runat="server"><ItemTemplate><li><a href="/web/special/detail.aspx?specialid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode(Eval("Name")) %></a> (<%# Eval("TCount") %>)</li></ItemTemplate></asp:Repeater></ul>
 	<h3>分类</h3>
 	<ul><asp:Repeater id="rSorts" runat="server"><ItemTemplate><li><a href="/web/topic/sort,<%# Eval("ID") %>.aspx"><%# Eval("Name") %></a> (<%# Eval("TCount") %>)</li></ItemTemplate></asp:Repeater></ul>
 	<h3>会员等级</h3>

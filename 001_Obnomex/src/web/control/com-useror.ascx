@@ -13,9 +13,9 @@
 		<li><asp:Literal id="luSend" runat="server" /></li>
 	</ul>
 	<h3>专辑</h3>
-	<ul><asp:Repeater id="rSpecials" runat="server"><ItemTemplate><li><a href="/web/special/detail.aspx?specialid=<%# Eval("ID") %>"><%# Eval("Name") %></a> (<%# Eval("TCount") %>)</li></ItemTemplate></asp:Repeater></ul>
+	<ul><asp:Repeater id="rSpecials" runat="server"><ItemTemplate><li><a href="/web/special/detail.aspx?specialid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode(Eval("Name")) %></a> (<%# Eval("TCount") %>)</li></ItemTemplate></asp:Repeater></ul>
 	<p><asp:Literal id="luSpecial" runat="server" /></p>
 	<h3>共享文件</h3>
-	<ul><asp:Repeater id="rFiles" runat="server"><ItemTemplate><li><a href="/web/file/download.aspx?fileid=<%# Eval("ID") %>"><%# Eval("Name") %></a> (<%# Obnomex.Base.formatSize((long)Eval("Length")) %>)</li></ItemTemplate></asp:Repeater></ul>
+	<ul><asp:Repeater id="rFiles" runat="server"><ItemTemplate><li><a href="/web/file/download.aspx?fileid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode(Eval("Name")) %></a> (<%# Obnomex.Base.formatSize((long)Eval("Length")) %>)</li></ItemTemplate></asp:Repeater></ul>
 	<p><asp:Literal id="luFile" runat="server" /></p>
 </div>

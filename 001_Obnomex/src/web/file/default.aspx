@@ -20,7 +20,7 @@
 							<td><%# (string)Eval("Mini") == "" ? "" : "<img src=\"" + Eval("Mini") + "\" />" %></td>
 							<td><a href="download.aspx?fileid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode((string)Eval("Name")) %></a><br /><%# HttpUtility.HtmlEncode((string)Eval("Remark")) %></td>
 							<td><%# Obnomex.Base.formatSize((long)Eval("Length")) %></td>
-							<td><a href="default.aspx?userid=<%# Eval("UserID") %>"><%# Eval("Author") %></a></td>
+							<td><a href="default.aspx?userid=<%# Eval("UserID") %>"><%# HttpUtility.HtmlEncode(Eval("Author")) %></a></td>
 							<td><%# Eval("DCount") %></td>
 							<td><%# Eval("Date") %></td>
 						</tr>

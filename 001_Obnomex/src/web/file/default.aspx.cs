@@ -40,7 +40,7 @@ namespace Obnomex.Web.File
 			{
 				User usr = new User(); Hashtable list = usr.Detail(userid);
 
-				if (list != null) {myStat = "会员“" + list["Nick"] + "”的";}
+				if (list != null) {myStat = "会员“" + HttpUtility.HtmlEncode(Base.toString(list["Nick"])) + "”的";}
 			}
 			
 			lsTitle.Text  = myStat + "全部共享文件";

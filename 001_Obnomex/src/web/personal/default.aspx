@@ -33,7 +33,7 @@
 			<ul>
 				<asp:Repeater id="rmAttention" runat="server">
 					<ItemTemplate>
-						<li><a href="../topic/detail.aspx?topicid=<%# Eval("ID") %>"><%# Eval("Title_Html") %></a> <a href="../user/user,<%# Eval("UserID") %>.aspx"><%# Eval("Nick") %></a> <%# Eval("PDate") %></li>
+						<li><a href="../topic/detail.aspx?topicid=<%# Eval("ID") %>"><%# Eval("Title_Html") %></a> <a href="../user/user,<%# Eval("UserID") %>.aspx"><%# HttpUtility.HtmlEncode(Eval("Nick")) %></a> <%# Eval("PDate") %></li>
 					</ItemTemplate>
 				</asp:Repeater>
 			</ul>

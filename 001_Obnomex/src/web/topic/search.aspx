@@ -18,7 +18,7 @@
 					<div class="topic">
 						<%# Eval("Mini") %>
 						<h3><%# (int)Eval("isTop") > 0 ? "[置顶] " : "" %><a href="/web/topic/detail.aspx?topicid=<%# Eval("ID") %>"><%# Eval("Title_Html") %></a></h3>
-						<p><a href="/web/user/user,<%# Eval("UserID") %>.aspx"><%# Eval("Nick") %></a> | <a href="/web/topic/sort,<%# Eval("SortID") %>.aspx"><%# Eval("Sort") %></a> | <%# Eval("PDate") %> | 浏览/回复/推荐 <%# Eval("VCount") %>/<%# Eval("RCount") %>/<%# Eval("JCount") %></p>
+						<p><a href="/web/user/user,<%# Eval("UserID") %>.aspx"><%# HttpUtility.HtmlEncode(Eval("Nick")) %></a> | <a href="/web/topic/sort,<%# Eval("SortID") %>.aspx"><%# Eval("Sort") %></a> | <%# Eval("PDate") %> | 浏览/回复/推荐 <%# Eval("VCount") %>/<%# Eval("RCount") %>/<%# Eval("JCount") %></p>
 						<p><%# Eval("Summary") %></p>
 						<p>标签: <%# Obnomex.Components.Plus.Common.Topic_Tags_Link(Eval("Tags")) %></p>
 					</div>

@@ -18,7 +18,7 @@
 					<ItemTemplate>
 						<tr>
 							<td><img src="<%# Eval("Header") %>" alt="" width="32" height="32" /></td>
-							<td><a href="/web/user/user,<%# Eval("ID") %>.aspx"><%# Eval("Nick") %></a></td>
+							<td><a href="/web/user/user,<%# Eval("ID") %>.aspx"><%# HttpUtility.HtmlEncode(Eval("Nick")) %></a></td>
 							<td><%# Eval("SexName") %>/<%# Eval("Age") %></td>
 							<td><a href="/web/user/default.aspx?gradeid=<%# Eval("GradeID") %>"><%# Eval("GradeName") %></a></td>
 							<td><%# Eval("Topics") %>/<%# Eval("Specials") %>/<%# Eval("Files") %></td>

@@ -41,8 +41,8 @@ namespace Obnomex.Web.User
             else
                 PV = "";
 
-            luUserPath.Text = "会员“" + PV + "”全部主题";
-            luTitle.Text = "会员“" + PV + "”全部主题";
+            luUserPath.Text = "会员“" + HttpUtility.HtmlEncode(PV) + "”全部主题";
+            luTitle.Text = "会员“" + HttpUtility.HtmlEncode(PV) + "”全部主题";
             switch (sOrder)
             {
                 case "VCount" :

@@ -34,7 +34,7 @@
 						<tr>
 							<td><%# Eval("Email") %></td>
 							<td><%# (string)Eval("Member") == "" ? "未加入" : "已加入" %></td>
-							<td><%# Eval("Nick") %></td>
+							<td><%# HttpUtility.HtmlEncode(Eval("Nick")) %></td>
 							<td><%# Eval("First") %></td>
 						</tr>
 					</ItemTemplate>

@@ -27,7 +27,7 @@
 						<ItemTemplate>
 							<tr>
 								<td><input type="checkbox" name="Message" value="<%# Eval("ID") %>" /></td>
-								<td><a href="detail.aspx?messageid=<%# Eval("ID") %>"><%# Eval("Title") %></a></td>
+								<td><a href="detail.aspx?messageid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode(Eval("Title")) %></a></td>
 								<td><%# Eval("Sender") %></td>
 								<td><%# (int)Eval("isRead") == 1 ? "已读" : "未读" %></td>
 								<td><%# Eval("PDate") %></td>

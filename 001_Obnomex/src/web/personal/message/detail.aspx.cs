@@ -46,9 +46,9 @@ namespace Obnomex.Web.Personal.Message
 				sendid.Value = Base.toString(userinfo["SendID"]);
 				messageid.Value = Base.toString(userinfo["ID"]);
 
-				lTitle.Text = mtitle;
-				ldTitle.Text = mtitle;
-				ldSend.Text = Base.toString(userinfo["Sender"]);
+				lTitle.Text = HttpUtility.HtmlEncode(mtitle);
+				ldTitle.Text = HttpUtility.HtmlEncode(mtitle);
+				ldSend.Text = HttpUtility.HtmlEncode(Base.toString(userinfo["Sender"]));
 				ldContent.Text = Base.toString(userinfo["Content"]);
 				ldDate.Text = Base.toString(userinfo["PDate"]);
 				

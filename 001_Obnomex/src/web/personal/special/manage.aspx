@@ -30,7 +30,7 @@
 						<ItemTemplate>
 							<tr>
 								<td><input type="checkbox" name="Topic" value="<%# Eval("ID") %>" /></td>
-								<td><a href="../../topic/detail.aspx?topicid=<%# Eval("ID") %>"><%# Eval("Title") %></a></td>
+								<td><a href="../../topic/detail.aspx?topicid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode(Eval("Title")) %></a></td>
 								<td><%# Eval("VCount") %></td>
 								<td><%# Eval("PDate") %></td>
 							</tr>

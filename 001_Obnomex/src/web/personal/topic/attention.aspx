@@ -27,7 +27,7 @@
 				<asp:Repeater id="rTopic" runat="server">
 					<ItemTemplate>
 						<tr>
-							<td><a href="../../user/user,<%# Eval("UserID") %>.aspx"><%# Eval("Nick") %></a></td>
+							<td><a href="../../user/user,<%# Eval("UserID") %>.aspx"><%# HttpUtility.HtmlEncode(Eval("Nick")) %></a></td>
 							<td><a href="../../topic/detail.aspx?topicid=<%# Eval("ID") %>"><%# Eval("Title_Html") %></a></td>
 							<td><%# Eval("PDate") %></td>
 						</tr>
