@@ -288,6 +288,13 @@ namespace Obnomex.Tests
 			css = admin.Get("/resource/skins/default/base.css");
 			Assert.Contains("font: 14px 黑体;", css);
 			Assert.Contains("a { color: #123456; }", css);
+
+			string member = SiteFixture.Unique("st") + "@x.test";
+			site.Member(member, "pass1234");
+			var s = new Session(site);
+			s.SignIn(member, "pass1234");
+			Assert.Contains("您不具备风格管理权限", s.Post("/manage/service/style_action.aspx", "Command", "Style_Font", "FONT_PAGE_DEFAULT", "12px 宋体", "COLOR_FONT_A", "#654321"));
+			Assert.Contains("a { color: #123456; }", admin.Get("/resource/skins/default/base.css"));
 		}
 
 		[Fact]

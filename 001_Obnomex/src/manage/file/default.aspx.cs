@@ -69,7 +69,7 @@ namespace Obnomex.Manage.File
 			rFile.DataSource  = dFile.GetAll(_sSearchKey, _iUserID, _sSorder, _iPageID, _iPageSize, ref _iTotal);
 			rFile.DataBind();
 			int _iPageCount = (int)Math.Ceiling((double)_iTotal / (double)_iPageSize);
-			string _sUrl = "default.aspx?userid=" + _iUserID + "&sorder=" + _sSorder + "&searchkey=" + _sSearchKey + "&pageid=";
+			string _sUrl = "default.aspx?userid=" + _iUserID + "&sorder=" + HttpUtility.UrlEncode(_sSorder) + "&searchkey=" + HttpUtility.UrlEncode(_sSearchKey) + "&pageid=";
 			
 			lStat.Text = "共有 <label>" + _iTotal + "</label> 个文件，每页 <label>" + _iPageSize + "</label> 个";
 			lPage.Text = Obnomex.Components.Plus.Common.Output_Pages(_sUrl, _iPageID, _iPageCount);

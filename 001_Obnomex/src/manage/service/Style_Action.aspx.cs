@@ -23,6 +23,11 @@ namespace Obnomex.Manage.Service
 
 			if(Base.isNull(Base.getTicket(true)))
 				Response.Redirect(Base.sysLocal + "/web/member/signin.aspx?returnurl=" + Base.filterurl(new string[] { "returnurl" }).Replace("&","|"));
+			else if(Base.toInt(Base.getSession("canStyle"))<=0)
+			{
+				Base.setAction(1,"对不起！您不具备风格管理权限");
+				Response.Redirect("../default/default.aspx");
+			}
 			else
 			{
 				switch(Request.Params["Command"])
