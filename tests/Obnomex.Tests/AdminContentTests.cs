@@ -327,6 +327,16 @@ namespace Obnomex.Tests
 			visitor.Get("/manage/style/style_color.aspx");
 			Assert.Contains("/web/member/signin.aspx", visitor.LastUrl);
 			Assert.Equal(1L, site.Sql("SELECT COUNT(*) FROM DB_TOPIC WHERE ID=@p0", id));
+
+			string email = SiteFixture.Unique("nm") + "@x.test";
+			int member = site.Member(email, "pass1234");
+			var s = new Session(site);
+			s.SignIn(email, "pass1234");
+			Assert.Contains("您不具备主题管理权限", s.Post("/manage/service/topic_action.aspx", "Command", "Topic_Deletes", "Topic", id.ToString()));
+			Assert.Contains("您不具备专辑管理权限", s.Post("/manage/service/topic_action.aspx", "Command", "Special_Lock", "specialid", "1"));
+			Assert.Contains("您不具备会员管理权限", s.Post("/manage/service/user_action.aspx", "Command", "User_Grade", "User", member.ToString(), "togradeid", "2"));
+			Assert.Equal(1L, site.Sql("SELECT COUNT(*) FROM DB_TOPIC WHERE ID=@p0", id));
+			Assert.Equal(1L, site.Sql("SELECT GradeID FROM DB_USER WHERE ID=@p0", member));
 		}
 	}
 }

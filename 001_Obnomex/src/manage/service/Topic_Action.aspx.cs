@@ -26,6 +26,12 @@ namespace Obnomex.Manage.Service
 			{
 				// 判断命令类型
 				string Command=Request.Params["Command"];
+				bool isSpecial=Base.toString(Command,"").StartsWith("Special_");
+				if(Base.toInt(Base.getSession(isSpecial?"canSpecial":"canTopic"))<=0)
+				{
+					Base.setAction(1,isSpecial?"对不起！您不具备专辑管理权限":"对不起！您不具备主题管理权限");
+					Response.Redirect("../default/default.aspx");
+				}
 				switch(Command)
 				{
 					case "Topic_Modify":

@@ -21,6 +21,11 @@ namespace Obnomex.Manage.Service
 			{
 				Response.Redirect(Base.sysLocal+"/web/member/signin.aspx?returnurl="+Base.filterurl("returnurl").Replace("&","|"));
 			}
+			else if(Base.toInt(Base.getSession("canUser"))<=0)
+			{
+				Base.setAction(1,"对不起！您不具备会员管理权限");
+				Response.Redirect("../default/default.aspx");
+			}
 			else
 			{
 				// 判断命令类型
