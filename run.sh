@@ -13,17 +13,17 @@ deps() {
 	fi
 }
 
-# The site: SQLite database (created from 001_Obnomex/db/schema.sql when missing), the SMTP sink,
+# The site: SQLite database (created from Obnomex.Web/db/schema.sql when missing), the SMTP sink,
 # fastcgi-mono-server4 and nginx at http://127.0.0.1:$PORT/. Ctrl-C stops all of them.
 start() {
-	local webroot="${WEBROOT:-$PWD/001_Obnomex/src}" port="${PORT:-8080}" fcgi="${FCGI_PORT:-9000}"
+	local webroot="${WEBROOT:-$PWD/Obnomex.Web/src}" port="${PORT:-8080}" fcgi="${FCGI_PORT:-9000}"
 	local smtp="${SMTP_HOST:-127.0.0.1}" var="${VAR_DIR:-$PWD/var}"
 	deps
 	[ -n "$SKIP_BUILD" ] || dotnet build Obnomex.slnx
 	mkdir -p "$webroot/resource/includes/xmls" "$webroot/Resources/Datas" "$webroot/Resources/uploads" \
 		"$var/mail/cur" "$var/mail/new" "$var/mail/tmp" "$var/nginx"
 	local db="$webroot$(sed -n 's/.*key="database" value="\([^"]*\)".*/\1/p' "$webroot/resource/configs/Ini.config")"
-	[ -f "$db" ] || sqlite3 "$db" < 001_Obnomex/db/schema.sql
+	[ -f "$db" ] || sqlite3 "$db" < Obnomex.Web/db/schema.sql
 	cat > "$var/nginx/nginx.conf" <<CONF
 daemon off;
 worker_processes 1;

@@ -28,7 +28,7 @@ namespace Obnomex.Tests
 			var temp = Path.Combine(Path.GetTempPath(), "obnomex-test-" + Guid.NewGuid().ToString("N"));
 			WebRoot = Path.Combine(temp, "web");
 			VarDir = Path.Combine(temp, "var");
-			Copy(Path.Combine(Root, "001_Obnomex", "src"), WebRoot);
+			Copy(Path.Combine(Root, "Obnomex.Web", "src"), WebRoot);
 			int port = FreePort(), fcgi = FreePort();
 			string smtp = "127.0.0." + new Random().Next(2, 250);
 			var ini = Path.Combine(WebRoot, "resource", "configs", "Ini.config");
