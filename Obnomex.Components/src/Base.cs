@@ -333,9 +333,9 @@ namespace Obnomex
 
 		public static String formatSize(long length)
 		{
-			if (length < (long)(1000)) return length + " B";
-			if (length < (long)(1024000)) return Math.Round(Convert.ToDouble(length) / 1024, 2) + " KB";
-			if (length < (long)(1048576000)) return Math.Round(Convert.ToDouble(length) / 1024 / 1024, 2) + " MB";
+			if (length < 1000) return length + " B";
+			if (length < 1024000) return Math.Round(Convert.ToDouble(length) / 1024, 2) + " KB";
+			if (length < 1048576000) return Math.Round(Convert.ToDouble(length) / 1024 / 1024, 2) + " MB";
 			return Math.Round(Convert.ToDouble(length) / 1024 / 1024 / 1024, 2) + " GB";
 		}
 

@@ -34,7 +34,7 @@ namespace Obnomex.Components.Resource
 			// query.
 			XmlNode node = document.SelectSingleNode(_xpath.Replace("?", key));
 
-			if (node != null && (object)node.Attributes["value"] != null)
+			if (node != null && node.Attributes["value"] != null)
 				return node.Attributes["value"].InnerText;
 			else{
 				document = null;
