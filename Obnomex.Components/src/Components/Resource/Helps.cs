@@ -19,19 +19,19 @@ namespace Obnomex.Components.Resource
 			string _file = Base.realPath("resource/configs/Help.config");
 			if (!System.IO.File.Exists(_file))
 			{
-				string n = "<?xml version='1.0' encoding='utf-8'?>\r\n\t\t\t\t\t\t\t\t<help>\r\n\t\t\t\t\t\t\t\t</help>";
-				XmlDocument i = new XmlDocument();
-				i.LoadXml(n);
-				i.Save(_file);
-				i = null;
+				string _xml = "<?xml version='1.0' encoding='utf-8'?>\r\n\t\t\t\t\t\t\t\t<help>\r\n\t\t\t\t\t\t\t\t</help>";
+				XmlDocument doc = new XmlDocument();
+				doc.LoadXml(_xml);
+				doc.Save(_file);
+				doc = null;
 			}
 
-			XmlDocument m = new XmlDocument();
-			m.Load(_file);
+			XmlDocument document = new XmlDocument();
+			document.Load(_file);
 
-			XmlNode theNode =  m.SelectSingleNode(_xpath.Replace("?", key));
+			XmlNode theNode =  document.SelectSingleNode(_xpath.Replace("?", key));
 			if (theNode != null && theNode.Attributes["value"] != null) return theNode.Attributes["value"].InnerText; 
-			m = null;
+			document = null;
 
 			return _out;
 		}
@@ -45,37 +45,37 @@ namespace Obnomex.Components.Resource
 			string _file = Base.realPath("resource/configs/Help.config");
 			if (!System.IO.File.Exists(_file))
 			{
-				string n = "<?xml version='1.0' encoding='utf-8'?>\r\n\t\t\t\t\t\t\t\t<help>\r\n\t\t\t\t\t\t\t\t</help>";
-				XmlDocument i = new XmlDocument();
-				i.LoadXml(n);
-				i.Save(_file);
-				i = null;
+				string _xml = "<?xml version='1.0' encoding='utf-8'?>\r\n\t\t\t\t\t\t\t\t<help>\r\n\t\t\t\t\t\t\t\t</help>";
+				XmlDocument doc = new XmlDocument();
+				doc.LoadXml(_xml);
+				doc.Save(_file);
+				doc = null;
 			}
 
-			XmlDocument m = new XmlDocument();
-			m.Load(_file);
+			XmlDocument document = new XmlDocument();
+			document.Load(_file);
 
-			XmlNode theNode = m.SelectSingleNode(_xpath.Replace("?", key));
+			XmlNode theNode = document.SelectSingleNode(_xpath.Replace("?", key));
 			if (theNode == null) //说明要增加新节点
 			{
-				XmlNode newNode = m.CreateNode(XmlNodeType.Element, "add", "");
-				XmlAttribute newAttribute = m.CreateAttribute("key");
+				XmlNode newNode = document.CreateNode(XmlNodeType.Element, "add", "");
+				XmlAttribute newAttribute = document.CreateAttribute("key");
 				newAttribute.Value = key;
 				newNode.Attributes.Append(newAttribute);
-				newAttribute = m.CreateAttribute("value");
+				newAttribute = document.CreateAttribute("value");
 				newAttribute.Value = _value;
 				newNode.Attributes.Append(newAttribute);
-				newAttribute = m.CreateAttribute("hint");
+				newAttribute = document.CreateAttribute("hint");
 				newAttribute.Value = hint;
 				newNode.Attributes.Append(newAttribute);
 				//在根节点的尾部加入一个子节点
-				m.DocumentElement.AppendChild(newNode);
+				document.DocumentElement.AppendChild(newNode);
 			}
 			else
 			{
 				if (theNode.Attributes["value"] == null)
 				{
-					XmlAttribute newAttribute = m.CreateAttribute("value");
+					XmlAttribute newAttribute = document.CreateAttribute("value");
 					newAttribute.Value = _value;
 					theNode.Attributes.Append(newAttribute);
 				}
@@ -86,7 +86,7 @@ namespace Obnomex.Components.Resource
 
 				if (theNode.Attributes["hint"] == null)
 				{
-					XmlAttribute newAttribute = m.CreateAttribute("hint");
+					XmlAttribute newAttribute = document.CreateAttribute("hint");
 					newAttribute.Value = hint;
 					theNode.Attributes.Append(newAttribute);
 				}
@@ -95,8 +95,8 @@ namespace Obnomex.Components.Resource
 					theNode.Attributes["hint"].InnerText = hint;
 				}
 			}
-			m.Save(_file);
-			m = null;
+			document.Save(_file);
+			document = null;
 		}
 	}
 }
