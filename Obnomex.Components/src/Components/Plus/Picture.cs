@@ -24,12 +24,12 @@ namespace Obnomex.Components.Plus
 			Font fontName = new Font("黑体", 14), fontUrl = new Font("MS Sans", 9);
 			SolidBrush brush = new SolidBrush(Color.Black);
 
-			SizeF namefont = graphics.MeasureString(name, fontName);
-			SizeF urlfont = graphics.MeasureString(url, fontUrl);
-			float f1 = namefont.Width;
-			float f2 = urlfont.Width;
+			SizeF nameSize = graphics.MeasureString(name, fontName);
+			SizeF urlSize = graphics.MeasureString(url, fontUrl);
+			float f1 = nameSize.Width;
+			float f2 = urlSize.Width;
 			float f = (f1 > f2) ? f1 : f2;
-			float h = namefont.Height + urlfont.Height + 6;
+			float h = nameSize.Height + urlSize.Height + 6;
 
 			graphics.DrawImage(image, 0, 0, image.Width, image.Height);
 			graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
