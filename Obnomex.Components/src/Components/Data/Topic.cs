@@ -690,8 +690,7 @@ namespace Obnomex.Components.Data
             DbProvider dp 			        = new DbProvider();
             OleDbParameter[] paras          = new OleDbParameter[2];
             OleDbDataReader dr;
-            int topTimeSpan	    = Config.topTimeSpan;
-            DateTime topTimeStart    = System.DateTime.Now.AddMinutes(-topTimeSpan);
+            DateTime topTimeStart    = System.DateTime.Now.AddMinutes(-Config.topTimeSpan);
             bool yn;
 
             paras[0] = dp.MakeInParam("@PDate",  OleDbType.Date,     12,     topTimeStart);
@@ -716,8 +715,7 @@ namespace Obnomex.Components.Data
             DbProvider dp 			        = new DbProvider();
             OleDbParameter[] paras          = new OleDbParameter[3];
             OleDbDataReader dr;
-            int topTimeSpan	    = Config.topTimeSpan;
-            DateTime topTimeStart   = System.DateTime.Now.AddMinutes(-topTimeSpan);
+            DateTime topTimeStart   = System.DateTime.Now.AddMinutes(-Config.topTimeSpan);
             bool yn;
 
             paras[0] = dp.MakeInParam("@TopicID",  OleDbType.Integer,  8,      topicid);
@@ -795,15 +793,14 @@ namespace Obnomex.Components.Data
         public bool Post(int userid, string title, string content, bool ishtml, int sortid, int acount, string miniurl, int jlogin, int jvisit, string tags)
 		{
             string sql;
-            string t1 = title;
             string c1 = Base.isNull(content)?"":Base.formatHtml(content);
             int state = Config.topAuditing?0:1;
             if(ishtml) c1 = c1.Replace("  "," &nbsp;");
             DbProvider dp = new DbProvider();
             OleDbParameter[] paras = new OleDbParameter[]
             {
-				dp.MakeInParam("@Title",	OleDbType.VarChar,   255,		t1),
-				dp.MakeInParam("@Title_Html",OleDbType.VarChar,   255,		HttpUtility.HtmlEncode(t1)),
+				dp.MakeInParam("@Title",	OleDbType.VarChar,   255,		title),
+				dp.MakeInParam("@Title_Html",OleDbType.VarChar,   255,		HttpUtility.HtmlEncode(title)),
 				dp.MakeInParam("@Content",	OleDbType.LongVarChar,   1024000,	c1),
 				dp.MakeInParam("@UserID",	OleDbType.Integer,   8,			userid),
 				dp.MakeInParam("@SortID",	OleDbType.Integer,   8,			sortid),
@@ -823,7 +820,7 @@ namespace Obnomex.Components.Data
             if(p>0)
             {
                 int lastID = LastID(userid);
-                if(!Base.isNull(tags)) SetTag(lastID, userid, t1, tags);
+                if(!Base.isNull(tags)) SetTag(lastID, userid, title, tags);
 
 				sql = "Select ID, Name, (Select Count(*) From DB_TOPIC Where ParentID=0 And SortID=DB_SORT.ID And State=1) As TCount From DB_SORT Where ParentID=0 Order By ID";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/sort_roots.xml");
@@ -843,14 +840,13 @@ namespace Obnomex.Components.Data
         public bool Reply(int userid, int parentid, string title, string content, bool ishtml)
 		{
             string sql;
-            string t1 = title;
             string c1 = Base.isNull(content)?"":Base.formatHtml(content);
             if(ishtml) c1 = c1.Replace("  "," &nbsp;");
             DbProvider dp = new DbProvider();
             OleDbParameter[] paras1 = new OleDbParameter[]
             {
-				dp.MakeInParam("@Title",   OleDbType.VarChar,     255,     t1),
-				dp.MakeInParam("@Title_Html",OleDbType.VarChar,     255,     HttpUtility.HtmlEncode(t1)),
+				dp.MakeInParam("@Title",   OleDbType.VarChar,     255,     title),
+				dp.MakeInParam("@Title_Html",OleDbType.VarChar,     255,     HttpUtility.HtmlEncode(title)),
                 dp.MakeInParam("@Content",	OleDbType.LongVarChar, 1024000,		c1),
                 dp.MakeInParam("@UserID",	OleDbType.Integer,   8,			userid),
 				dp.MakeInParam("@ParentID",OleDbType.Integer,   8,			parentid)
@@ -899,8 +895,7 @@ namespace Obnomex.Components.Data
 	        string tags)
         {
             string sql;
-            string t1 = title;
-            string t2 = HttpUtility.HtmlEncode(t1);
+            string t2 = HttpUtility.HtmlEncode(title);
             string c1 = Base.isNull(content)?"":Base.formatHtml(content);
             if(ishtml) c1 = c1.Replace("  "," &nbsp;");
             string b  = "<font";
@@ -921,7 +916,7 @@ namespace Obnomex.Components.Data
             DbProvider dp = new DbProvider();
             OleDbParameter[] paras = new OleDbParameter[]
             {
-				dp.MakeInParam("@Title",   OleDbType.VarChar,      255,     t1), 
+				dp.MakeInParam("@Title",   OleDbType.VarChar,      255,     title), 
 				dp.MakeInParam("@Bold",    OleDbType.Integer,       8,     bold), 
 				dp.MakeInParam("@Color",   OleDbType.VarChar,      255,     color), 
 				dp.MakeInParam("@Title_Html",OleDbType.VarChar,      255,     t2), 
@@ -941,7 +936,7 @@ namespace Obnomex.Components.Data
             p = dp.RunProc(sql ,paras);
             if(p>0)
             {
-                if(!Base.isNull(tags)) SetTag(id, Base.toInt(Base.getSession("ID")), t1, tags);
+                if(!Base.isNull(tags)) SetTag(id, Base.toInt(Base.getSession("ID")), title, tags);
                 
                 sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And State=1 And PDate>#" + DateTime.Now.AddDays(-90).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "# Order By RCount Desc, ID Desc";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/topic_hots.xml");
