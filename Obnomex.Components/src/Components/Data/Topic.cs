@@ -647,10 +647,10 @@ namespace Obnomex.Components.Data
             sql = "Delete From DB_TOPIC_TAG Where TopicID=" + topicid + "";
             dp.RunProc(sql);
             
-            string t2     = tags.Trim().Replace(" " ,",").Replace("　" ,",");
+            string tagList = tags.Trim().Replace(" " ,",").Replace("　" ,",");
             string[] ts;
             
-            ts = t2.Split(Convert.ToChar(","));
+            ts = tagList.Split(Convert.ToChar(","));
             for(int i=0;i<ts.Length;i++)
                 if(!Base.isNull(ts[i]))
                 {
@@ -658,7 +658,7 @@ namespace Obnomex.Components.Data
                     int tagid = tag.Add(ts[i].Trim());
                     if(tagid>0)
                     {
-                        OleDbParameter[] Selectparas = new OleDbParameter[]
+                        OleDbParameter[] paras = new OleDbParameter[]
                         {									
                             dp.MakeInParam("@TopicID",  OleDbType.Integer,   8,   topicid),
                             dp.MakeInParam("@TagID",    OleDbType.Integer,   8,   tagid),
@@ -667,7 +667,7 @@ namespace Obnomex.Components.Data
                             dp.MakeInParam("@Title",    OleDbType.VarChar,   255, title)
                         };
                         sql = "Insert Into DB_TOPIC_TAG ([TopicID],[TagID], [UserID], [TagName], [TopicName]) Values(@TopicID, @TagID, @UserID, @TagName, @Title)";
-        	            dp.RunProc(sql, Selectparas);
+        	            dp.RunProc(sql, paras);
                     }
                 }
             
@@ -675,7 +675,7 @@ namespace Obnomex.Components.Data
             sql = "Update DB_TAG Set [TCount]=TCount+1 Where Exists(Select * From DB_TOPIC_TAG Where TopicID=" + topicid + " And TagID=DB_TAG.ID)";
             dp.RunProc(sql);
             
-            sql = "Update DB_TOPIC Set [Tags]='" + Base.formatSql(t2) + "' Where ID=" + topicid + "";
+            sql = "Update DB_TOPIC Set [Tags]='" + Base.formatSql(tagList) + "' Where ID=" + topicid + "";
             int p = dp.RunProc(sql);
             dp.Dispose();
             
@@ -895,7 +895,7 @@ namespace Obnomex.Components.Data
 	        string tags)
         {
             string sql;
-            string t2 = HttpUtility.HtmlEncode(title);
+            string titleHtml = HttpUtility.HtmlEncode(title);
             string c1 = Base.isNull(content)?"":Base.formatHtml(content);
             if(ishtml) c1 = c1.Replace("  "," &nbsp;");
             string b  = "<font";
@@ -912,14 +912,14 @@ namespace Obnomex.Components.Data
                 b = b + "<b>";
                 f = "</b>" + f;
             }
-            t2 = b + t2 + f;
+            titleHtml = b + titleHtml + f;
             DbProvider dp = new DbProvider();
             OleDbParameter[] paras = new OleDbParameter[]
             {
 				dp.MakeInParam("@Title",   OleDbType.VarChar,      255,     title), 
 				dp.MakeInParam("@Bold",    OleDbType.Integer,       8,     bold), 
 				dp.MakeInParam("@Color",   OleDbType.VarChar,      255,     color), 
-				dp.MakeInParam("@Title_Html",OleDbType.VarChar,      255,     t2), 
+				dp.MakeInParam("@Title_Html",OleDbType.VarChar,      255,     titleHtml), 
 				dp.MakeInParam("@Content", OleDbType.LongVarChar,  1024000,     c1), 
 				dp.MakeInParam("@SortID",  OleDbType.Integer,       8,     sortid), 
 				dp.MakeInParam("@ACount",  OleDbType.Integer,       8,     acount), 
@@ -1249,9 +1249,9 @@ namespace Obnomex.Components.Data
                 dr.Close();
                 
                 sql = "Update DB_STAT Set [All]=@All, [Topics]=@Topics, [Replys]=@Replys, [Topics_Public]=@Topics_Public, [Topics_Ready]=@Topics_Ready, [Today_Topics]=@Today_Topics, [Today_Replys]=@Today_Replys";
-                int product = dp.RunProc(sql ,paras);
+                int p = dp.RunProc(sql ,paras);
                 
-                if(product>0)
+                if(p>0)
                 {
                     sql = "Select * From DB_STAT";
                     dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/stat_site.xml");
