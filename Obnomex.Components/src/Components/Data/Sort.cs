@@ -21,7 +21,7 @@ namespace Obnomex.Components.Data
 			OleDbDataReader dr=null;
 
 			OleDbParameter[] parms={
-				DB.MakeInParam("@ParentID",OleDbType.Integer,8,(object)parentid)
+				DB.MakeInParam("@ParentID",OleDbType.Integer,8,parentid)
 			};
 						
 			string sql="Select ID, Name, Remark, Tags, Icon, ParentID, ReadPopem, PostPopem, (Select Count(*) From DB_TOPIC Where SortID=DB_SORT.ID) As TCount ";
@@ -70,7 +70,7 @@ namespace Obnomex.Components.Data
 			DbProvider DB=new DbProvider();
 			OleDbDataReader dr=null;
 			OleDbParameter[] parms={
-				DB.MakeInParam("@ParentID",OleDbType.Integer,8,(object)parentid)
+				DB.MakeInParam("@ParentID",OleDbType.Integer,8,parentid)
 			};
 	
 			DB.RunProc("Select Count(*) From DB_SORT Where ParentID=@ParentID", parms,out dr);
@@ -96,7 +96,7 @@ namespace Obnomex.Components.Data
 			OleDbDataReader dr=null;
 
 			OleDbParameter[] parms={
-				DB.MakeInParam("@GradeID",OleDbType.Integer,8,(object)gradeid)
+				DB.MakeInParam("@GradeID",OleDbType.Integer,8,gradeid)
 			};
 			
 			// Returns categories with PostPopem 0 or a link for this grade, with any Action,
@@ -140,7 +140,7 @@ namespace Obnomex.Components.Data
 			DbProvider DB=new DbProvider();
 			OleDbDataReader dr=null;
 			OleDbParameter[] parms={
-				DB.MakeInParam("@GradeID",OleDbType.Integer,8,(object)gradeid)
+				DB.MakeInParam("@GradeID",OleDbType.Integer,8,gradeid)
 			};
 			sql="Select Count(*) From DB_SORT Where ( PostPopem=0 Or Exists(Select * From DB_SORT_GRADE Where SortID=DB_SORT.ID And GradeID=@GradeID) )";
 			DB.RunProc(sql, parms,out dr);
@@ -182,7 +182,7 @@ namespace Obnomex.Components.Data
 			DbProvider DB = new DbProvider();
 			OleDbDataReader dr;
 			OleDbParameter[] parms = {
-				DB.MakeInParam("@ID", OleDbType.Integer, 8, (object)id)
+				DB.MakeInParam("@ID", OleDbType.Integer, 8, id)
 			};
 
 			sql = "Select * From DB_SORT Where ID=@ID";
@@ -219,7 +219,7 @@ namespace Obnomex.Components.Data
 			OleDbDataReader dr;
 			OleDbParameter[] parms={
 				DB.MakeInParam("@Name",OleDbType.VarChar,255, _name),
-				DB.MakeInParam("@ParentID",OleDbType.Integer,8,(object)parentid)
+				DB.MakeInParam("@ParentID",OleDbType.Integer,8,parentid)
 			};
 			
 			sql="Select * From DB_SORT Where Name=@Name And ParentID=@ParentID";
@@ -308,11 +308,11 @@ namespace Obnomex.Components.Data
 			// 2. 保存数据。
 			DbProvider DB=new DbProvider();
 			OleDbParameter[] parms={
-				DB.MakeInParam("@Name",OleDbType.VarChar,250,(object)_name),
-				DB.MakeInParam("@Remark", OleDbType.VarChar, 255, (object)_remark),
-				DB.MakeInParam("@Icon"  , OleDbType.LongVarChar, 102400, (object)_icon),
-				DB.MakeInParam("@ParentID",OleDbType.Integer,8,(object)parentid),
-				DB.MakeInParam("@Tags",OleDbType.VarChar,255,(object)_tags)
+				DB.MakeInParam("@Name",OleDbType.VarChar,250,_name),
+				DB.MakeInParam("@Remark", OleDbType.VarChar, 255, _remark),
+				DB.MakeInParam("@Icon"  , OleDbType.LongVarChar, 102400, _icon),
+				DB.MakeInParam("@ParentID",OleDbType.Integer,8,parentid),
+				DB.MakeInParam("@Tags",OleDbType.VarChar,255,_tags)
 			};
 	
 			sql="Insert Into DB_SORT ([Name], [Remark], [Icon], [ParentID], [Tags]) Values(@Name, @Remark, @Icon, @ParentID, @Tags)";
@@ -330,9 +330,9 @@ namespace Obnomex.Components.Data
 				string _id_path=(ht==null?"":ht["IDPath"])+"-"+lastid.ToString();
 				string _name_path=(ht==null?"":ht["NamePath"])+"-"+_name;
 				OleDbParameter[] parms2={
-					DB.MakeInParam("@IDPath", OleDbType.VarChar,250,(object)_id_path),
-					DB.MakeInParam("@NamePath", OleDbType.VarChar,255,(object)_name_path),
-					DB.MakeInParam("@ID", OleDbType.Integer,8,(object)lastid)
+					DB.MakeInParam("@IDPath", OleDbType.VarChar,250,_id_path),
+					DB.MakeInParam("@NamePath", OleDbType.VarChar,255,_name_path),
+					DB.MakeInParam("@ID", OleDbType.Integer,8,lastid)
 				};
 				sql="Update DB_SORT Set IDPath=@IDPath, NamePath=@NamePath Where ID=@ID";
 				k=DB.RunProc(sql, parms2);
@@ -379,13 +379,13 @@ namespace Obnomex.Components.Data
 
 			DbProvider DB=new DbProvider();
 			OleDbParameter[] parms={		
-				DB.MakeInParam("@Name",OleDbType.VarChar,250,(object)_name),
-				DB.MakeInParam("@Remark", OleDbType.VarChar, 255, (object)_remark),
-				DB.MakeInParam("@Tags", OleDbType.VarChar, 255, (object)_tags),
-				DB.MakeInParam("@Icon", OleDbType.LongVarChar, 102400, (object)_icon),
-				DB.MakeInParam("@IDPath", OleDbType.VarChar, 255, (object)_id_path),
-				DB.MakeInParam("@NamePath", OleDbType.VarChar, 255, (object)_name_path),
-				DB.MakeInParam("@ID",OleDbType.Integer,8,(object)id)
+				DB.MakeInParam("@Name",OleDbType.VarChar,250,_name),
+				DB.MakeInParam("@Remark", OleDbType.VarChar, 255, _remark),
+				DB.MakeInParam("@Tags", OleDbType.VarChar, 255, _tags),
+				DB.MakeInParam("@Icon", OleDbType.LongVarChar, 102400, _icon),
+				DB.MakeInParam("@IDPath", OleDbType.VarChar, 255, _id_path),
+				DB.MakeInParam("@NamePath", OleDbType.VarChar, 255, _name_path),
+				DB.MakeInParam("@ID",OleDbType.Integer,8,id)
 			};
 			
 			sql="Update DB_SORT Set [Name]=@Name, [Remark]=@Remark, [Tags]=@Tags, [Icon]=@Icon, IDPath=@IDPath, NamePath=@NamePath Where ID=@ID ";
@@ -410,7 +410,7 @@ namespace Obnomex.Components.Data
 			
 			DbProvider DB=new DbProvider();
 			OleDbParameter[] parms={	
-				DB.MakeInParam("@ID",OleDbType.Integer,8,(object)id)
+				DB.MakeInParam("@ID",OleDbType.Integer,8,id)
 			};
 			
 			sql="Delete From DB_SORT Where ID=@ID";
@@ -443,7 +443,7 @@ namespace Obnomex.Components.Data
 			OleDbDataReader dr=null;
 
 			OleDbParameter[] parms={
-				DB.MakeInParam("@ID",OleDbType.Integer,8,(object)id)
+				DB.MakeInParam("@ID",OleDbType.Integer,8,id)
 			};
 						
 			// Checked is 1 for each grade with a read link (Action 0) to this category and 0 for
@@ -485,7 +485,7 @@ namespace Obnomex.Components.Data
 			OleDbDataReader dr=null;
 
 			OleDbParameter[] parms={
-				DB.MakeInParam("@ID",OleDbType.Integer,8,(object)id)
+				DB.MakeInParam("@ID",OleDbType.Integer,8,id)
 			};
 
 			// The same as ReadGrade but for post links (Action 1).
@@ -525,7 +525,7 @@ namespace Obnomex.Components.Data
 			string _post_ids=IdList(postpopem);
 			DbProvider DB=new DbProvider();
 			OleDbParameter[] parms={	
-				DB.MakeInParam("@ID",OleDbType.Integer,8,(object)id)
+				DB.MakeInParam("@ID",OleDbType.Integer,8,id)
 			};
 			
 			// All grade links for this category are removed before the inserts. The lists given
@@ -549,9 +549,9 @@ namespace Obnomex.Components.Data
 				if(DB.RunProc(sql)>0) _b=1;
 			}
 			OleDbParameter[] parms2={
-				DB.MakeInParam("@ReadPopem", OleDbType.Integer, 8, (object)_a),
-				DB.MakeInParam("@PostPopem", OleDbType.Integer, 8, (object)_b),
-				DB.MakeInParam("@ID", OleDbType.Integer, 8, (object)id)
+				DB.MakeInParam("@ReadPopem", OleDbType.Integer, 8, _a),
+				DB.MakeInParam("@PostPopem", OleDbType.Integer, 8, _b),
+				DB.MakeInParam("@ID", OleDbType.Integer, 8, id)
 			};
 			sql="Update DB_SORT Set ReadPopem=@ReadPopem, PostPopem=@PostPopem Where ID=@ID";
 			DB.RunProc(sql, parms2);
