@@ -414,11 +414,10 @@ namespace Obnomex.Components.Data
 		public bool Modify(int id, String name, int share, String content)
 		{
 			String SQL;
-			String Name = name;
 			String Content = (Base.isNull(content))?"":content;
 			DbProvider Db = new DbProvider();
 			OleDbParameter[] Parms = {
-				Db.MakeInParam("@Name", OleDbType.VarChar, 255, Name),
+				Db.MakeInParam("@Name", OleDbType.VarChar, 255, name),
 				Db.MakeInParam("@Share", OleDbType.VarChar, 255, share),
 				Db.MakeInParam("@Content", OleDbType.LongVarChar, 0xFA000, Content),
 				Db.MakeInParam("@FileID", OleDbType.Integer, 8, id)

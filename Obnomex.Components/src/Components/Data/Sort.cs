@@ -406,7 +406,6 @@ namespace Obnomex.Components.Data
 		{
 			int k=0;
 			string sql="";
-			string _icon=iconurl;
 			
 			DbProvider DB=new DbProvider();
 			OleDbParameter[] parms={	
