@@ -550,8 +550,8 @@ namespace Obnomex.Components.Data
 			
 			strSql  = "Update DB_SPECIAL Set [Name]=@Name, [Type]=@Type, [Content]=@Content Where ID=@SpecialID";
 
-			int numLastTopic = dbp.RunProc(strSql, parms);
-			if ( numLastTopic > 0 )
+			int numResult = dbp.RunProc(strSql, parms);
+			if ( numResult > 0 )
 			{
 				// The lock list is written back to special_locks.xml, so a renamed collection also
 				// shows its new name there.
