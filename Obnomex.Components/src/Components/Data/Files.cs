@@ -63,14 +63,14 @@ namespace Obnomex.Components.Data
 			FileResults[] Results = new FileResults[pageSize];
 			int i = 0;
 
-			int RecordCount = (currentPage - 1) * pageSize;
-			if(RecordCount <= 0) RecordCount = 1;
-			for (int j=0;j<RecordCount-1;j++) {
+			int Start = (currentPage - 1) * pageSize;
+			if(Start <= 0) Start = 1;
+			for (int j=0;j<Start-1;j++) {
 				if (!Dr.Read()) break;
 				numResults++;
 			}
 
-			if (RecordCount > 1) {
+			if (Start > 1) {
 				if (Dr.Read()) numResults++;
 			}
 
@@ -139,14 +139,14 @@ namespace Obnomex.Components.Data
 			FileResults[] Results = new FileResults[pageSize];
 			int i = 0;
 
-			int RecordCount = (currentPage - 1) * pageSize;
-			if(RecordCount <= 0) RecordCount = 1;
-			for (int j=0;j<RecordCount-1;j++) {
+			int Start = (currentPage - 1) * pageSize;
+			if(Start <= 0) Start = 1;
+			for (int j=0;j<Start-1;j++) {
 				if (!Dr.Read()) break;
 				numResults++;
 			}
 
-			if (RecordCount > 1) {
+			if (Start > 1) {
 				if (Dr.Read()) numResults++;
 			}
 
@@ -214,14 +214,14 @@ namespace Obnomex.Components.Data
 			FileResults[] Results = new FileResults[pageSize];
 			int i = 0;
 
-			int RecordCount = (currentPage - 1) * pageSize;
-			if(RecordCount <= 0) RecordCount = 1;
-			for (int j=0;j<RecordCount-1;j++) {
+			int Start = (currentPage - 1) * pageSize;
+			if(Start <= 0) Start = 1;
+			for (int j=0;j<Start-1;j++) {
 				if (!Dr.Read()) break;
 				numResults++;
 			}
 
-			if (RecordCount > 1) {
+			if (Start > 1) {
 				if (Dr.Read()) numResults++;
 			}
 
@@ -289,14 +289,14 @@ namespace Obnomex.Components.Data
 			FileResults[] Results = new FileResults[pageSize];
 			int i = 0;
 
-			int RecordCount = (currentPage - 1) * pageSize;
-			if(RecordCount <= 0) RecordCount = 1;
-			for (int j=0;j<RecordCount-1;j++) {
+			int Start = (currentPage - 1) * pageSize;
+			if(Start <= 0) Start = 1;
+			for (int j=0;j<Start-1;j++) {
 				if (!Dr.Read()) break;
 				numResults++;
 			}
 
-			if (RecordCount > 1) {
+			if (Start > 1) {
 				if (Dr.Read()) numResults++;
 			}
 
@@ -621,14 +621,14 @@ namespace Obnomex.Components.Data
 			FileResults[] Results = new FileResults[pageSize];
 			int i = 0;
 
-			int RecordCount = (currentPage - 1) * pageSize;
-			if(RecordCount <= 0) RecordCount = 1;
-			for (int j=0;j<RecordCount-1;j++) {
+			int Start = (currentPage - 1) * pageSize;
+			if(Start <= 0) Start = 1;
+			for (int j=0;j<Start-1;j++) {
 				if (!Dr.Read()) break;
 				numResults++;
 			}
 
-			if (RecordCount > 1) {
+			if (Start > 1) {
 				if (Dr.Read()) numResults++;
 			}
 
