@@ -518,8 +518,8 @@ namespace Obnomex.Components.Data
 		{
 			string sql="";
 
-			int _a=0;
-			int _b=0;
+			int _read_popem=0;
+			int _post_popem=0;
 			string _read_ids=IdList(readpopem);
 			string _post_ids=IdList(postpopem);
 			DbProvider DB=new DbProvider();
@@ -540,16 +540,16 @@ namespace Obnomex.Components.Data
 				// ReadPopem is set to 1 only when at least one row was inserted. An empty list, or
 				// one with no valid grade IDs, sets it to 0, which opens the category to every
 				// grade.
-				if(DB.RunProc(sql)>0) _a=1;
+				if(DB.RunProc(sql)>0) _read_popem=1;
 			}
 			if(!Base.isNull(_post_ids))
 			{
 				sql="Insert Into DB_SORT_GRADE ([GradeID], [SortID], [Action]) Select ID, "+id+", 1 From DB_GRADE Where ID In ("+_post_ids+") ";
-				if(DB.RunProc(sql)>0) _b=1;
+				if(DB.RunProc(sql)>0) _post_popem=1;
 			}
 			OleDbParameter[] parms2={
-				DB.MakeInParam("@ReadPopem", OleDbType.Integer, 8, _a),
-				DB.MakeInParam("@PostPopem", OleDbType.Integer, 8, _b),
+				DB.MakeInParam("@ReadPopem", OleDbType.Integer, 8, _read_popem),
+				DB.MakeInParam("@PostPopem", OleDbType.Integer, 8, _post_popem),
 				DB.MakeInParam("@ID", OleDbType.Integer, 8, id)
 			};
 			sql="Update DB_SORT Set ReadPopem=@ReadPopem, PostPopem=@PostPopem Where ID=@ID";
