@@ -369,8 +369,6 @@ namespace Obnomex.Components.Data
 			string wmember = Base.emailToNick(email);
 			string wpassword = new Encrypt().EncryptString(Base.formatSql(password));
 			string wnick = Base.formatSql(nick);
-			DateTime wbirthday = birthday;
-			bool wmeronlyinvite = Config.merOnlyInvite;
 
 			DbProvider wdb = new DbProvider();
 
@@ -381,14 +379,14 @@ namespace Obnomex.Components.Data
 										   wdb.MakeInParam("@Member", OleDbType.VarChar, 255, wmember), 
 										   wdb.MakeInParam("@Nick", OleDbType.VarChar, 255, wnick), 
 										   wdb.MakeInParam("@Sex", OleDbType.Integer, 8, sex), 
-										   wdb.MakeInParam("@Birthday", OleDbType.Date, 12, wbirthday), 
+										   wdb.MakeInParam("@Birthday", OleDbType.Date, 12, birthday), 
 										   wdb.MakeInParam("@GradeID", OleDbType.Integer, 8, wgradeid), 
 										   wdb.MakeInParam("@Email", OleDbType.VarChar, 255, wemail)};
 
 			// With invite-only mode or an invitation code, the account row must already exist
 			// under this email and is filled in by an update. Otherwise a new row is inserted. An
 			// update that matches no row returns false.
-			if (wmeronlyinvite || !Base.isNull(code))
+			if (Config.merOnlyInvite || !Base.isNull(code))
 			{
 				wsql = "Update DB_USER Set [Password]=@Password, [Member]=@Member, [Nick]=@Nick, [Sex]=@Sex, [Birthday]=@Birthday, [GradeID]=@GradeID, [First]=Now() Where Email=@Email";
 				wresult = wdb.RunProc(wsql, wparams);
@@ -437,7 +435,6 @@ namespace Obnomex.Components.Data
 			string wnick = Base.formatSql(nick);
 			string wmood = Base.formatSql(mood);
 			string wremark = Base.formatSql(remark);
-			DateTime wbirthday = birthday;
 			string wheader = Base.toString(Base.getSession("Header"));
 
 			if ((header != null) && !Base.isNull(header.FileName))
@@ -463,7 +460,7 @@ namespace Obnomex.Components.Data
 
 			OleDbParameter[] wparms = {wdb.MakeInParam("@Nick", OleDbType.VarChar, 255, wnick), 
 										wdb.MakeInParam("@Sex", OleDbType.Integer, 8, sex), 
-										wdb.MakeInParam("@Birthday", OleDbType.Date, 12, wbirthday), 
+										wdb.MakeInParam("@Birthday", OleDbType.Date, 12, birthday), 
 										wdb.MakeInParam("@Header", OleDbType.VarChar, 255, wheader), 
 										wdb.MakeInParam("@Mood", OleDbType.VarChar, 255, wmood), 
 										wdb.MakeInParam("@Remark", OleDbType.VarChar, 1024, wremark), 
@@ -677,7 +674,6 @@ namespace Obnomex.Components.Data
 		public UserResults[] NewUsers(int length)
 		{
 			int wi = 0;
-			DateTime wdt1 = DateTime.Now;
 			UserResults[] wresults =  new UserResults[length];
 
 			DbProvider wdb = new DbProvider();
