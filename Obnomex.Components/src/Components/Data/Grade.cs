@@ -366,7 +366,6 @@ namespace Obnomex.Components.Data
         {
             int iRet = 0;
             string sSQL;
-            string sIcon = iconurl;
             DbProvider dbc = new DbProvider();
             OleDbParameter[] parms = 
             {
