@@ -203,14 +203,12 @@ namespace Obnomex.Components.Data
         public bool Exists(string email, string code)
         {
             bool isUid;
-            string sEmail = email;
-            string sCode = code;
             DbProvider dbc = new DbProvider();
             OleDbDataReader dr;
             OleDbParameter[] parms = 
 			{
-				dbc.MakeInParam("@Email", OleDbType.VarChar, 255, sEmail),
-				dbc.MakeInParam("@Code", OleDbType.VarChar, 255, sCode)
+				dbc.MakeInParam("@Email", OleDbType.VarChar, 255, email),
+				dbc.MakeInParam("@Code", OleDbType.VarChar, 255, code)
 			};
             dbc.RunProc("Select * From DB_USER Where Email=@Email And Code=@Code", parms, out dr);
             isUid = dr.HasRows;
@@ -227,14 +225,12 @@ namespace Obnomex.Components.Data
         public bool Validate(string email, string code)
         {
             bool isUid;
-            string sEmail = email;
-            string sCode = code;
             DbProvider dbc = new DbProvider();
             OleDbDataReader dr;
             OleDbParameter[] parms = 
 			{
-				dbc.MakeInParam("@Email", OleDbType.VarChar, 255, sEmail),
-				dbc.MakeInParam("@Code", OleDbType.VarChar, 255, sCode)
+				dbc.MakeInParam("@Email", OleDbType.VarChar, 255, email),
+				dbc.MakeInParam("@Code", OleDbType.VarChar, 255, code)
 			};
             // Like Exists, but the invitation must also be unused, meaning Member is empty.
             dbc.RunProc("Select * From DB_USER Where Email=@Email And Code=@Code And (Member is Null or Member='')", parms, out dr);
