@@ -47,7 +47,7 @@ namespace Obnomex.Web.Topic
                         title.Text = HttpUtility.HtmlEncode(Base.toString(info["Title"]));
                         if (UserID > 0) 
                         {
-                            if (topic.isAction(TopicID, UserID, 0))
+                            if (topic.isAction(TopicID, UserID, Obnomex.Web.Service.Actions.Topic_Remove))
                             {
                                 is_goback = true; message = "对不起，此主题已被放入回收站，无法执行举报操作。";
                             }
