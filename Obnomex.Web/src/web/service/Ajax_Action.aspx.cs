@@ -117,19 +117,19 @@ namespace Obnomex.Web.Service
 			UserResults[] __Users=objMessage.FindRecvs(SearchMethod,UserID,GradeID,SearchKey,PageID,PageSize,ref Records);
 			#endregion
 		
-			int TRectangle=(int)System.Math.Ceiling((double)__Users.Length / 5);
+			int Rows=(int)System.Math.Ceiling((double)__Users.Length / 5);
 			int Pages=(int)System.Math.Ceiling((double)Records / (double)PageSize);
-			for(int n=0;n<TRectangle;n++)
+			for(int n=0;n<Rows;n++)
 			{
 				strBuilder.Append("<tr>");
 				for(int m=0;m<5;m++)
 				{
-					int old_k=n*5+m;
-					if(old_k<__Users.Length)
+					int k=n*5+m;
+					if(k<__Users.Length)
 					{
 						#region "获取会员"
 						strBuilder.Append("<td width=\"20%\" class=\"item\">");
-						strBuilder.Append(string.Format("<table width=\"100%\"><tr><td class=\"item\"><input type=\"checkbox\" id=\"Recv{0}\" name=\"Recv\" value=\"{0}\" title=\"{1}\" onclick=\"javascript:sc_select_state(this);\"><label for=\"Recv{0}\">{1}</label></td></tr></table>",__Users[old_k].ID,Server.HtmlEncode(__Users[old_k].Nick)));
+						strBuilder.Append(string.Format("<table width=\"100%\"><tr><td class=\"item\"><input type=\"checkbox\" id=\"Recv{0}\" name=\"Recv\" value=\"{0}\" title=\"{1}\" onclick=\"javascript:sc_select_state(this);\"><label for=\"Recv{0}\">{1}</label></td></tr></table>",__Users[k].ID,Server.HtmlEncode(__Users[k].Nick)));
 						strBuilder.Append("</td>");
 						#endregion
 					}
@@ -381,20 +381,20 @@ namespace Obnomex.Web.Service
 			#endregion
 		
 			int Pages=(int)System.Math.Ceiling((double)Records / (double)PageSize);
-			int TRectangle=(int)System.Math.Ceiling((double)__Files.Length / 5);
-			for(int n=0;n<TRectangle;n++)
+			int Rows=(int)System.Math.Ceiling((double)__Files.Length / 5);
+			for(int n=0;n<Rows;n++)
 			{
 				strBuilder.Append("<tr>");
 				for(int m=0;m<5;m++)
 				{
-					int old_k=n*5+m;
-					if(old_k<__Files.Length)
+					int k=n*5+m;
+					if(k<__Files.Length)
 					{
 						#region "取图片"
 						strBuilder.Append("<td width=\"20%\" class=\"item\">");
-						strBuilder.Append("<table width=\"100%\"><tr><td class=\"item\" align=\"center\"><img src=\"" + __Files[old_k].Mini + "\"></td></tr>");
-						strBuilder.Append("<tr><td class=\"item\" height=\"22\"><div class=\"t_120\"><input type=\"checkbox\" id=\"Image" + __Files[old_k].ID + "\" name=\"Image\" value=\"" + __Files[old_k].Normal + "\" title=\"" + __Files[old_k].Normal + "\" onclick=\"javascript:sc_select_state(this);\">");
-						strBuilder.Append("<label for=\"Image" + __Files[old_k].ID + "\">" + __Files[old_k].Name + "</label></div></td></tr>");
+						strBuilder.Append("<table width=\"100%\"><tr><td class=\"item\" align=\"center\"><img src=\"" + __Files[k].Mini + "\"></td></tr>");
+						strBuilder.Append("<tr><td class=\"item\" height=\"22\"><div class=\"t_120\"><input type=\"checkbox\" id=\"Image" + __Files[k].ID + "\" name=\"Image\" value=\"" + __Files[k].Normal + "\" title=\"" + __Files[k].Normal + "\" onclick=\"javascript:sc_select_state(this);\">");
+						strBuilder.Append("<label for=\"Image" + __Files[k].ID + "\">" + __Files[k].Name + "</label></div></td></tr>");
 						strBuilder.Append("</table>");
 						strBuilder.Append("</td>");
 						#endregion
