@@ -76,7 +76,6 @@ namespace Obnomex.Web.Service
 				System.DateTime birthday=Base.toDateTime(__User["Birthday"]);
 				string ageDesc=Base.toString(System.DateTime.Now.Year - birthday.Year - (System.DateTime.Now < birthday.AddYears(System.DateTime.Now.Year - birthday.Year) ? 1 : 0));
 				string Header=Base.isNull(__User["Header"])==false ? __User["Header"].ToString() : Base.sysLocal + "/resource/skins/default/noheader_" + __User["Sex"] + ".gif";
-				string Signature=Base.sysLocal;
 
 				string Result;
 				Result=" <div class=\"nick\">·<span class=\"bold\">" + Server.HtmlEncode(Base.toString(__User["Nick"])) + "</span>( " + sexDesc + " / " + ageDesc + " 岁)</div>";
@@ -86,7 +85,7 @@ namespace Obnomex.Web.Service
 				Result+="\t\t\t<div><label>登录：</label>" + __User["Last"] + "</div> ";
 				Result+="\t\t\t<div><label>分组：</label>" + __User["GradeName"] + "</div> ";
 				Result+="\t\t\t<div><label>发表：</label>" + __User["Post"] + " <label>回复：</label>" + __User["Reply"] + "</div> ";
-				Result+="\t\t\t<div align=\"center\">[<a href=\"" + Signature + "/web/personal/message/post.aspx?recvsid=" + __User["ID"] + "\" target=\"_blank\">发送站内消息</a>]</div> ";
+				Result+="\t\t\t<div align=\"center\">[<a href=\"" + Base.sysLocal + "/web/personal/message/post.aspx?recvsid=" + __User["ID"] + "\" target=\"_blank\">发送站内消息</a>]</div> ";
 				Result+="\t\t</div> ";
 				Result+="\t</div> ";
 				Result+="\t<div class=\"mood\">" + Server.HtmlEncode(Base.toString(__User["Mood"])) + "</div> ";
