@@ -134,7 +134,7 @@ namespace Obnomex.Web.Service
 					}
 					else
 					{
-						#region "failure"
+						#region "empty cell"
 						strBuilder.Append("<td width=\"20%\"> &nbsp; </td>");
 						#endregion
 					}
@@ -400,7 +400,7 @@ namespace Obnomex.Web.Service
 					}
 					else
 					{
-						#region "failure"
+						#region "empty cell"
 						strBuilder.Append("<td width=\"20%\"> &nbsp; </td>");
 						#endregion
 					}
