@@ -42,7 +42,6 @@ namespace Obnomex.Web.Topic
             DateTime now = DateTime.Now;
             int year = Base.toInt(Request.Params["syear"], now.Year);
             int month = Base.toInt(Request.Params["smonth"], now.Month);
-            int day = Base.toInt(Request.Params["sday"], now.Day);
             // 年份或月份无效时，与 Page_Load 一样显示当前月份
             if (month < 1 || month > 12 || year < 1 || year > 9999) { year = now.Year; month = now.Month; }
             string[] monthNames = new string[] { "", "一月", "二月", "三月", "四月", "五月", "六月", "七月", "八月", "九月", "十月", "十一月", "十二月" };
@@ -50,15 +49,12 @@ namespace Obnomex.Web.Topic
             int todayDay = now.Day;
             int todayMonth = now.Month;
             int todayYear = now.Year;
-            int showMonth = month;
-            int showDay = day;
-            int showYear = year;
-            if (((showYear % 4 == 0) && (showYear % 100 != 0)) || (showYear % 400 == 0))
+            if (((year % 4 == 0) && (year % 100 != 0)) || (year % 400 == 0))
             {
                 monthDays[2] = 29;
             }
             int firstWeekDay = 0;
-            switch (DateTime.Parse("" + showYear + "-" + showMonth + "-1").DayOfWeek.ToString())
+            switch (DateTime.Parse("" + year + "-" + month + "-1").DayOfWeek.ToString())
             {
                 case "Monday":
                     firstWeekDay = 1;
@@ -124,16 +120,16 @@ namespace Obnomex.Web.Topic
                 html += "\t<td class=\"back\"> &nbsp; </td>";
             }
             int dayNum = 1;
-            while (dayNum <= monthDays[showMonth])
+            while (dayNum <= monthDays[month])
             {
                 for (int weekDay = firstWeekDay; weekDay < 7; weekDay++)
                 {
-                    if (dayNum <= monthDays[showMonth])
+                    if (dayNum <= monthDays[month])
                     {
                         string cssClass = "back";
                         DateTime date = Base.toDateTime(year + "-" + month + "-" + dayNum, DateTime.Now);
                         int count = Base.toInt(calendar[date.ToShortDateString()]);
-                        if ((dayNum == todayDay) && (showYear == todayYear) && (showMonth == todayMonth))
+                        if ((dayNum == todayDay) && (year == todayYear) && (month == todayMonth))
                         {
                             cssClass = "today";
                         }
@@ -157,7 +153,7 @@ namespace Obnomex.Web.Topic
                     dayNum++;
                 }
                 html += "\t</tr>";
-                if (dayNum <= monthDays[showMonth]) html += "\t<tr>";
+                if (dayNum <= monthDays[month]) html += "\t<tr>";
                 firstWeekDay = 0;
             }
             html += "</table> ";
