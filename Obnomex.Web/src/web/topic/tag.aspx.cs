@@ -27,7 +27,6 @@ namespace Obnomex.Web.Topic
             int DataCount = 0;
             int PageID = (Base.toInt(Request.Params["PageID"]) <= 0) ? 1 : Base.toInt(Request.Params["PageID"]);
             int PageSize = 12;
-            string[] Params = new string[3];
             string PP;
             string Order = "Top Desc, RDate Desc";
             string sOrder = Request.Params["sorder"];
@@ -75,10 +74,7 @@ namespace Obnomex.Web.Topic
             rTopics.DataBind();
 
             int PageCount = (int)Math.Ceiling((double)DataCount / PageSize);
-            Params[0] = URLPage;
-            Params[1] = TagUrl;
-            Params[2] = HttpUtility.UrlEncode(sOrder);
-            PP = Params[0] + "?tag=" + Params[1] + "&sorder=" + Params[2] + "&pageid=";
+            PP = URLPage + "?tag=" + TagUrl + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
             lStats.Text = "共有 <label>" + DataCount + "</label> 个主题，每页 <label>" + PageSize + "</label> 个";
             lPages.Text = Common.Output_Pages(PP, PageID, PageCount);
 
