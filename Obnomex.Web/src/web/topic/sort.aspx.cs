@@ -29,19 +29,19 @@ namespace Obnomex.Web.Topic
             int PageSize = 12;
             int SortID = Base.toInt(Request.Params["sortid"]);
             int PageID = (Base.toInt(Request.Params["PageID"]) <= 0) ? 1 : Base.toInt(Request.Params["PageID"]);
-            string PP, PV = "";
+            string PageUrl, SortTitle = "";
             string Order = "Top Desc, RDate Desc";
             string sOrder = Request.Params["sorder"];
             string URLPage = Base.sysPage;
             Obnomex.Components.Data.Sort Sort = new Sort();
             Hashtable hashSort = Sort.Detail(SortID);
             if (hashSort != null)
-                PV = "分类“" + hashSort["Name"] + "”";
+                SortTitle = "分类“" + hashSort["Name"] + "”";
             else
-                PV = "";
+                SortTitle = "";
 
-            ldSortPath.Text = PV + "全部主题";
-            ldTitle.Text = PV + "全部主题";
+            ldSortPath.Text = SortTitle + "全部主题";
+            ldTitle.Text = SortTitle + "全部主题";
             switch (sOrder)
             {
                 case "VCount" :
@@ -79,11 +79,11 @@ namespace Obnomex.Web.Topic
             rTopics.DataBind();
 
             int PageCount = (int)Math.Ceiling((double)DataCount / PageSize);
-            PP = URLPage + "?sortid=" + SortID + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
+            PageUrl = URLPage + "?sortid=" + SortID + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
             lStats.Text = "共有 <label>" + DataCount + "</label> 个主题，每页 <label>" + PageSize + "</label> 个";
-            lPages.Text = Common.Output_Pages(PP, PageID, PageCount);
+            lPages.Text = Common.Output_Pages(PageUrl, PageID, PageCount);
 
-            Common.Output_Meta(luiTitle, PV + "全部主题", PV + "全部主题");
+            Common.Output_Meta(luiTitle, SortTitle + "全部主题", SortTitle + "全部主题");
             Common.Output_Footer(luiFooter);
         }
         #endregion

@@ -27,7 +27,7 @@ namespace Obnomex.Web.Topic
             int DataCount = 0;
             int PageID = (Base.toInt(Request.Params["PageID"]) <= 0) ? 1 : Base.toInt(Request.Params["PageID"]);
             int PageSize = 12;
-            string PP;
+            string PageUrl;
             string Order = "Top Desc, RDate Desc";
             string sOrder = Request.Params["sorder"];
             string URLPage = Base.sysPage;
@@ -74,9 +74,9 @@ namespace Obnomex.Web.Topic
             rTopics.DataBind();
 
             int PageCount = (int)Math.Ceiling((double)DataCount / PageSize);
-            PP = URLPage + "?tag=" + TagUrl + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
+            PageUrl = URLPage + "?tag=" + TagUrl + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
             lStats.Text = "共有 <label>" + DataCount + "</label> 个主题，每页 <label>" + PageSize + "</label> 个";
-            lPages.Text = Common.Output_Pages(PP, PageID, PageCount);
+            lPages.Text = Common.Output_Pages(PageUrl, PageID, PageCount);
 
             Common.Output_Meta(luiTitle, "标签“" + TagText + "”相关主题", "标签“" + TagText + "”相关主题");
             Common.Output_Footer(luiFooter);
