@@ -38,9 +38,9 @@ namespace Obnomex.Web.File
 
 			if (userid > 0)
 			{
-				User usr = new User(); Hashtable list = usr.Detail(userid);
+				User usr = new User(); Hashtable user = usr.Detail(userid);
 
-				if (list != null) {myStat = "会员“" + HttpUtility.HtmlEncode(Base.toString(list["Nick"])) + "”的";}
+				if (user != null) {myStat = "会员“" + HttpUtility.HtmlEncode(Base.toString(user["Nick"])) + "”的";}
 			}
 			
 			lsTitle.Text  = myStat + "全部共享文件";

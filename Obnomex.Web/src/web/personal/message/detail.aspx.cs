@@ -37,20 +37,20 @@ namespace Obnomex.Web.Personal.Message
 			int mid = Base.toInt(Base.Request.Params["messageid"]);
 			
 			Data.Message message = new Data.Message();
-			Hashtable userinfo = message.Detail(mid);
+			Hashtable messageinfo = message.Detail(mid);
 			
-			if(userinfo != null && Base.toInt(userinfo["RecvID"]) == Base.toInt(Base.getSession("ID")))
+			if(messageinfo != null && Base.toInt(messageinfo["RecvID"]) == Base.toInt(Base.getSession("ID")))
 			{
-				mtitle = Base.toString(userinfo["Title"]);
+				mtitle = Base.toString(messageinfo["Title"]);
 				title.Value = mtitle;
-				sendid.Value = Base.toString(userinfo["SendID"]);
-				messageid.Value = Base.toString(userinfo["ID"]);
+				sendid.Value = Base.toString(messageinfo["SendID"]);
+				messageid.Value = Base.toString(messageinfo["ID"]);
 
 				lTitle.Text = HttpUtility.HtmlEncode(mtitle);
 				ldTitle.Text = HttpUtility.HtmlEncode(mtitle);
-				ldSend.Text = HttpUtility.HtmlEncode(Base.toString(userinfo["Sender"]));
-				ldContent.Text = Base.toString(userinfo["Content"]);
-				ldDate.Text = Base.toString(userinfo["PDate"]);
+				ldSend.Text = HttpUtility.HtmlEncode(Base.toString(messageinfo["Sender"]));
+				ldContent.Text = Base.toString(messageinfo["Content"]);
+				ldDate.Text = Base.toString(messageinfo["PDate"]);
 				
 				//设置消息阅读
 				message.Read(mid);

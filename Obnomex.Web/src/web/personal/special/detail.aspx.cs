@@ -36,9 +36,9 @@ namespace Obnomex.Web.Personal.Special
 			if(sid>0)
 			{
 				Data.Special special = new Data.Special();
-				Hashtable userinfo = special.Detail(sid);
+				Hashtable specialinfo = special.Detail(sid);
 				
-				if(userinfo == null)
+				if(specialinfo == null)
 				{
 					lsTitle.Text = "创建新专辑";
 					specialid.Value = "0";
@@ -50,12 +50,12 @@ namespace Obnomex.Web.Personal.Special
 				}
 				else
 				{
-					lsTitle.Text = "修改专辑“"+HttpUtility.HtmlEncode(Base.toString(userinfo["Name"]))+"”信息";
+					lsTitle.Text = "修改专辑“"+HttpUtility.HtmlEncode(Base.toString(specialinfo["Name"]))+"”信息";
 					specialid.Value = sid.ToString();
-					name.Value = Base.toString(userinfo["Name"]);
-					type0.Checked = (Base.toInt(userinfo["Type"])!=1);
-					type1.Checked = (Base.toInt(userinfo["Type"])==1);
-					content.Value = Base.toString(userinfo["Content"]);
+					name.Value = Base.toString(specialinfo["Name"]);
+					type0.Checked = (Base.toInt(specialinfo["Type"])!=1);
+					type1.Checked = (Base.toInt(specialinfo["Type"])==1);
+					content.Value = Base.toString(specialinfo["Content"]);
 					Command.Value = "Special_Modify";
 					bok.Value = "修改专辑信息";
 

@@ -45,15 +45,15 @@ namespace Obnomex.Web.Personal.Special
 			sorder.Value = so;
 			
 			Data.Special special = new Data.Special();
-			Hashtable userinfo = special.Detail(sid);
-			if(userinfo == null)
+			Hashtable specialinfo = special.Detail(sid);
+			if(specialinfo == null)
 			{
 				Base.setAction(1,"对不起！此专辑不存在或已被删除。");
 				Response.Redirect("default.aspx");
 				return;
 			}
 			
-			lsTitle.Text = "专辑“"+HttpUtility.HtmlEncode(Base.toString(userinfo["Name"]))+"”主题管理";
+			lsTitle.Text = "专辑“"+HttpUtility.HtmlEncode(Base.toString(specialinfo["Name"]))+"”主题管理";
 			rTopic.DataSource = special.GetTopic(sid,so,pid,ps,ref rCount);		
 			rTopic.DataBind();
 			
@@ -62,7 +62,7 @@ namespace Obnomex.Web.Personal.Special
 			lStat.Text = "共有 <label>" + rCount + "</label> 个主题，每页 <label>" + ps + "</label> 个";
 			lPage.Text = Common.Output_Pages(purl, pid, pc);
 			
-			Common.Output_Meta(luiTitle,"专辑“"+userinfo["Name"]+"”主题管理","专辑“"+userinfo["Name"]+"”主题管理","personal.js","");
+			Common.Output_Meta(luiTitle,"专辑“"+specialinfo["Name"]+"”主题管理","专辑“"+specialinfo["Name"]+"”主题管理","personal.js","");
 		}
 
 		#region Web 窗体设计器生成的代码
