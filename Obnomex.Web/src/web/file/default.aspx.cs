@@ -33,7 +33,7 @@ namespace Obnomex.Web.File
 			int userid = Base.toInt(Request.Params["userid"]);
 			int pageid = Base.toInt(Request.Params["PageID"]) <=0?1:Base.toInt(Request.Params["PageID"]);
 
-			string myTitle,myStat = "";
+			string myUrl,myStat = "";
 			string mySort,sOrder = Request.Params["sorder"];
 
 			if (userid > 0)
@@ -67,10 +67,10 @@ namespace Obnomex.Web.File
 
 			int iPageCount = (int)Math.Ceiling((double)iCount/(double)iSize);
 
-			myTitle = "default.aspx?userid=" + userid + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
+			myUrl = "default.aspx?userid=" + userid + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
 
 			lStats.Text = "共有 <label>"+iCount+"</label> 个文件，每页 <label>"+iSize+"</label> 个";
-			lPages.Text = Common.Output_Pages(myTitle,pageid,iPageCount);
+			lPages.Text = Common.Output_Pages(myUrl,pageid,iPageCount);
 
 			Common.Output_Meta(luiTitle,"共享文件","共享文件");
 			Common.Output_Footer(luiFooter);

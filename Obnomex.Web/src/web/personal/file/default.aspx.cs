@@ -69,10 +69,10 @@ namespace Obnomex.Web.Personal.File
 
 			int iPageCount = (int)Math.Ceiling((double)iCount/(double)Size);
 
-			string myTitle = "default.aspx?sorder=" + HttpUtility.UrlEncode(sort) + "&searchkey=" + HttpUtility.UrlEncode(key) + "&pageid=";
+			string myUrl = "default.aspx?sorder=" + HttpUtility.UrlEncode(sort) + "&searchkey=" + HttpUtility.UrlEncode(key) + "&pageid=";
 
 			lStat.Text = "共有 <label>"+iCount+"</label> 个文件，每页显示 <label>"+Size+"</label> 条，共 <label>"+iPageCount+"</label> 页";
-			lPage.Text = Common.Output_Pages(myTitle,pageid,iPageCount);
+			lPage.Text = Common.Output_Pages(myUrl,pageid,iPageCount);
 
 			Common.Output_Meta(luiTitle,"我上传的文件","我上传的文件","personal.js","");
 		}
