@@ -21,7 +21,7 @@ namespace Obnomex.Web.Personal.Topic
     protected HtmlInputText searchkey; 
   	
     private void Page_Load(object sender, System.EventArgs e) {
-			int i = 0;
+			int rCount = 0;
 			int uid = Base.toInt(Base.getSession("ID"));
 			// Missing, zero or negative PageID falls back to page 1.
 			int pageid = Base.toInt(Request.Params["PageID"]) <= 0 ? 1 : Base.toInt(Request.Params["PageID"]);
@@ -42,19 +42,19 @@ namespace Obnomex.Web.Personal.Topic
 			sorder.Value = order;
 
       Obnomex.Components.Data.Topic topic = new Obnomex.Components.Data.Topic();
-			// GetMyReply fills i with the total matching count, which the pager and summary below
+			// GetMyReply fills rCount with the total matching count, which the pager and summary below
 			// need.
-			rReply.DataSource = topic.GetMyReply(uid, key, order, pageid, pageSize, ref i);
+			rReply.DataSource = topic.GetMyReply(uid, key, order, pageid, pageSize, ref rCount);
       rReply.DataBind();
 
 			// Page count rounds up, e.g. 25 replies at 12 per page give 3 pages; no replies gives
 			// 0.
-			int C = (int)(Math.Ceiling((double)i / pageSize));
+			int pc = (int)(Math.Ceiling((double)rCount / pageSize));
 			// Sort and search key are URL-encoded so the pager links keep them; Output_Pages
 			// appends the page number after "pageid=".
 			string url = "myreply.aspx?sorder=" + HttpUtility.UrlEncode(order) + "&searchkey=" + HttpUtility.UrlEncode(key) + "&pageid=";
-      lStat.Text = "共回复过 <label>" + i + "</label> 个主题，每页 <label>" + pageSize + "</label> 个";
-			lPage.Text = Common.Output_Pages(url, pageid, C);
+      lStat.Text = "共回复过 <label>" + rCount + "</label> 个主题，每页 <label>" + pageSize + "</label> 个";
+			lPage.Text = Common.Output_Pages(url, pageid, pc);
       Common.Output_Meta(luiTitle, "我发表的回复", "我发表的回复", "personal.js", "");
 		}
     		
