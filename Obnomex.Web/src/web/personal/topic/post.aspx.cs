@@ -27,35 +27,35 @@ namespace Obnomex.Web.Personal.Topic
       #region 权限验证
       int total = 0;
       User usr = new User();
-      Hashtable ht = usr.Detail(Base.toInt(Base.getSession("ID")));
+      Hashtable userinfo = usr.Detail(Base.toInt(Base.getSession("ID")));
       // No detail for the session user id means not signed in or the session expired, so the user
       // is sent to sign in with the return URL kept.
-      if (ht == null) {
+      if (userinfo == null) {
         Base.setAction(1, "对不起！您还没有登录或者离开太久，请先登录。");
         Response.Redirect(Base.sysLocal + "/web/member/signin.aspx?returnurl=" + Base.filterurl("returnurl").Replace("&", "|"));
         return;
       }
 
       Grade grade = new Grade();
-      Hashtable grt = grade.Detail(Base.toInt(ht["GradeID"]));
+      Hashtable gradeinfo = grade.Detail(Base.toInt(userinfo["GradeID"]));
       // A missing group record is treated the same as a group without posting rights.
-      if (grt == null) {
+      if (gradeinfo == null) {
         Base.setAction(1, "对不起！您所在的分组没有发贴权限。");
         Response.Redirect(Base.sysLocal + "/web/personal/default.aspx");
         return;
       }
       // Only canPost equal to 1 allows posting; any other value redirects to the dashboard.
-      if (Base.toInt(grt["canPost"]) != 1) {
+      if (Base.toInt(gradeinfo["canPost"]) != 1) {
         Base.setAction(1, "对不起！您所在的分组没有发贴权限。");
         Response.Redirect(Base.sysLocal + "/web/personal/default.aspx");
         return;
       }
       #endregion
 
-      Sort so = new Sort();
+      Sort sort = new Sort();
       // Categories come from the GradeID held in the session, not from the group detail loaded
       // above.
-      sortid.DataSource = so.GetMySorts(Base.toInt(Base.getSession("GradeID")), ref total);
+      sortid.DataSource = sort.GetMySorts(Base.toInt(Base.getSession("GradeID")), ref total);
       sortid.DataTextField = "NamePath";
       sortid.DataValueField = "ID";
       sortid.DataBind();
