@@ -28,7 +28,6 @@ namespace Obnomex.Web.User
             int PageSize = 12;
             int GradeID = Base.toInt(Request.Params["gradeid"]);
             int PageID = (Base.toInt(Request.Params["PageID"]) <= 0) ? 1 : Base.toInt(Request.Params["PageID"]);
-            string[] Params = new string[2];
             string PP, PV = "";
             string Order = "First Desc";
             string sOrder = Request.Params["sorder"];
@@ -65,9 +64,7 @@ namespace Obnomex.Web.User
             rUsers.DataBind();
 
             int PageCount = (int)Math.Ceiling((double)DataCount / PageSize);
-            Params[0] = "default.aspx?gradeid=" + GradeID + "&sorder=";
-            Params[1] = HttpUtility.UrlEncode(sOrder);
-            PP = Params[0] + Params[1] + "&pageid=";
+            PP = "default.aspx?gradeid=" + GradeID + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
             lStats.Text = "共有 <label>" + DataCount + "</label> 个会员，每页 <label>" + PageSize + "</label> 个";
             lPages.Text = Common.Output_Pages(PP, PageID, PageCount);
 

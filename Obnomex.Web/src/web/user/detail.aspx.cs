@@ -29,7 +29,6 @@ namespace Obnomex.Web.User
             int PageSize = 12;
             int UserID = Base.toInt(Request.Params["userid"]);
             int PageID = (Base.toInt(Request.Params["PageID"]) <= 0) ? 1 : Base.toInt(Request.Params["PageID"]);
-            string[] Params = new string[3];
             string PP, PV = "";
             string Order = "Top Desc, RDate Desc";
             string sOrder = Request.Params["sorder"];
@@ -80,10 +79,7 @@ namespace Obnomex.Web.User
             rTopics.DataBind();
 
             int PageCount = (int)Math.Ceiling((double)DataCount / PageSize);
-            Params[0] = URLPage;
-            Params[1] = UserID.ToString();
-            Params[2] = HttpUtility.UrlEncode(sOrder);
-            PP = Params[0] + "?userid=" + Params[1] + "&sorder=" + Params[2] + "&pageid=";
+            PP = URLPage + "?userid=" + UserID + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
             lStats.Text = "共有 <label>" + DataCount + "</label> 个主题，每页 <label>" + PageSize + "</label> 个";
             lPages.Text = Common.Output_Pages(PP, PageID, PageCount);
 
