@@ -28,7 +28,7 @@ namespace Obnomex.Web.User
             int PageSize = 12;
             int GradeID = Base.toInt(Request.Params["gradeid"]);
             int PageID = (Base.toInt(Request.Params["PageID"]) <= 0) ? 1 : Base.toInt(Request.Params["PageID"]);
-            string PP, PV = "";
+            string PageUrl, TitlePrefix = "";
             string Order = "First Desc";
             string sOrder = Request.Params["sorder"];
             Obnomex.Components.Data.Grade Grade = null;
@@ -39,11 +39,11 @@ namespace Obnomex.Web.User
                 Grade = new Grade();
                 hashGrade = Grade.Detail(GradeID);
                 if (hashGrade != null)
-                    PV = "分组“" + hashGrade["Name"] + "”的";
+                    TitlePrefix = "分组“" + hashGrade["Name"] + "”的";
                 else
-                    PV = "";
+                    TitlePrefix = "";
             }
-            luTitle.Text = PV + "注册会员";
+            luTitle.Text = TitlePrefix + "注册会员";
 
             switch (sOrder)
             {
@@ -64,9 +64,9 @@ namespace Obnomex.Web.User
             rUsers.DataBind();
 
             int PageCount = (int)Math.Ceiling((double)DataCount / PageSize);
-            PP = "default.aspx?gradeid=" + GradeID + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
+            PageUrl = "default.aspx?gradeid=" + GradeID + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
             lStats.Text = "共有 <label>" + DataCount + "</label> 个会员，每页 <label>" + PageSize + "</label> 个";
-            lPages.Text = Common.Output_Pages(PP, PageID, PageCount);
+            lPages.Text = Common.Output_Pages(PageUrl, PageID, PageCount);
 
             Common.Output_Meta(luiTitle, "注册会员", "注册会员");
             Common.Output_Footer(luiFooter);

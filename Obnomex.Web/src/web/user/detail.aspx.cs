@@ -29,19 +29,19 @@ namespace Obnomex.Web.User
             int PageSize = 12;
             int UserID = Base.toInt(Request.Params["userid"]);
             int PageID = (Base.toInt(Request.Params["PageID"]) <= 0) ? 1 : Base.toInt(Request.Params["PageID"]);
-            string PP, PV = "";
+            string PageUrl, Nick = "";
             string Order = "Top Desc, RDate Desc";
             string sOrder = Request.Params["sorder"];
             string URLPage = Base.sysPage;
             Obnomex.Components.Data.User User = new Obnomex.Components.Data.User();
             Hashtable hashUser = User.Detail(UserID);
             if (hashUser != null)
-                PV = Base.toString(hashUser["Nick"]);
+                Nick = Base.toString(hashUser["Nick"]);
             else
-                PV = "";
+                Nick = "";
 
-            luUserPath.Text = "会员“" + HttpUtility.HtmlEncode(PV) + "”全部主题";
-            luTitle.Text = "会员“" + HttpUtility.HtmlEncode(PV) + "”全部主题";
+            luUserPath.Text = "会员“" + HttpUtility.HtmlEncode(Nick) + "”全部主题";
+            luTitle.Text = "会员“" + HttpUtility.HtmlEncode(Nick) + "”全部主题";
             switch (sOrder)
             {
                 case "VCount" :
@@ -79,11 +79,11 @@ namespace Obnomex.Web.User
             rTopics.DataBind();
 
             int PageCount = (int)Math.Ceiling((double)DataCount / PageSize);
-            PP = URLPage + "?userid=" + UserID + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
+            PageUrl = URLPage + "?userid=" + UserID + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
             lStats.Text = "共有 <label>" + DataCount + "</label> 个主题，每页 <label>" + PageSize + "</label> 个";
-            lPages.Text = Common.Output_Pages(PP, PageID, PageCount);
+            lPages.Text = Common.Output_Pages(PageUrl, PageID, PageCount);
 
-            Common.Output_Meta(luiTitle, "会员“" + PV + "”全部主题", "会员“" + PV + "”全部主题");
+            Common.Output_Meta(luiTitle, "会员“" + Nick + "”全部主题", "会员“" + Nick + "”全部主题");
             Common.Output_Footer(luiFooter);
         }
         #endregion
