@@ -6,7 +6,7 @@
 		<li>性别: <asp:Literal id="luSex" runat="server" /> 年龄: <asp:Literal id="luAge" runat="server" /></li>
 		<li>生日: <asp:Literal id="luBirthday" runat="server" /></li>
 		<li>分组: <asp:Literal id="luGrade" runat="server" /></li>
-		<li>主题: <asp:Literal id="luTopics" runat="server" /> 回复: <asp:Literal id="luSpecials" runat="server" /></li>
+		<li>主题: <asp:Literal id="luTopics" runat="server" /> 回复: <asp:Literal id="luReplys" runat="server" /></li>
 		<li>最近登录: <asp:Literal id="luLast" runat="server" /></li>
 		<li>心情: <asp:Literal id="luMood" runat="server" /></li>
 		<li>简介: <asp:Literal id="luRemark" runat="server" /></li>

@@ -23,7 +23,7 @@ namespace Obnomex.Web.Control
 		protected System.Web.UI.WebControls.Literal luBirthday;
 		protected System.Web.UI.WebControls.Literal luGrade;
 		protected System.Web.UI.WebControls.Literal luTopics;
-		protected System.Web.UI.WebControls.Literal luSpecials;
+		protected System.Web.UI.WebControls.Literal luReplys;
 		protected System.Web.UI.WebControls.Literal luLast;
 		protected System.Web.UI.WebControls.Literal luMood;
 		protected System.Web.UI.WebControls.Literal luRemark;
@@ -53,7 +53,7 @@ namespace Obnomex.Web.Control
 			luGrade.Text = Base.toString(hInfo["GradeName"]);
 			luLast.Text = Base.toDateTime(hInfo["Last"]).ToString();
 			luTopics.Text = Base.toString(hInfo["Post"]);
-			luSpecials.Text = Base.toString(hInfo["Reply"]);
+			luReplys.Text = Base.toString(hInfo["Reply"]);
 			luSend.Text = "<a href='../../web/personal/message/post.aspx?recvsid=" + userid + "' class='w1' target='_blank'>发送站内消息</a>";
 			luMood.Text = HttpUtility.HtmlEncode(Base.toString(hInfo["Mood"]));
 			luRemark.Text = HttpUtility.HtmlEncode(Base.toString(hInfo["Remark"]));
