@@ -25,7 +25,7 @@ namespace Obnomex.Manage.Control
 			Response.Expires = 0;
 			Response.CacheControl = "no-cache";
 
-			string[] loV = new string[]{"Default","User","Special","Topic","File","Style","Option"};
+			string[] menu = new string[]{"Default","User","Special","Topic","File","Style","Option"};
 			StringBuilder s = new StringBuilder();
 			if(Base.isNull(Base.getTicket(false)))
 			{
@@ -40,10 +40,10 @@ namespace Obnomex.Manage.Control
 			s.Append(Base.getCache("BackerHtml"));
 			s.Replace("{0}", Base.sysLocal);
 			s.Replace("{1}", "default");
-			for (int i=0; i<loV.Length; i++)
+			for (int i=0; i<menu.Length; i++)
 			{
-				if (_menu == loV[i].ToLower()) s.Replace("{" + loV[i] + "}", "class=\"selected\"");
-				else s.Replace("{" + loV[i] + "}", "");
+				if (_menu == menu[i].ToLower()) s.Replace("{" + menu[i] + "}", "class=\"selected\"");
+				else s.Replace("{" + menu[i] + "}", "");
 			}
 			
 			lHtml.Text = s.ToString();
