@@ -23,11 +23,11 @@ namespace Obnomex.Manage.Option
 				Base.setAction(1,"对不起！您不具备系统配置权限");
 				this.Response.Redirect("../default/default.aspx");
 			}
-			int sids=Base.toInt(this.Request.Params["sortid"]);
-			int pids=Base.toInt(this.Request.Params["parentid"]);
+			int sortid=Base.toInt(this.Request.Params["sortid"]);
+			int parentid=Base.toInt(this.Request.Params["parentid"]);
 			string title1,title;
 			Obnomex.Components.Data.Sort c=new Obnomex.Components.Data.Sort();
-			System.Collections.Hashtable ht1=c.Detail(pids);
+			System.Collections.Hashtable ht1=c.Detail(parentid);
 			if(ht1==null)
 			{
 				title1="顶级分类";
@@ -38,14 +38,14 @@ namespace Obnomex.Manage.Option
 				title1="“"+ht1["Name"]+"”子分类";
 				this.lsPath.Text="&gt;&gt; <a href='sort.aspx?parentid=0'>顶级分类</a>"+Obnomex.Components.Plus.Common.Sort_Path_Link_Manage(Base.toString(ht1["IDPath"]),Base.toString(ht1["NamePath"]));
 			}
-			if(sids>0)
+			if(sortid>0)
 			{
-				System.Collections.Hashtable ht=c.Detail(sids);
+				System.Collections.Hashtable ht=c.Detail(sortid);
 				if(ht==null)
 				{
 					title="增加"+title1;
 					this.sortid.Value="0";
-					this.parentid.Value=pids.ToString();
+					this.parentid.Value=parentid.ToString();
 					this.lgName.Text="增加"+title1;	
 					this.Command.Value="Sort_Add";
 					this.bok.Value="确定增加";
@@ -53,7 +53,7 @@ namespace Obnomex.Manage.Option
 				else
 				{
 					title="修改分类“"+ht["Name"]+"”信息";
-					this.sortid.Value=sids.ToString();
+					this.sortid.Value=sortid.ToString();
 					this.parentid.Value=Base.toString(ht["ParentID"]);
 					this.iconurl.Value=Base.toString(ht["Icon"]);
 					this.lgName.Text=title;	
@@ -68,7 +68,7 @@ namespace Obnomex.Manage.Option
 			{
 				title="增加"+title1;
 				this.sortid.Value="0";
-				this.parentid.Value=pids.ToString();
+				this.parentid.Value=parentid.ToString();
 				this.lgName.Text="增加"+title1;	
 				this.Command.Value="Sort_Add";
 				this.bok.Value="确定增加";
