@@ -23,9 +23,9 @@ namespace Obnomex.Manage.Option
 			int pid=Base.toInt(this.Request.Params["parentid"]);
 			returnurl.Value=Base.filterurl(new string[] {"returnurl"}).Replace("&","|");
 			Obnomex.Components.Data.Sort c=new Obnomex.Components.Data.Sort();
-			System.Collections.Hashtable ht1=c.Detail(pid);
+			System.Collections.Hashtable parentsort=c.Detail(pid);
 			parentid.Value=pid.ToString();
-			if(ht1==null)
+			if(parentsort==null)
 			{
 				badd.Value="创建顶级分类";
 				badd.Attributes.Add("onclick","javascript:do_sort_add_ready(this, 0);");
@@ -33,9 +33,9 @@ namespace Obnomex.Manage.Option
 			}
 			else
 			{
-				badd.Value="创建“"+ht1["Name"]+"”子分类";
-				badd.Attributes.Add("onclick","javascript:do_sort_add_ready(this, "+ht1["ID"]+");");
-				this.lsPath.Text="&gt;&gt; <a href='sort.aspx?parentid=0'>顶级分类</a>"+Obnomex.Components.Plus.Common.Sort_Path_Link_Manage(Base.toString(ht1["IDPath"]),Base.toString(ht1["NamePath"]));
+				badd.Value="创建“"+parentsort["Name"]+"”子分类";
+				badd.Attributes.Add("onclick","javascript:do_sort_add_ready(this, "+parentsort["ID"]+");");
+				this.lsPath.Text="&gt;&gt; <a href='sort.aspx?parentid=0'>顶级分类</a>"+Obnomex.Components.Plus.Common.Sort_Path_Link_Manage(Base.toString(parentsort["IDPath"]),Base.toString(parentsort["NamePath"]));
 			}
 			this.rSort.DataSource=c.GetAll(pid,ref stat);
 			this.rSort.DataBind();

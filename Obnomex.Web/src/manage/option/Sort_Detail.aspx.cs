@@ -27,16 +27,16 @@ namespace Obnomex.Manage.Option
 			int parentid=Base.toInt(this.Request.Params["parentid"]);
 			string title1,title;
 			Obnomex.Components.Data.Sort c=new Obnomex.Components.Data.Sort();
-			System.Collections.Hashtable ht1=c.Detail(parentid);
-			if(ht1==null)
+			System.Collections.Hashtable parentsort=c.Detail(parentid);
+			if(parentsort==null)
 			{
 				title1="顶级分类";
 				this.lsPath.Text="&gt;&gt; <a href='sort.aspx?parentid=0'>顶级分类</a>";
 			}
 			else
 			{
-				title1="“"+ht1["Name"]+"”子分类";
-				this.lsPath.Text="&gt;&gt; <a href='sort.aspx?parentid=0'>顶级分类</a>"+Obnomex.Components.Plus.Common.Sort_Path_Link_Manage(Base.toString(ht1["IDPath"]),Base.toString(ht1["NamePath"]));
+				title1="“"+parentsort["Name"]+"”子分类";
+				this.lsPath.Text="&gt;&gt; <a href='sort.aspx?parentid=0'>顶级分类</a>"+Obnomex.Components.Plus.Common.Sort_Path_Link_Manage(Base.toString(parentsort["IDPath"]),Base.toString(parentsort["NamePath"]));
 			}
 			if(sortid>0)
 			{

@@ -34,11 +34,11 @@ namespace Obnomex.Manage.Option
 			}
 			else
 			{
-				System.Collections.Hashtable ht1=c.Detail(parentid);
-				if(ht1==null)
+				System.Collections.Hashtable parentsort=c.Detail(parentid);
+				if(parentsort==null)
 					this.lsPath.Text="&gt;&gt; <a href='sort.aspx?parentid=0'>顶级分类</a>";
 				else
-					this.lsPath.Text="&gt;&gt; <a href='sort.aspx?parentid=0'>顶级分类</a>"+Obnomex.Components.Plus.Common.Sort_Path_Link_Manage(Base.toString(ht1["IDPath"]),Base.toString(ht1["NamePath"]));
+					this.lsPath.Text="&gt;&gt; <a href='sort.aspx?parentid=0'>顶级分类</a>"+Obnomex.Components.Plus.Common.Sort_Path_Link_Manage(Base.toString(parentsort["IDPath"]),Base.toString(parentsort["NamePath"]));
 				title="分类“"+ht["Name"]+"”权限设置";
 				this.lgName.Text=title;
 				this.parentid.Value=parentid.ToString();
