@@ -26,8 +26,8 @@ namespace Obnomex.Manage.Topic
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//判断是否有权限，如果没权限则转向。
-			int num = Base.toInt(Base.getSession("canTopic"));
-			if(num <= 0)
+			int cantopic = Base.toInt(Base.getSession("canTopic"));
+			if(cantopic <= 0)
 			{
 				Base.setAction(1,"对不起！您不具备主题管理权限");
 				Response.Redirect("../default/default.aspx");

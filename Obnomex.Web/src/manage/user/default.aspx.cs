@@ -30,8 +30,8 @@ namespace Obnomex.Manage.User
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//判断是否有权限，如果没权限则转向。
-			int num = Base.toInt(Base.getSession("canUser"));
-			if(num <= 0)
+			int canuser = Base.toInt(Base.getSession("canUser"));
+			if(canuser <= 0)
 			{
 				Base.setAction(1,"对不起！您不具备会员管理权限");
 				Response.Redirect("../default/default.aspx");
