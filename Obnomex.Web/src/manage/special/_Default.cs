@@ -54,10 +54,10 @@ namespace Obnomex.Manage.Special
 			}
 			rSpecial.DataSource=myService.GetAll(mySearchkey,iUserID,mySortOrder,iPageID,iPageSize,ref iReturn);
 			rSpecial.DataBind();
-			int pPage=(int)Math.Ceiling((double)iReturn/(double)iPageSize);
+			int iPageCount=(int)Math.Ceiling((double)iReturn/(double)iPageSize);
 			string pUrlPattern="default.aspx?userid="+iUserID+"&sorder="+HttpUtility.UrlEncode(mySortOrder)+"&searchkey="+HttpUtility.UrlEncode(mySearchkey)+"&pageid=";
 			lStat.Text="共有 <label>"+iReturn+"</label> 个专辑，每页 <label>"+iPageSize+"</label> 个";
-			lPage.Text=Common.Output_Pages(pUrlPattern,iPageID,pPage);
+			lPage.Text=Common.Output_Pages(pUrlPattern,iPageID,iPageCount);
 			Common.Output_Meta(luiTitle,"专辑管理","专辑管理","manage.js","");
 		}
 
