@@ -63,14 +63,14 @@ namespace Obnomex.Components.Data
 			FileResults[] Results = new FileResults[pageSize];
 			int i = 0;
 
-			int RecordCount = (currentPage - 1) * pageSize;
-			if(RecordCount <= 0) RecordCount = 1;
-			for (int j=0;j<RecordCount-1;j++) {
+			int Start = (currentPage - 1) * pageSize;
+			if(Start <= 0) Start = 1;
+			for (int j=0;j<Start-1;j++) {
 				if (!Dr.Read()) break;
 				numResults++;
 			}
 
-			if (RecordCount > 1) {
+			if (Start > 1) {
 				if (Dr.Read()) numResults++;
 			}
 
@@ -139,14 +139,14 @@ namespace Obnomex.Components.Data
 			FileResults[] Results = new FileResults[pageSize];
 			int i = 0;
 
-			int RecordCount = (currentPage - 1) * pageSize;
-			if(RecordCount <= 0) RecordCount = 1;
-			for (int j=0;j<RecordCount-1;j++) {
+			int Start = (currentPage - 1) * pageSize;
+			if(Start <= 0) Start = 1;
+			for (int j=0;j<Start-1;j++) {
 				if (!Dr.Read()) break;
 				numResults++;
 			}
 
-			if (RecordCount > 1) {
+			if (Start > 1) {
 				if (Dr.Read()) numResults++;
 			}
 
@@ -214,14 +214,14 @@ namespace Obnomex.Components.Data
 			FileResults[] Results = new FileResults[pageSize];
 			int i = 0;
 
-			int RecordCount = (currentPage - 1) * pageSize;
-			if(RecordCount <= 0) RecordCount = 1;
-			for (int j=0;j<RecordCount-1;j++) {
+			int Start = (currentPage - 1) * pageSize;
+			if(Start <= 0) Start = 1;
+			for (int j=0;j<Start-1;j++) {
 				if (!Dr.Read()) break;
 				numResults++;
 			}
 
-			if (RecordCount > 1) {
+			if (Start > 1) {
 				if (Dr.Read()) numResults++;
 			}
 
@@ -289,14 +289,14 @@ namespace Obnomex.Components.Data
 			FileResults[] Results = new FileResults[pageSize];
 			int i = 0;
 
-			int RecordCount = (currentPage - 1) * pageSize;
-			if(RecordCount <= 0) RecordCount = 1;
-			for (int j=0;j<RecordCount-1;j++) {
+			int Start = (currentPage - 1) * pageSize;
+			if(Start <= 0) Start = 1;
+			for (int j=0;j<Start-1;j++) {
 				if (!Dr.Read()) break;
 				numResults++;
 			}
 
-			if (RecordCount > 1) {
+			if (Start > 1) {
 				if (Dr.Read()) numResults++;
 			}
 
@@ -414,11 +414,10 @@ namespace Obnomex.Components.Data
 		public bool Modify(int id, String name, int share, String content)
 		{
 			String SQL;
-			String Name = name;
 			String Content = (Base.isNull(content))?"":content;
 			DbProvider Db = new DbProvider();
 			OleDbParameter[] Parms = {
-				Db.MakeInParam("@Name", OleDbType.VarChar, 255, Name),
+				Db.MakeInParam("@Name", OleDbType.VarChar, 255, name),
 				Db.MakeInParam("@Share", OleDbType.VarChar, 255, share),
 				Db.MakeInParam("@Content", OleDbType.LongVarChar, 0xFA000, Content),
 				Db.MakeInParam("@FileID", OleDbType.Integer, 8, id)
@@ -622,14 +621,14 @@ namespace Obnomex.Components.Data
 			FileResults[] Results = new FileResults[pageSize];
 			int i = 0;
 
-			int RecordCount = (currentPage - 1) * pageSize;
-			if(RecordCount <= 0) RecordCount = 1;
-			for (int j=0;j<RecordCount-1;j++) {
+			int Start = (currentPage - 1) * pageSize;
+			if(Start <= 0) Start = 1;
+			for (int j=0;j<Start-1;j++) {
 				if (!Dr.Read()) break;
 				numResults++;
 			}
 
-			if (RecordCount > 1) {
+			if (Start > 1) {
 				if (Dr.Read()) numResults++;
 			}
 

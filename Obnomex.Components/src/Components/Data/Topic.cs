@@ -647,10 +647,10 @@ namespace Obnomex.Components.Data
             sql = "Delete From DB_TOPIC_TAG Where TopicID=" + topicid + "";
             dp.RunProc(sql);
             
-            string t2     = tags.Trim().Replace(" " ,",").Replace("　" ,",");
+            string tagList = tags.Trim().Replace(" " ,",").Replace("　" ,",");
             string[] ts;
             
-            ts = t2.Split(Convert.ToChar(","));
+            ts = tagList.Split(Convert.ToChar(","));
             for(int i=0;i<ts.Length;i++)
                 if(!Base.isNull(ts[i]))
                 {
@@ -658,7 +658,7 @@ namespace Obnomex.Components.Data
                     int tagid = tag.Add(ts[i].Trim());
                     if(tagid>0)
                     {
-                        OleDbParameter[] Selectparas = new OleDbParameter[]
+                        OleDbParameter[] paras = new OleDbParameter[]
                         {									
                             dp.MakeInParam("@TopicID",  OleDbType.Integer,   8,   topicid),
                             dp.MakeInParam("@TagID",    OleDbType.Integer,   8,   tagid),
@@ -667,7 +667,7 @@ namespace Obnomex.Components.Data
                             dp.MakeInParam("@Title",    OleDbType.VarChar,   255, title)
                         };
                         sql = "Insert Into DB_TOPIC_TAG ([TopicID],[TagID], [UserID], [TagName], [TopicName]) Values(@TopicID, @TagID, @UserID, @TagName, @Title)";
-        	            dp.RunProc(sql, Selectparas);
+        	            dp.RunProc(sql, paras);
                     }
                 }
             
@@ -675,7 +675,7 @@ namespace Obnomex.Components.Data
             sql = "Update DB_TAG Set [TCount]=TCount+1 Where Exists(Select * From DB_TOPIC_TAG Where TopicID=" + topicid + " And TagID=DB_TAG.ID)";
             dp.RunProc(sql);
             
-            sql = "Update DB_TOPIC Set [Tags]='" + Base.formatSql(t2) + "' Where ID=" + topicid + "";
+            sql = "Update DB_TOPIC Set [Tags]='" + Base.formatSql(tagList) + "' Where ID=" + topicid + "";
             int p = dp.RunProc(sql);
             dp.Dispose();
             
@@ -690,8 +690,7 @@ namespace Obnomex.Components.Data
             DbProvider dp 			        = new DbProvider();
             OleDbParameter[] paras          = new OleDbParameter[2];
             OleDbDataReader dr;
-            int topTimeSpan	    = Config.topTimeSpan;
-            DateTime topTimeStart    = System.DateTime.Now.AddMinutes(-topTimeSpan);
+            DateTime topTimeStart    = System.DateTime.Now.AddMinutes(-Config.topTimeSpan);
             bool yn;
 
             paras[0] = dp.MakeInParam("@PDate",  OleDbType.Date,     12,     topTimeStart);
@@ -716,8 +715,7 @@ namespace Obnomex.Components.Data
             DbProvider dp 			        = new DbProvider();
             OleDbParameter[] paras          = new OleDbParameter[3];
             OleDbDataReader dr;
-            int topTimeSpan	    = Config.topTimeSpan;
-            DateTime topTimeStart   = System.DateTime.Now.AddMinutes(-topTimeSpan);
+            DateTime topTimeStart   = System.DateTime.Now.AddMinutes(-Config.topTimeSpan);
             bool yn;
 
             paras[0] = dp.MakeInParam("@TopicID",  OleDbType.Integer,  8,      topicid);
@@ -795,15 +793,14 @@ namespace Obnomex.Components.Data
         public bool Post(int userid, string title, string content, bool ishtml, int sortid, int acount, string miniurl, int jlogin, int jvisit, string tags)
 		{
             string sql;
-            string t1 = title;
             string c1 = Base.isNull(content)?"":Base.formatHtml(content);
             int state = Config.topAuditing?0:1;
             if(ishtml) c1 = c1.Replace("  "," &nbsp;");
             DbProvider dp = new DbProvider();
             OleDbParameter[] paras = new OleDbParameter[]
             {
-				dp.MakeInParam("@Title",	OleDbType.VarChar,   255,		t1),
-				dp.MakeInParam("@Title_Html",OleDbType.VarChar,   255,		HttpUtility.HtmlEncode(t1)),
+				dp.MakeInParam("@Title",	OleDbType.VarChar,   255,		title),
+				dp.MakeInParam("@Title_Html",OleDbType.VarChar,   255,		HttpUtility.HtmlEncode(title)),
 				dp.MakeInParam("@Content",	OleDbType.LongVarChar,   1024000,	c1),
 				dp.MakeInParam("@UserID",	OleDbType.Integer,   8,			userid),
 				dp.MakeInParam("@SortID",	OleDbType.Integer,   8,			sortid),
@@ -823,7 +820,7 @@ namespace Obnomex.Components.Data
             if(p>0)
             {
                 int lastID = LastID(userid);
-                if(!Base.isNull(tags)) SetTag(lastID, userid, t1, tags);
+                if(!Base.isNull(tags)) SetTag(lastID, userid, title, tags);
 
 				sql = "Select ID, Name, (Select Count(*) From DB_TOPIC Where ParentID=0 And SortID=DB_SORT.ID And State=1) As TCount From DB_SORT Where ParentID=0 Order By ID";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/sort_roots.xml");
@@ -843,14 +840,13 @@ namespace Obnomex.Components.Data
         public bool Reply(int userid, int parentid, string title, string content, bool ishtml)
 		{
             string sql;
-            string t1 = title;
             string c1 = Base.isNull(content)?"":Base.formatHtml(content);
             if(ishtml) c1 = c1.Replace("  "," &nbsp;");
             DbProvider dp = new DbProvider();
             OleDbParameter[] paras1 = new OleDbParameter[]
             {
-				dp.MakeInParam("@Title",   OleDbType.VarChar,     255,     t1),
-				dp.MakeInParam("@Title_Html",OleDbType.VarChar,     255,     HttpUtility.HtmlEncode(t1)),
+				dp.MakeInParam("@Title",   OleDbType.VarChar,     255,     title),
+				dp.MakeInParam("@Title_Html",OleDbType.VarChar,     255,     HttpUtility.HtmlEncode(title)),
                 dp.MakeInParam("@Content",	OleDbType.LongVarChar, 1024000,		c1),
                 dp.MakeInParam("@UserID",	OleDbType.Integer,   8,			userid),
 				dp.MakeInParam("@ParentID",OleDbType.Integer,   8,			parentid)
@@ -899,8 +895,7 @@ namespace Obnomex.Components.Data
 	        string tags)
         {
             string sql;
-            string t1 = title;
-            string t2 = HttpUtility.HtmlEncode(t1);
+            string titleHtml = HttpUtility.HtmlEncode(title);
             string c1 = Base.isNull(content)?"":Base.formatHtml(content);
             if(ishtml) c1 = c1.Replace("  "," &nbsp;");
             string b  = "<font";
@@ -917,14 +912,14 @@ namespace Obnomex.Components.Data
                 b = b + "<b>";
                 f = "</b>" + f;
             }
-            t2 = b + t2 + f;
+            titleHtml = b + titleHtml + f;
             DbProvider dp = new DbProvider();
             OleDbParameter[] paras = new OleDbParameter[]
             {
-				dp.MakeInParam("@Title",   OleDbType.VarChar,      255,     t1), 
+				dp.MakeInParam("@Title",   OleDbType.VarChar,      255,     title), 
 				dp.MakeInParam("@Bold",    OleDbType.Integer,       8,     bold), 
 				dp.MakeInParam("@Color",   OleDbType.VarChar,      255,     color), 
-				dp.MakeInParam("@Title_Html",OleDbType.VarChar,      255,     t2), 
+				dp.MakeInParam("@Title_Html",OleDbType.VarChar,      255,     titleHtml), 
 				dp.MakeInParam("@Content", OleDbType.LongVarChar,  1024000,     c1), 
 				dp.MakeInParam("@SortID",  OleDbType.Integer,       8,     sortid), 
 				dp.MakeInParam("@ACount",  OleDbType.Integer,       8,     acount), 
@@ -941,7 +936,7 @@ namespace Obnomex.Components.Data
             p = dp.RunProc(sql ,paras);
             if(p>0)
             {
-                if(!Base.isNull(tags)) SetTag(id, Base.toInt(Base.getSession("ID")), t1, tags);
+                if(!Base.isNull(tags)) SetTag(id, Base.toInt(Base.getSession("ID")), title, tags);
                 
                 sql = "Select Top 10 ID, Title, Title_Html, RCount, ACount From DB_TOPIC Where ParentID=0 And State=1 And PDate>#" + DateTime.Now.AddDays(-90).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "# Order By RCount Desc, ID Desc";
                 dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/topic_hots.xml");
@@ -1254,9 +1249,9 @@ namespace Obnomex.Components.Data
                 dr.Close();
                 
                 sql = "Update DB_STAT Set [All]=@All, [Topics]=@Topics, [Replys]=@Replys, [Topics_Public]=@Topics_Public, [Topics_Ready]=@Topics_Ready, [Today_Topics]=@Today_Topics, [Today_Replys]=@Today_Replys";
-                int product = dp.RunProc(sql ,paras);
+                int p = dp.RunProc(sql ,paras);
                 
-                if(product>0)
+                if(p>0)
                 {
                     sql = "Select * From DB_STAT";
                     dp.RunProc(sql, Base.sysLocal + "/resource/includes/xmls/stat_site.xml");

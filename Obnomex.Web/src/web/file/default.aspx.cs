@@ -33,14 +33,14 @@ namespace Obnomex.Web.File
 			int userid = Base.toInt(Request.Params["userid"]);
 			int pageid = Base.toInt(Request.Params["PageID"]) <=0?1:Base.toInt(Request.Params["PageID"]);
 
-			string myTitle,myStat = "";
+			string myUrl,myStat = "";
 			string mySort,sOrder = Request.Params["sorder"];
 
 			if (userid > 0)
 			{
-				User usr = new User(); Hashtable list = usr.Detail(userid);
+				User usr = new User(); Hashtable user = usr.Detail(userid);
 
-				if (list != null) {myStat = "会员“" + HttpUtility.HtmlEncode(Base.toString(list["Nick"])) + "”的";}
+				if (user != null) {myStat = "会员“" + HttpUtility.HtmlEncode(Base.toString(user["Nick"])) + "”的";}
 			}
 			
 			lsTitle.Text  = myStat + "全部共享文件";
@@ -67,10 +67,10 @@ namespace Obnomex.Web.File
 
 			int iPageCount = (int)Math.Ceiling((double)iCount/(double)iSize);
 
-			myTitle = "default.aspx?userid=" + userid + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
+			myUrl = "default.aspx?userid=" + userid + "&sorder=" + HttpUtility.UrlEncode(sOrder) + "&pageid=";
 
 			lStats.Text = "共有 <label>"+iCount+"</label> 个文件，每页 <label>"+iSize+"</label> 个";
-			lPages.Text = Common.Output_Pages(myTitle,pageid,iPageCount);
+			lPages.Text = Common.Output_Pages(myUrl,pageid,iPageCount);
 
 			Common.Output_Meta(luiTitle,"共享文件","共享文件");
 			Common.Output_Footer(luiFooter);
