@@ -89,7 +89,7 @@ namespace Obnomex.Components.Data
 		{
 			numResults = 0;
 			int i = 0;
-			int s = GetMySorts(gradeid);
+			int s = GetMySortCount(gradeid);
 			SortResults[] things = new SortResults[s]; 
 			
 			DbProvider DB=new DbProvider();
@@ -100,7 +100,7 @@ namespace Obnomex.Components.Data
 			};
 			
 			// Returns categories with PostPopem 0 or a link for this grade, with any Action,
-			// ordered by IDPath so that children follow their parent. GetMySorts(int) must use the
+			// ordered by IDPath so that children follow their parent. GetMySortCount must use the
 			// same filter to size the array.
 			string sql="Select ID, Name, IDPath, NamePath From DB_SORT Where ( PostPopem=0 Or Exists(Select * From DB_SORT_GRADE Where SortID=DB_SORT.ID And GradeID=@GradeID) ) Order By IDPath";
 			
@@ -133,7 +133,7 @@ namespace Obnomex.Components.Data
 			return t;
 		}
 
-		public int GetMySorts(int gradeid)
+		public int GetMySortCount(int gradeid)
 		{
 			int _return_value=0;
 			string sql="";
