@@ -419,7 +419,7 @@ namespace Obnomex.Components.Data
 			OleDbParameter[] Parms = {
 				Db.MakeInParam("@Name", OleDbType.VarChar, 255, name),
 				Db.MakeInParam("@Share", OleDbType.VarChar, 255, share),
-				Db.MakeInParam("@Content", OleDbType.LongVarChar, 0xFA000, Content),
+				Db.MakeInParam("@Content", OleDbType.LongVarChar, 1024000, Content),
 				Db.MakeInParam("@FileID", OleDbType.Integer, 8, id)
 			};
 			SQL = "Update DB_USER_FILE Set [Name]=@Name, [Share]=@Share, [Remark]=@Content Where ID=@FileID";
