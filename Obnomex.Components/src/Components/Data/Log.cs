@@ -105,7 +105,6 @@ namespace Obnomex.Components.Data
         /// <param name="log">日志</param>
         public void Add(int managerid, string log)
         {
-            string sLog = Base.formatSql(log);
             DbProvider dbc = new DbProvider();
             OleDbParameter[] parms = 
 			{
