@@ -57,7 +57,7 @@ namespace Obnomex.Components.Net
         {
             System.Web.Mail.MailMessage mailMessage = new System.Web.Mail.MailMessage();
             mailMessage.To = To;
-            mailMessage.From = Obnomex.Config.popEmail; ;
+            mailMessage.From = Obnomex.Config.popEmail;
             mailMessage.Subject = Subject;
             mailMessage.Body = Body;
             mailMessage.BodyEncoding = Encoding.Default;
