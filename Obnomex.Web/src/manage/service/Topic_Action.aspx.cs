@@ -154,8 +154,8 @@ namespace Obnomex.Manage.Service
 				if(RefreshCount>0)
 				{
 					Base.setAction(0,"恭喜您！发布选中的主题成功，"+RefreshCount+" 个主题通过审核。");
-					Log myService=new Log();
-					myService.Add(Base.toInt(Base.getSession("ID")),"发布选中的主题["+Request.Params["Topic"]+"]");
+					Log myLog=new Log();
+					myLog.Add(Base.toInt(Base.getSession("ID")),"发布选中的主题["+Request.Params["Topic"]+"]");
 				}
 				else
 				{
@@ -179,8 +179,8 @@ namespace Obnomex.Manage.Service
 				if(RefreshCount>0)
 				{
 					Base.setAction(0,"恭喜您！主题置顶成功。");
-					Log myService=new Log();
-					myService.Add(Base.toInt(Base.getSession("ID")),"主题置顶["+Request.Params["Topic"]+"]");
+					Log myLog=new Log();
+					myLog.Add(Base.toInt(Base.getSession("ID")),"主题置顶["+Request.Params["Topic"]+"]");
 				}
 				else
 				{
@@ -204,8 +204,8 @@ namespace Obnomex.Manage.Service
 				if(RefreshCount>0)
 				{
 					Base.setAction(0,"恭喜您！取消主题置顶成功。");
-					Log myService=new Log();
-					myService.Add(Base.toInt(Base.getSession("ID")),"取消主题置顶["+Request.Params["Topic"]+"]");
+					Log myLog=new Log();
+					myLog.Add(Base.toInt(Base.getSession("ID")),"取消主题置顶["+Request.Params["Topic"]+"]");
 				}
 				else
 				{
@@ -229,8 +229,8 @@ namespace Obnomex.Manage.Service
 				if(RefreshCount>0)
 				{
 					Base.setAction(0,"恭喜您！永久删除主题成功，有 "+RefreshCount+" 个主题被删除。");
-					Log myService=new Log();
-					myService.Add(Base.toInt(Base.getSession("ID")),"永久删除主题["+Request.Params["Topic"]+"]");
+					Log myLog=new Log();
+					myLog.Add(Base.toInt(Base.getSession("ID")),"永久删除主题["+Request.Params["Topic"]+"]");
 				}
 				else
 				{
@@ -387,8 +387,8 @@ namespace Obnomex.Manage.Service
 				if(RefreshCount>0)
 				{
 					Base.setAction(0,"恭喜您！删除专辑成功，有 "+RefreshCount+" 个专辑被删除。");
-					Log myService=new Log();
-					myService.Add(Base.toInt(Base.getSession("ID")),"删除专辑["+Request.Params["Special"]+"]");
+					Log myLog=new Log();
+					myLog.Add(Base.toInt(Base.getSession("ID")),"删除专辑["+Request.Params["Special"]+"]");
 				}
 				else
 				{

@@ -80,8 +80,8 @@ namespace Obnomex.Manage.Service
 				if(RefreshCount>0)
 				{
 					Base.setAction(0,"恭喜您！重设会员分组成功，有 "+RefreshCount+" 个会员分组被重设。");
-					Log myService=new Log();
-					myService.Add(Base.toInt(Base.getSession("ID")),"重设会员分组["+Request.Params["User"]+"]");
+					Log myLog=new Log();
+					myLog.Add(Base.toInt(Base.getSession("ID")),"重设会员分组["+Request.Params["User"]+"]");
 				}
 				else
 				{
@@ -106,8 +106,8 @@ namespace Obnomex.Manage.Service
 				if(RefreshCount>0)
 				{
 					Base.setAction(0,"恭喜您！删除会员成功，有 "+RefreshCount+" 个注册会员被删除。");
-					Log myService=new Log();
-					myService.Add(Base.toInt(Base.getSession("ID")),"删除会员["+Request.Params["User"]+"]");
+					Log myLog=new Log();
+					myLog.Add(Base.toInt(Base.getSession("ID")),"删除会员["+Request.Params["User"]+"]");
 				}
 				else
 				{
